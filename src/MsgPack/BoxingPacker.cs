@@ -1,0 +1,235 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq.Expressions;
+using System.Reflection;
+
+namespace MsgPack
+{
+	public class BoxingPacker
+	{
+		static BoxingPacker()
+		{
+			BoxingPacker.KeyValuePairDefinitionType = typeof(KeyValuePair<object, object>).GetGenericTypeDefinition();
+		}
+
+		public void Pack(Stream strm, object o)
+		{
+			MsgPackWriter writer = new MsgPackWriter(strm);
+			this.Pack(writer, o);
+		}
+
+		public byte[] Pack(object o)
+		{
+			byte[] result;
+			using (MemoryStream stream = new MemoryStream())
+			{
+				this.Pack(stream, o);
+				result = stream.ToArray();
+			}
+			return result;
+		}
+
+		private void Pack(MsgPackWriter writer, object o)
+		{
+			if (o == null)
+			{
+				writer.WriteNil();
+				return;
+			}
+			Type type = o.GetType();
+			if (type.IsPrimitive)
+			{
+				if (type.Equals(typeof(int)))
+				{
+					writer.Write((int)o);
+					return;
+				}
+				if (type.Equals(typeof(uint)))
+				{
+					writer.Write((uint)o);
+					return;
+				}
+				if (type.Equals(typeof(float)))
+				{
+					writer.Write((float)o);
+					return;
+				}
+				if (type.Equals(typeof(double)))
+				{
+					writer.Write((double)o);
+					return;
+				}
+				if (type.Equals(typeof(long)))
+				{
+					writer.Write((long)o);
+					return;
+				}
+				if (type.Equals(typeof(ulong)))
+				{
+					writer.Write((ulong)o);
+					return;
+				}
+				if (type.Equals(typeof(bool)))
+				{
+					writer.Write((bool)o);
+					return;
+				}
+				if (type.Equals(typeof(byte)))
+				{
+					writer.Write((byte)o);
+					return;
+				}
+				if (type.Equals(typeof(sbyte)))
+				{
+					writer.Write((sbyte)o);
+					return;
+				}
+				if (type.Equals(typeof(short)))
+				{
+					writer.Write((short)o);
+					return;
+				}
+				if (!type.Equals(typeof(ushort)))
+				{
+					throw new NotSupportedException();
+				}
+				writer.Write((ushort)o);
+				return;
+			}
+			else
+			{
+				IDictionary dictionary = o as IDictionary;
+				if (dictionary != null)
+				{
+					writer.WriteMapHeader(dictionary.Count);
+					foreach (object obj in dictionary)
+					{
+						DictionaryEntry dictionaryEntry = (DictionaryEntry)obj;
+						this.Pack(writer, dictionaryEntry.Key);
+						this.Pack(writer, dictionaryEntry.Value);
+					}
+					return;
+				}
+				if (!type.IsArray)
+				{
+					return;
+				}
+				Array array = (Array)o;
+				Type elementType = type.GetElementType();
+				if (elementType.IsGenericType && elementType.GetGenericTypeDefinition().Equals(BoxingPacker.KeyValuePairDefinitionType))
+				{
+					PropertyInfo property = elementType.GetProperty("Key");
+					PropertyInfo property2 = elementType.GetProperty("Value");
+					writer.WriteMapHeader(array.Length);
+					for (int i = 0; i < array.Length; i++)
+					{
+						object value = array.GetValue(i);
+						this.Pack(writer, property.GetValue(value, null));
+						this.Pack(writer, property2.GetValue(value, null));
+					}
+					return;
+				}
+				writer.WriteArrayHeader(array.Length);
+				for (int j = 0; j < array.Length; j++)
+				{
+					this.Pack(writer, array.GetValue(j));
+				}
+				return;
+			}
+		}
+
+		public object Unpack(Stream strm)
+		{
+			MsgPackReader reader = new MsgPackReader(strm);
+			return this.Unpack(reader);
+		}
+
+		public object Unpack(byte[] buf, int offset, int size)
+		{
+			object result;
+			using (MemoryStream memoryStream = new MemoryStream(buf, offset, size))
+			{
+				result = this.Unpack(memoryStream);
+			}
+			return result;
+		}
+
+		public object Unpack(byte[] buf)
+		{
+			return this.Unpack(buf, 0, buf.Length);
+		}
+
+		private object Unpack(MsgPackReader reader)
+		{
+			if (!reader.Read())
+			{
+				throw new FormatException();
+			}
+			switch (reader.Type)
+			{
+				case TypePrefixes.PositiveFixNum:
+				case TypePrefixes.NegativeFixNum:
+				case TypePrefixes.Int8:
+				case TypePrefixes.Int16:
+				case TypePrefixes.Int32:
+					return reader.ValueSigned;
+				case TypePrefixes.Int64:
+					return reader.ValueSigned64;
+				case TypePrefixes.UInt8:
+				case TypePrefixes.UInt16:
+				case TypePrefixes.UInt32:
+					return reader.ValueUnsigned;
+				case TypePrefixes.UInt64:
+					return reader.ValueUnsigned64;
+				case TypePrefixes.Nil:
+					return null;
+				case TypePrefixes.False:
+					return false;
+				case TypePrefixes.True:
+					return true;
+				case TypePrefixes.Float:
+					return reader.ValueFloat;
+				case TypePrefixes.Double:
+					return reader.ValueDouble;
+				case TypePrefixes.FixRaw:
+				case TypePrefixes.Raw16:
+				case TypePrefixes.Raw32:
+				{
+					byte[] array = new byte[reader.Length];
+					reader.ReadValueRaw(array, 0, array.Length);
+					return array;
+				}
+				case TypePrefixes.FixArray:
+				case TypePrefixes.Array16:
+				case TypePrefixes.Array32:
+				{
+					object[] array2 = new object[reader.Length];
+					for (int i = 0; i < array2.Length; i++)
+					{
+						array2[i] = this.Unpack(reader);
+					}
+					return array2;
+				}
+				case TypePrefixes.FixMap:
+				case TypePrefixes.Map16:
+				case TypePrefixes.Map32:
+				{
+					IDictionary<object, object> dictionary = new Dictionary<object, object>((int)reader.Length);
+					int length = (int)reader.Length;
+					for (int j = 0; j < length; j++)
+					{
+						object key = this.Unpack(reader);
+						object value = this.Unpack(reader);
+						dictionary.Add(key, value);
+					}
+					return dictionary;
+				}
+			}
+			throw new FormatException();
+		}
+
+		private static Type KeyValuePairDefinitionType;
+	}
+}

@@ -1,0 +1,25 @@
+/*
+ * Caches sprite arrays by Resources path. The first call loads, later calls return the same array,
+ * and Clear forces a reload.
+ */
+using UnityEngine;
+using System.Collections.Generic;
+
+public static class ScriptCashe
+{
+    static readonly Dictionary<string, Sprite[]> mList = new Dictionary<string, Sprite[]>();
+
+    public static Sprite[] LoadSprites(string path)
+    {
+        if(!mList.ContainsKey(path))
+        {
+            mList[path] = Resources.LoadAll<Sprite>(path);
+        }
+        return mList[path];
+    }
+
+    public static void Clear()
+    {
+        mList.Clear();
+    }
+}

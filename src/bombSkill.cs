@@ -1,0 +1,99 @@
+using UnityEngine;
+
+/// <summary>
+/// Bomb skill: once SetSkill runs, drops one bomb every 0.1 s at nine fixed points, then destroys
+/// itself and every bomb.
+/// </summary>
+public class bombSkill : MonoBehaviour 
+{
+    private bool skillend;
+    private bool isSkillSet;
+
+    public float power;
+    private float time;
+    private float[] valueX = new float[9];
+    private float[] valueY = new float[9];
+
+    private int count = 0;
+
+    public GameObject bomb;
+    public GameObject skill;
+    // Use this for initialization
+	void Start () 
+    {
+        valueX[0] = 0.00f; valueY[0] = 3.74f;
+
+        valueX[1] = -1.74f; valueY[1] = 2.81f;
+
+        valueX[2] = 2.05f; valueY[2] = 2.81f;
+
+        valueX[3] = 1.13f; valueY[3] = 1.24f;
+
+        valueX[4] = -1.08f; valueY[4] = 1.29f;
+
+        valueX[5] = -0.14f; valueY[5] = 2.31f;
+
+        valueX[6] = 1.67f; valueY[6] = 3.81f;
+
+        valueX[7] = 1.62f; valueY[7] = 1.68f;
+
+        valueX[8] = -2.16f; valueY[8] = 3.91f;
+	}
+	
+	// Update is called once per frame
+	void Update () 
+    {
+        // Time keeps running before SetSkill, so the first bomb drops on the first update after
+        // it.
+        time += Time.deltaTime;
+        if (skillend)
+        {
+            // Children are destroyed first so bombs do not outlive the skill.
+            foreach (Transform n in this.gameObject.transform)
+            {
+                Destroy(n.gameObject);
+            }
+            Destroy(this.gameObject);
+        }
+        if (isSkillSet)
+        {
+            BombSet();
+        }
+	}
+
+    private void BombSet()
+    {
+        if (time > 0.1f)
+        {
+            time = 0;
+            
+            Vector2 pos = new Vector2(valueX[count], valueY[count]);
+            skill = (GameObject)Instantiate(bomb, pos, this.transform.rotation);
+            skill.transform.parent = this.gameObject.transform;
+            Singleton<AudioManager>.Instance.PlaySE(20);
+            count++;
+            // Nine matches the size of the position tables; a larger count would read past them.
+            if (count >= 9)
+            {
+                skillend = true;
+                count = 0;
+            }
+        }
+        
+    }
+
+    private void SetSkill()
+    {
+        isSkillSet = true;
+    }
+
+    private void CanePosSet()
+    {
+        Vector2 pos = this.transform.position;
+        Vector2 moving = new Vector2(0.2f, -0.1f);
+
+        pos += moving;
+        this.transform.position = pos;
+    }
+
+}
