@@ -210,7 +210,7 @@ public class BaseCharactor : MonoBehaviour {
         // Damage is ignored once no enemies remain, so a hit cannot land after the wave is
         // cleared.
         if (bt_manager.countEnemy == 0) { return; }
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.DamageToChar);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.HIT);
         // Defence buff 1 cuts damage by its fraction; defence buff 2 overrides it to zero damage.
         value -= value * bt_manager.defBuffPower1;
         // 被ダメージがゼロの場合の処理
@@ -242,7 +242,7 @@ public class BaseCharactor : MonoBehaviour {
 
     // HP Heal
     public void UseHealPotion() {
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.Heal);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.RECOVERY);
 
         recover.SetTrigger("heal");
         double number = status.Heal();
@@ -275,7 +275,7 @@ public class BaseCharactor : MonoBehaviour {
     // プレイヤーが死んだ時の処理
     void Dead() {
         Instantiate(dead, transform.position, transform.rotation);
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.PlayerDead);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.PLAYERDEAD);
         ui.Alive(isAlive);
         AnimationUpdate("wait");
         ui.ButtonsOff();
@@ -298,13 +298,13 @@ public class BaseCharactor : MonoBehaviour {
 
     // animationで行う、音再生 　攻撃の
     private void SoundSetSkill1() {
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.Skill1);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.SKILLCHANT);
     }
     private void SoundSetSkill2() {
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.Skill2);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ATTACKUP);
     }
     private void SoundSetSkill3() {
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.Skill2);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ATTACKUP);
     }
 
     /// <summary>

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum BreakState { NONE = 0, BROKE }
+
 public class DataManager : Singleton<DataManager>
 {
     int StartUp = 0;

@@ -287,7 +287,7 @@ public class EquipLevelUp : MonoBehaviour
 
     private void PlayTabSe()
     {
-        Singleton<AudioManager>.Instance.PlaySE((int)Se.TAB);
+        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.TAB);
     }
 
     /// <summary>
@@ -295,7 +295,7 @@ public class EquipLevelUp : MonoBehaviour
     /// </summary>
     public void LevelUp()
     {
-        Singleton<AudioManager>.Instance.PlaySE((int)Se.UPGRADE);
+        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.POWERUP);
 
         showSelectInfo.LevelUp();
 

@@ -76,6 +76,6 @@ public class Hero : BaseCharactor {
     }
 
     public void SetSkillSound() {
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.Skill2);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ATTACKUP);
     }
 }

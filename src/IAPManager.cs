@@ -271,3 +271,12 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
     {
     }
 }
+
+[Serializable]
+public class postData
+{
+    public string product_id;
+    public string product_name;
+    public string transaction_id;
+    public string receipt;
+}

@@ -98,7 +98,7 @@ public class ShopArmor : MonoBehaviour {
         {
             select++;
         }
-        Singleton<AudioManager>.Instance.PlaySE((int)Se.TAB);
+        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.TAB);
         //指定した武器の画像を設定
         WeponTexSet();
         WeponInfoSet();
@@ -115,7 +115,7 @@ public class ShopArmor : MonoBehaviour {
         {
             select--;
         }
-        Singleton<AudioManager>.Instance.PlaySE((int)Se.TAB);
+        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.TAB);
         //指定した武器の画像を設定
         WeponTexSet();
         WeponInfoSet();
@@ -160,7 +160,7 @@ public class ShopArmor : MonoBehaviour {
         {
             return;
         }
-        Singleton<AudioManager>.Instance.PlaySE((int)Se.DEDECISION);
+        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.ENTER);
         nowTarget = int.Parse(obj.name);
         Vector3 pos = obj.transform.localPosition;
 

@@ -1,4 +1,3 @@
-using ObscuredTypes = CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 
 public class Spearman:BaseCharactor{
@@ -20,7 +19,7 @@ public class Spearman:BaseCharactor{
     }
 
     public override void Skill1() {
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.Spear_Skill1);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.SPEARSKILL1);
         AnimationReset();
         animator.SetTrigger("skill1");
     }
@@ -52,7 +51,7 @@ public class Spearman:BaseCharactor{
     }
 
     private void SetSoundSkill1() {
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.Spear_Skill1);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.SPEARSKILL1);
     }
 
     /// <summary>
@@ -60,7 +59,7 @@ public class Spearman:BaseCharactor{
     /// </summary>
     private void SkillAttack2() {
         bt_manager.PlayerToEnemyAttack(SkillCalcuation(skillData[1].Power));
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.Spear_Skill2);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.SPEARSKILL2);
     }
 
     private void SkillSpiral() {

@@ -31,12 +31,12 @@ public class Swordman : BaseCharactor {
     private void SkillAttack1() {
         float range = 5.0f;
         bt_manager.PlayerToEnemyAttack(SkillCalcuation(skillData[0].Power));
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.SWORD_Skill1);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.SWORDSKILL1);
     }
     private void SkillAttack2() {
         float range = 1.5f;
         bt_manager.PlayerToEnemyAttack(SkillCalcuation(skillData[1].Power));
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.SWORD_Skill2);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.SWORDSKILL2);
     }
     /// <summary>
     /// Animation event: plays the projectile animation and hits all enemies at once.
@@ -44,6 +44,6 @@ public class Swordman : BaseCharactor {
     private void SwordSkill() {
         bullet.GetComponent<Animator>().SetTrigger("set");
         bt_manager.PlayerToEnemyALLAttack(SkillCalcuation(skillData[2].Power));
-        Singleton<AudioManager>.Instance.PlaySE(BattleSE.SWORD_Skill3);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.SWORDSKILL3);
     }
 }

@@ -206,7 +206,7 @@ public class TownSelectEquip : MonoBehaviour {
 		double rise = 0.0;
 
 		numImage.sprite = DataManager.Instance.clientData.equips.GetEquipChangeSprite(index);
-		DataManager.Instance.clientData.equips.GetEquipData(index,out Lv,out name,out rise);
+		DataManager.Instance.clientData.equips.GetEquipData(index,ref Lv,ref name,ref rise);
 		numLevel.text = "Lv:" + Lv.ToString();
 		numName.text = name;
 		numRise.text = DataManager.Instance.clientData.doubleToDungeonString(rise) +"%アップ";

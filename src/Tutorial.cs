@@ -14,6 +14,7 @@ public class Tutorial : Singleton<Tutorial>
         Result,
         Party,
     }
+    public enum Name { DAY_2_END = 4 }
     //*******ここからUI系*********
     public bool TutorialEnd;//終わったら次へ
     [SerializeField] private Image UpPanel;

@@ -1,0 +1,13 @@
+// Stand-in for the SocialConnector share plugin: prints the share and keeps it for tests.
+using System;
+
+public static class SocialConnector
+{
+    public static string LastText, LastUrl, LastImagePath;
+
+    public static void Share(string text, string url, string textureUrl)
+    {
+        LastText = text; LastUrl = url; LastImagePath = textureUrl;
+        Console.WriteLine("[Share] " + text + "\n[Share] url " + url + " image " + textureUrl);
+    }
+}

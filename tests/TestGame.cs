@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>A fresh game as the host starts it: its own data folder and game server stand-in.</summary>
+public sealed class TestGame : IDisposable
+{
+    public readonly GameHost Host;
+    public readonly GameServerStandIn.GameServer Server;
+    public readonly string Folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    TestGame(string folder)
+    {
+        if (folder != null) Folder = folder;
+        Host = new GameHost(Folder);
+        Server = Host.StartServer();
+    }
+
+    /// <summary>Boots the Title scene and runs until the data is loaded (CheckFile).</summary>
+    public static TestGame Boot(string folder = null)
+    {
+        var game = new TestGame(folder);
+        game.Host.Boot();
+        game.RunUntil(() => HttpManager.Instance != null && HttpManager.Instance.CheckFile);
+        return game;
+    }
+
+    public string Do(string command) { return Host.Command(command); }
+
+    /// <summary>Runs frames until the condition holds (at most the given seconds).</summary>
+    public bool RunUntil(Func<bool> condition, float seconds = 10f)
+    {
+        for (float t = 0; t < seconds; t += Time.unscaledDeltaTime)
+        {
+            if (condition()) return true;
+            Engine.Frame();
+        }
+        return condition();
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Server.Stop();
+        try { Directory.Delete(Folder, true); } catch (IOException) { }
+    }
+}
