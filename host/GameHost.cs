@@ -64,7 +64,7 @@ public partial class GameHost
         sceneScripts.Clear();
         if (!Scenes.TryGetValue(scene, out var table)) { Debug.LogError("No scene " + scene); return; }
         var made = table.Select(o => Make(o, null)).ToList();
-        foreach (var c in sceneScripts.ToArray()) Fill(c, c.transform, 0);
+        foreach (var go in made) FillAll(go, -1);
         for (int i = 0; i < table.Length; i++) table[i].Values?.Invoke(made[i]);
     }
 
@@ -73,7 +73,7 @@ public partial class GameHost
         var go = new GameObject(o.Name);
         if (o.Tag != null) go.tag = o.Tag;
         if (parent != null) go.transform.SetParent(parent, false);
-        foreach (var t in o.Types) sceneScripts.Add(go.AddComponent(t));
+        foreach (var t in o.Types) sceneScripts.Add(AddScript(go, t));
         return go;
     }
 
@@ -84,8 +84,8 @@ public partial class GameHost
         {
             int first = sceneScripts.Count;
             var go = Make(o, Holder(null));
-            foreach (var c in sceneScripts.Skip(first).ToArray()) Fill(c, go.transform, 1);
             sceneScripts.RemoveRange(first, sceneScripts.Count - first);
+            FillAll(go, 0);
             o.Values?.Invoke(go);
             return go;
         });
@@ -109,6 +109,19 @@ public partial class GameHost
         return !f.IsInitOnly && !f.IsLiteral && ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField)));
     }
 
+    /// <summary>Adds a script, and first the components that its code gets from its own object.</summary>
+    static Component AddScript(GameObject go, Type t)
+    {
+        for (Type b = t; b != null && b.Namespace == null; b = b.BaseType)
+            foreach (Type need in Scan().self.GetValueOrDefault(b, new List<Type>())) Need(go, need);
+        return go.GetComponent(t) ?? go.AddComponent(t);
+    }
+
+    static void Need(GameObject go, Type t)
+    {
+        if (go.GetComponent(t) == null && t != typeof(Transform) && t != typeof(RectTransform)) AddScript(go, t);
+    }
+
     void Fill(object target, Transform owner, int depth)
     {
         for (Type t = target.GetType(); t != null && t.Namespace == null && t != typeof(object); t = t.BaseType)
@@ -121,17 +134,18 @@ public partial class GameHost
                 {
                     var a = (Array)v ?? Array.CreateInstance(ft.GetElementType(), 0);
                     for (int i = 0; i < a.Length; i++)
-                        if (a.GetValue(i) == null) a.SetValue(Value(ft.GetElementType(), f.Name + i, owner, depth, Prefab(f)), i);
+                        if (a.GetValue(i) == null) a.SetValue(Value(ft.GetElementType(), f.Name + i, owner, depth, f), i);
                     f.SetValue(target, a);
                 }
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { if (v == null) f.SetValue(target, Activator.CreateInstance(ft)); }
-                else if (v == null || (v is Object uo && uo == null)) f.SetValue(target, Value(ft, f.Name, owner, depth, Prefab(f)));
+                else if (v == null || (v is Object uo && uo == null)) f.SetValue(target, Value(ft, f.Name, owner, depth, f));
                 else if (ft.IsSerializable && ft.IsClass && ft.Namespace == null && depth < 4) Fill(v, owner, depth + 1);
             }
     }
 
-    object Value(Type t, string name, Transform owner, int depth, bool prefab)
+    object Value(Type t, string name, Transform owner, int depth, FieldInfo field)
     {
+        bool prefab = Scan().prefabs.Contains(field);
         if (typeof(Component).IsAssignableFrom(t) && t.Namespace == null && !prefab)
         {
             var listed = sceneScripts.FirstOrDefault(t.IsInstanceOfType);
@@ -142,9 +156,10 @@ public partial class GameHost
             if (depth > 3) return null;
             var go = new GameObject(name);
             go.transform.SetParent(prefab ? Holder(owner) : owner, false);
-            if (t == typeof(GameObject)) return go;
-            Component c = t == typeof(Transform) || t == typeof(RectTransform) ? go.transform : go.AddComponent(t);
-            if (t.Namespace == null) Fill(c, go.transform, depth + 1);
+            foreach (Type need in Scan().fields.GetValueOrDefault(field, new List<Type>())) Need(go, need);
+            if (t == typeof(GameObject)) { FillAll(go, depth); return go; }
+            Component c = t == typeof(Transform) || t == typeof(RectTransform) ? go.transform : AddScript(go, t);
+            FillAll(go, depth);
             return c;
         }
         if (typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && !typeof(Component).IsAssignableFrom(t))
@@ -162,28 +177,34 @@ public partial class GameHost
         return null;
     }
 
-    // ---- prefabs: fields whose value the code hands to Object.Instantiate ----
-    static readonly Dictionary<short, OpCode> opcodes = typeof(OpCodes).GetFields().Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => o.Value);
-    static HashSet<FieldInfo> prefabFields;
-
-    static bool Prefab(FieldInfo f)
+    void FillAll(GameObject go, int depth)
     {
-        if (prefabFields == null)
-        {
-            prefabFields = new HashSet<FieldInfo>();
-            foreach (var t in typeof(DataManager).Assembly.GetTypes())
-                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    ScanInstantiate(m);
-        }
-        return prefabFields.Contains(f);
+        foreach (var c in go.GetComponents<MonoBehaviour>().Where(c => c.GetType().Namespace == null)) Fill(c, go.transform, depth + 1);
     }
 
-    /// <summary>Marks a field loaded (ldfld) when the next call that is not a property getter is Instantiate.</summary>
-    static void ScanInstantiate(MethodInfo m)
+    // ---- what the code does with its fields, read from its IL: Instantiate (a prefab) and GetComponent<T> ----
+    static readonly Dictionary<short, OpCode> opcodes = typeof(OpCodes).GetFields().Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => o.Value);
+    static (HashSet<FieldInfo> prefabs, Dictionary<FieldInfo, List<Type>> fields, Dictionary<Type, List<Type>> self) scan;
+
+    static (HashSet<FieldInfo> prefabs, Dictionary<FieldInfo, List<Type>> fields, Dictionary<Type, List<Type>> self) Scan()
+    {
+        if (scan.prefabs == null)
+        {
+            scan = (new HashSet<FieldInfo>(), new Dictionary<FieldInfo, List<Type>>(), new Dictionary<Type, List<Type>>());
+            foreach (var t in typeof(DataManager).Assembly.GetTypes())
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    Scan(m);
+        }
+        return scan;
+    }
+
+    /// <summary>A value loaded from a field (ldfld) or `this` (ldarg.0) goes to the next call that is not a property getter.</summary>
+    static void Scan(MethodInfo m)
     {
         byte[] il = m.GetMethodBody()?.GetILAsByteArray();
         if (il == null) return;
         FieldInfo pending = null;
+        bool self = false;
         for (int i = 0; i < il.Length;)
         {
             short code = il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i];
@@ -192,17 +213,31 @@ public partial class GameHost
             int token = i + 4 <= il.Length ? BitConverter.ToInt32(il, i) : 0;
             try
             {
-                if (op == OpCodes.Ldfld) pending = m.Module.ResolveField(token, m.DeclaringType.GetGenericArguments(), m.GetGenericArguments());
-                else if ((op == OpCodes.Call || op == OpCodes.Callvirt) && pending != null)
+                if (op == OpCodes.Ldarg_0) { self = true; pending = null; }
+                else if (op == OpCodes.Ldfld) { pending = m.Module.ResolveField(token, m.DeclaringType.GetGenericArguments(), m.GetGenericArguments()); self = false; }
+                else if (op == OpCodes.Call || op == OpCodes.Callvirt)
                 {
-                    string name = m.Module.ResolveMethod(token, m.DeclaringType.GetGenericArguments(), m.GetGenericArguments()).Name;
-                    if (name == "Instantiate") prefabFields.Add(pending);
-                    if (!name.StartsWith("get_")) pending = null;
+                    var callee = m.Module.ResolveMethod(token, m.DeclaringType.GetGenericArguments(), m.GetGenericArguments());
+                    if (callee.Name == "Instantiate" && pending != null) scan.prefabs.Add(pending);
+                    if (callee.Name == "GetComponent" && callee.IsGenericMethod)
+                    {
+                        Type need = callee.GetGenericArguments()[0];
+                        if (pending != null) Add(scan.fields, pending, need);
+                        else if (self) Add(scan.self, m.DeclaringType, need);
+                    }
+                    if (!callee.Name.StartsWith("get_")) { pending = null; self = false; }
                 }
             }
-            catch (ArgumentException) { pending = null; }
+            catch (ArgumentException) { pending = null; self = false; }
             i += Operand(op.OperandType, il, i);
         }
+    }
+
+    static void Add<TKey>(Dictionary<TKey, List<Type>> map, TKey key, Type t)
+    {
+        if (t.IsAbstract || !typeof(Component).IsAssignableFrom(t)) return;
+        if (!map.TryGetValue(key, out var list)) map[key] = list = new List<Type>();
+        if (!list.Contains(t)) list.Add(t);
     }
 
     static int Operand(OperandType t, byte[] il, int i)

@@ -30,6 +30,9 @@ public partial class GameHost
         ["Loading"] = new[] { O("LoadSlider", null, typeof(Slider), typeof(LoadSlider)) },
         ["Opeaning"] = new[] { O("Opeaning", null, typeof(Animator), typeof(Opeaning)) },
         ["NameInput"] = new[] { O("NameInputCheck", null, typeof(NameInputCheck)) },
+        ["Town"] = TownScene(),
+        ["Battle"] = BattleScene(),
+        ["Result"] = ResultScene(),
     };
 
     /// <summary>Resources prefabs (path -> scripts).</summary>

@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false });
         readonly Task task;
+        bool polled;
 
         public WWW(string url) : this(url, null, null) { }
 
@@ -39,7 +40,8 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return task.IsCompleted; } }
-        public override bool keepWaiting { get { return !isDone; } }
+        /// <summary>Frames run at a fixed step, not in real time: `yield return www` takes one frame, then waits for the answer.</summary>
+        public override bool keepWaiting { get { if (!polled) return polled = true; task.Wait(); return false; } }
         public byte[] bytes { get; private set; } = new byte[0];
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
         public string error { get; private set; }

@@ -1,0 +1,13 @@
+// The Battle scene's table: its scripts and the fewest scene values its jobs need.
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class GameHost
+{
+    static Obj[] BattleScene()
+    {
+        return new Obj[]
+        {
+        };
+    }
+}
