@@ -9,20 +9,28 @@ public sealed class TestGame : IDisposable
     public readonly GameServerStandIn.GameServer Server;
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
-    TestGame(string folder)
+    TestGame()
     {
-        if (folder != null) Folder = folder;
         Host = new GameHost(Folder);
         Server = Host.StartServer();
     }
 
     /// <summary>Boots the Title scene and runs until the data is loaded (CheckFile).</summary>
-    public static TestGame Boot(string folder = null)
+    public static TestGame Boot()
     {
-        var game = new TestGame(folder);
+        var game = new TestGame();
         game.Host.Boot();
         game.RunUntil(() => HttpManager.Instance != null && HttpManager.Instance.CheckFile);
         return game;
+    }
+
+    /// <summary>The player quits and starts the game again on the same data.</summary>
+    public void Restart()
+    {
+        Engine.Quit();
+        Engine.Reset();
+        Host.Boot();
+        RunUntil(() => HttpManager.Instance != null && HttpManager.Instance.CheckFile);
     }
 
     public string Do(string command) { return Host.Command(command); }
