@@ -301,7 +301,10 @@ public partial class GameHost
             var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null) continue;
+            // An object argument (a button the event passes) is named: the object, or its component of that type.
             var values = m.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
+                : p.ParameterType == typeof(GameObject) ? Find(args[i])
+                : typeof(Component).IsAssignableFrom(p.ParameterType) ? Find(args[i])?.GetComponent(p.ParameterType)
                 : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
             try
             {
