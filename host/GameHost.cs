@@ -151,12 +151,20 @@ public partial class GameHost
             var listed = sceneScripts.FirstOrDefault(t.IsInstanceOfType);
             if (listed != null) return listed;
         }
+        // A GameObject the code gets a listed script from is that script's object.
+        var needs = Scan().fields.GetValueOrDefault(field, new List<Type>());
+        var holder = t == typeof(GameObject) && !prefab ? sceneScripts.FirstOrDefault(c => needs.Any(n => n.Namespace == null && n.IsInstanceOfType(c))) : null;
+        if (holder != null)
+        {
+            foreach (Type need in needs) Need(holder.gameObject, need);
+            return holder.gameObject;
+        }
         if (t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract))
         {
             if (depth > 3) return null;
             var go = new GameObject(name);
             go.transform.SetParent(prefab ? Holder(owner) : owner, false);
-            foreach (Type need in Scan().fields.GetValueOrDefault(field, new List<Type>())) Need(go, need);
+            foreach (Type need in needs) Need(go, need);
             if (t == typeof(GameObject)) { FillAll(go, depth); return go; }
             Component c = t == typeof(Transform) || t == typeof(RectTransform) ? go.transform : AddScript(go, t);
             FillAll(go, depth);
@@ -170,7 +178,9 @@ public partial class GameHost
         }
         if (t.IsClass && t.IsSerializable && t.Namespace == null && !t.IsAbstract)
         {
-            object o = Activator.CreateInstance(t, true);
+            // Like Unity's serializer, a class with no parameterless constructor is made without one.
+            object o = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
             if (depth < 4) Fill(o, owner, depth + 1);
             return o;
         }
@@ -198,12 +208,13 @@ public partial class GameHost
         return scan;
     }
 
-    /// <summary>A value loaded from a field (ldfld) or `this` (ldarg.0) goes to the next call that is not a property getter.</summary>
+    /// <summary>A value loaded from a field (ldfld) or `this` (ldarg.0) goes to the next call that is not a property getter;
+    /// Instantiate gets the last field loaded, as its other arguments may load `this` or convert (transform.rotation, a Vector2).</summary>
     static void Scan(MethodInfo m)
     {
         byte[] il = m.GetMethodBody()?.GetILAsByteArray();
         if (il == null) return;
-        FieldInfo pending = null;
+        FieldInfo pending = null, original = null;
         bool self = false;
         for (int i = 0; i < il.Length;)
         {
@@ -214,21 +225,21 @@ public partial class GameHost
             try
             {
                 if (op == OpCodes.Ldarg_0) { self = true; pending = null; }
-                else if (op == OpCodes.Ldfld) { pending = m.Module.ResolveField(token, m.DeclaringType.GetGenericArguments(), m.GetGenericArguments()); self = false; }
+                else if (op == OpCodes.Ldfld) { pending = original = m.Module.ResolveField(token, m.DeclaringType.GetGenericArguments(), m.GetGenericArguments()); self = false; }
                 else if (op == OpCodes.Call || op == OpCodes.Callvirt)
                 {
                     var callee = m.Module.ResolveMethod(token, m.DeclaringType.GetGenericArguments(), m.GetGenericArguments());
-                    if (callee.Name == "Instantiate" && pending != null) scan.prefabs.Add(pending);
+                    if (callee.Name == "Instantiate" && original != null) scan.prefabs.Add(original);
                     if (callee.Name == "GetComponent" && callee.IsGenericMethod)
                     {
                         Type need = callee.GetGenericArguments()[0];
                         if (pending != null) Add(scan.fields, pending, need);
                         else if (self) Add(scan.self, m.DeclaringType, need);
                     }
-                    if (!callee.Name.StartsWith("get_")) { pending = null; self = false; }
+                    if (!callee.Name.StartsWith("get_")) { pending = null; self = false; if (!callee.Name.StartsWith("op_")) original = null; }
                 }
             }
-            catch (ArgumentException) { pending = null; self = false; }
+            catch (ArgumentException) { pending = original = null; self = false; }
             i += Operand(op.OperandType, il, i);
         }
     }
@@ -288,7 +299,8 @@ public partial class GameHost
     static GameObject Find(string name)
     {
         return GameObject.Find(name) ?? Engine.AllObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy)
-            ?? Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == name)?.gameObject;
+            ?? Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == name)?.gameObject
+            ?? Engine.AllObjects.FirstOrDefault(g => g.name == name); // a UI event also reaches a closed window
     }
 
     /// <summary>A UI or animation event: calls Method on the first script of the named object (or script) that has it.</summary>

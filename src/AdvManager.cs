@@ -59,7 +59,7 @@ public class AdvManager : MonoBehaviour
         Singleton<SceneLoader>.Instance.isTitleToTown = false;
         Singleton<SceneLoader>.Instance.isResultToTown = false;
         counter = PlayerPrefs.GetInt ("InterAdv",0);
-        time = PlayerPrefs.GetFloat("MovieAdvTime",0);
+        time = (float)(System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("AdvTime"))).TotalSeconds;
     }
     // Update is called once per frame
     void Update ()
