@@ -3,7 +3,6 @@
 // CutInCanvas/CutIns; monsters are children of WaveManager. Heroes ("player") and monsters ("enemy") meet by triggers.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -15,9 +14,6 @@ public partial class GameHost
         string[] chars = { "hero", "sword", "spear", "witch" };
         Type[] types = { typeof(Hero), typeof(Swordman), typeof(Spearman), typeof(Witch) };
         float[] xs = { -1.8f, -1.2f, -0.6f, -2.4f };
-        FieldInfo F(Type t, string name) { return t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? F(t.BaseType, name); }
-        object Get(object o, string name) { return F(o.GetType(), name).GetValue(o); }
-        void Set(object o, string name, object v) { F(o.GetType(), name).SetValue(o, v); }
         // Sets a field; the blank children the generic rule made for it go.
         void Replace(Component o, string name, object v)
         {
@@ -35,18 +31,6 @@ public partial class GameHost
             c.transform.SetParent(g.transform, false);
             return c;
         }
-        // Puts g under parents (outermost first), made once by name.
-        void Under(GameObject g, params string[] parents)
-        {
-            Transform t = null;
-            foreach (string p in parents)
-            {
-                var go = Engine.AllObjects.FirstOrDefault(o => o.name == p) ?? new GameObject(p);
-                go.transform.SetParent(t, false);
-                t = go.transform;
-            }
-            g.transform.SetParent(t, false);
-        }
         // Prefabs are assets, not children: the code counts and toggles these objects' children.
         void Unchild(GameObject g) { g.transform.Find("prefabs")?.SetParent(null, false); }
         void Box(GameObject g, float w, float h) { g.AddComponent<BoxCollider2D>().size = new Vector2(w, h); }
@@ -54,7 +38,7 @@ public partial class GameHost
         var table = new[]
         {
             O("BackGroundFront", null, typeof(BackGround)),
-            O("BackGroundBack", null, g => { var b = g.GetComponent<BackGround>(); Set(b, "type", Enum.ToObject(F(typeof(BackGround), "type").FieldType, 1)); }, typeof(BackGround)),
+            O("BackGroundBack", null, g => { var b = g.GetComponent<BackGround>(); Set(b, "type", 1); }, typeof(BackGround)),
             O("BattleManager", null, g =>
             {
                 // The Resources prefabs the battle loads: stage comics, coins and the party's damage texts.

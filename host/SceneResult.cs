@@ -1,5 +1,4 @@
 // The Result scene's table: its scripts and the fewest scene values its jobs need.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,7 +6,6 @@ public partial class GameHost
 {
     static Obj[] ResultScene()
     {
-        FieldInfo F(System.Type t, string name) { return t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic); }
         return new Obj[]
         {
             O("ResultManager", null, g =>
@@ -15,16 +13,16 @@ public partial class GameHost
                 var m = g.GetComponent<ResultManager>();
                 var rows = new GameObject[5];
                 for (int i = 0; i < 5; i++) { rows[i] = new GameObject("ResultRow" + i); rows[i].transform.SetParent(g.transform, false); }
-                F(typeof(ResultManager), "RenderListCandidate").SetValue(m, rows);
-                F(typeof(ResultManager), "RenderTime").SetValue(m, 0.3f);
-                F(typeof(ResultManager), "waitTime").SetValue(m, 1f);
+                Set(m, "RenderListCandidate", rows);
+                Set(m, "RenderTime", 0.3f);
+                Set(m, "waitTime", 1f);
             }, typeof(ResultManager)),
             // Chest icons: the prefabs play "TreasureGet" and carry ResultTreasure.
             O("Treasures", null, g =>
             {
                 foreach (string kind in new[] { "Maney", "Potion", "Ruby", "Stone" })
                 {
-                    var icon = (GameObject)F(typeof(Treasures), kind).GetValue(g.GetComponent<Treasures>());
+                    var icon = (GameObject)Get(g.GetComponent<Treasures>(), kind);
                     icon.AddComponent<Animator>();
                     icon.AddComponent<ResultTreasure>();
                 }

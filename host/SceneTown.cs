@@ -2,7 +2,6 @@
 // Stage select, shops, store, ads and NoahPass here; the party, profile, settings, help and tutorials in
 // SceneTownParty.cs.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,7 +9,6 @@ public partial class GameHost
 {
     static Obj[] TownScene()
     {
-        FieldInfo Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic); }
         ShopInfo[] Prices(params string[] prices) { return prices.Select(p => new ShopInfo { Price = p }).ToArray(); }
         // An equipment page's ten slots: objects "1".."10" (the code reads the slot number from the name), each with its sold-out mark.
         void Slots(GameObject page)
@@ -25,9 +23,9 @@ public partial class GameHost
                 sold[i] = new GameObject("Sold");
                 sold[i].transform.SetParent(slot.transform, false);
             }
-            var script = page.GetComponents<MonoBehaviour>().First(c => Field(c, "BuyImage") != null);
-            Field(script, "image").SetValue(script, images);
-            Field(script, "BuyImage").SetValue(script, sold);
+            var script = page.GetComponents<MonoBehaviour>().First(c => FieldOf(c.GetType(), "BuyImage") != null);
+            Set(script, "image", images);
+            Set(script, "BuyImage", sold);
         }
         return new Obj[]
         {
@@ -36,7 +34,7 @@ public partial class GameHost
             {
                 var town = g.GetComponent<TownSystemManager>();
                 var sortie = GameObject.Find("Sortie").GetComponent<BaseButton>();
-                Field(town, "SortieImage").SetValue(town, Field(sortie, "tex").GetValue(sortie));
+                Set(town, "SortieImage", Get(sortie, "tex"));
             }, typeof(TownSystemManager)),
             // A town button (open, confirm, cancel, close, start, shop, buy, return): ButtonDown, then its event.
             O("Button", null, typeof(BaseButton)),
@@ -48,9 +46,9 @@ public partial class GameHost
                 GameObject.Find("ShopSelectEquip").transform.SetParent(g.transform, false);
                 foreach (string page in new[] { "shopWepon", "shopArmor", "shopAccess" }) Slots(g.transform.Find(page).gameObject);
                 var item = g.GetComponentInChildren<ShopItem>();
-                Field(item, "shopInfo").SetValue(item, Prices("0", "3", "30", "1", "3", "5", "9", "5", "30", "100"));
+                Set(item, "shopInfo", Prices("0", "3", "30", "1", "3", "5", "9", "5", "30", "100"));
                 var ruby = g.GetComponentInChildren<ShopRuby>();
-                Field(ruby, "rubyInfo").SetValue(ruby, Prices("120", "240", "600", "960", "1400", "0"));
+                Set(ruby, "rubyInfo", Prices("120", "240", "600", "960", "1400", "0"));
             }, typeof(TownShop)),
             O("ShopSelectEquip", null, typeof(ShopSelectEquip)),
             O("PlayButton", null, typeof(PlayButton)),
@@ -59,7 +57,7 @@ public partial class GameHost
             O("AdvManager", null, g =>
             {
                 var chest = g.GetComponentInChildren<AdvReward>();
-                Field(chest, "sprite").SetValue(chest, Blank<Sprite>(4));
+                Set(chest, "sprite", Blank<Sprite>(4));
                 chest.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
             }, typeof(AdvManager)),
         }.Concat(TownPartyScene()).ToArray();

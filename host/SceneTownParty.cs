@@ -1,7 +1,6 @@
 // The Town scene's table, second part: the party, profile, settings, help, mail, share, tutorials and debug panel.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,20 +9,11 @@ public partial class GameHost
     static Obj[] TownPartyScene()
     {
         string[] chars = { "hero", "sword", "spear", "witch" };
-        // A serialized field the scene sets (private ones too); an enum takes its number.
-        void Set(GameObject g, string field, object v)
-        {
-            foreach (var c in g.GetComponents<MonoBehaviour>())
-            {
-                FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                f?.SetValue(c, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, v) : v);
-            }
-        }
         // The four status panels of a window, each showing its own character.
         void Panels(GameObject g)
         {
             foreach (var s in g.GetComponentsInChildren<ShowStatus>(true))
-                Set(s.gameObject, "select", Array.IndexOf(new[] { "h_s_status", "sw_s_status", "sp_s_status", "w_s_status" }, s.name));
+                Set(s, "select", Array.IndexOf(new[] { "h_s_status", "sw_s_status", "sp_s_status", "w_s_status" }, s.name));
         }
         // Character icons tagged hero/sword/spear/witch.
         void Tags(GameObject g)
@@ -31,11 +21,11 @@ public partial class GameHost
             foreach (string c in chars) g.transform.Find(char.ToUpper(c[0]) + c.Substring(1) + "Icon").gameObject.tag = c;
             Panels(g);
         }
-        void Under(GameObject g, string parent) { g.transform.SetParent(GameObject.Find(parent).transform, false); }
         // n children named field0.. with a T each, set as the array field.
-        void Kids<T>(GameObject g, string field, int n) where T : Component
+        void Kids<T>(MonoBehaviour script, string field, int n) where T : Component
         {
-            Set(g, field, Enumerable.Range(0, n).Select(i =>
+            GameObject g = script.gameObject;
+            Set(script, field, Enumerable.Range(0, n).Select(i =>
             {
                 var kid = new GameObject(field + i, typeof(T));
                 kid.transform.SetParent(g.transform, false);
@@ -51,9 +41,9 @@ public partial class GameHost
                 string[] names = { "heroIcon", "Hero", "swordIcon", "Sword", "spearIcon", "Spear", "witchIcon", "Witch", "weponIcon", "Wepon", "armorIcon", "Armor", "accessoriesIcon", "Access" };
                 for (int i = 0; i < names.Length; i += 2) g.transform.Find(names[i]).name = names[i + 1];
             }, typeof(EquipLevelUp)),
-            O("SelectEquip", null, g => { Under(g, "EquipLevelUp"); Kids<Image>(g, "image", 10); Kids<Text>(g, "numLevel", 10); }, typeof(SelectEquip)),
+            O("SelectEquip", null, g => { Under(g, "EquipLevelUp"); Kids<Image>(g.GetComponent<SelectEquip>(), "image", 10); Kids<Text>(g.GetComponent<SelectEquip>(), "numLevel", 10); }, typeof(SelectEquip)),
             O("EquipChange", null, Tags, typeof(EquipChange)),
-            O("TownSelectEquip", null, g => { Under(g, "EquipChange"); Kids<Image>(g, "image", 10); }, typeof(TownSelectEquip)),
+            O("TownSelectEquip", null, g => { Under(g, "EquipChange"); Kids<Image>(g.GetComponent<TownSelectEquip>(), "image", 10); }, typeof(TownSelectEquip)),
             O("ShowMyData", null, typeof(ShowMyData)),
             O("HelpMenu", null, typeof(HelpMenu)),
             O("SuportMail", null, typeof(SuportMail)),
@@ -66,10 +56,10 @@ public partial class GameHost
             O("TownTutorial", null, g =>
             {
                 Under(g, "TutorialCanvas");
-                Kids<CanvasGroup>(g, "TapCollide", 3);
-                Set(g, "TownSortieButton", GameObject.Find("Sortie").GetComponent<BaseButton>());
+                Kids<CanvasGroup>(g.GetComponent<TownTutorial>(), "TapCollide", 3);
+                Set(g.GetComponent<TownTutorial>(), "TownSortieButton", GameObject.Find("Sortie").GetComponent<BaseButton>());
             }, typeof(TownTutorial)),
-            O("PartyTutorial", null, g => { Under(g, "TutorialCanvas"); Set(g, "tIcons", Enumerable.Repeat(GameObject.Find("Button").GetComponent<BaseButton>(), 13).ToArray()); }, typeof(PartyTutorial)),
+            O("PartyTutorial", null, g => { Under(g, "TutorialCanvas"); Set(g.GetComponent<PartyTutorial>(), "tIcons", Enumerable.Repeat(GameObject.Find("Button").GetComponent<BaseButton>(), 13).ToArray()); }, typeof(PartyTutorial)),
             O("DungeonDebug", null, typeof(DungeonDebug)),
         };
     }
