@@ -412,7 +412,8 @@ namespace UnityEngine
         public static float deltaTime { get { return step * timeScale; } }
         internal static float step { get { return 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 40); } }
         internal static void Advance() { time += deltaTime; unscaledTime += step; frameCount++; }
-        internal static void Reset() { time = unscaledTime = 0f; frameCount = 0; timeScale = 1f; }
+        /// <summary>A fresh start; frameCount keeps counting, so no frame-stamped state of the last run matches.</summary>
+        internal static void Reset() { time = unscaledTime = 0f; timeScale = 1f; }
     }
 
     public class YieldInstruction { }

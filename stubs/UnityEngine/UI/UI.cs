@@ -1,7 +1,5 @@
-// Stand-in for Unity's UI (UnityEngine.UI: Image, Text, RawImage, Button, Slider, InputField) and UnityEngine.Events: plain state holders.
+// Stand-in for Unity's UI (UnityEngine.UI: Image, Text, RawImage, Button, Slider, InputField): plain state holders.
 using System;
-using System.Collections.Generic;
-using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
@@ -22,11 +20,7 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour { public bool interactable = true; }
 
-    public class Button : Selectable
-    {
-        [Serializable] public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
-    }
+    public class Button : Selectable { }
 
     public class Slider : Selectable
     {
@@ -38,17 +32,5 @@ namespace UnityEngine.UI
     public class InputField : Selectable { public string text = ""; }
 }
 
-namespace UnityEngine.Events
-{
-    public delegate void UnityAction();
-
-    [Serializable]
-    public class UnityEvent
-    {
-        List<UnityAction> calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
-        public void Invoke() { foreach (var call in calls.ToArray()) call(); }
-    }
-}
+// UnityEngine.Events: imported by a script, nothing of it used; a type makes the namespace exist.
+namespace UnityEngine.Events { public delegate void UnityAction(); }
