@@ -21,27 +21,21 @@ namespace GameServerStandIn
     public class GameServer
     {
         readonly string folder;
-        readonly int port;
         HttpListener listener;
 
-        public GameServer(string dataFolder, int port = 0)
+        public GameServer(string dataFolder)
         {
             folder = dataFolder;
-            this.port = port;
         }
 
         public string Url { get; private set; }
 
         public void Start()
         {
-            int p = port;
-            if (p == 0)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                p = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-            }
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int p = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
             Url = "http://127.0.0.1:" + p;
             Directory.CreateDirectory(Path.Combine(folder, "presents"));
             listener = new HttpListener();

@@ -3,11 +3,11 @@ using System;
 
 public static class SocialConnector
 {
-    public static string LastText, LastUrl, LastImagePath;
+    public static string LastText, LastImagePath;
 
     public static void Share(string text, string url, string textureUrl)
     {
-        LastText = text; LastUrl = url; LastImagePath = textureUrl;
+        LastText = text; LastImagePath = textureUrl;
         Console.WriteLine("[Share] " + text + "\n[Share] url " + url + " image " + textureUrl);
     }
 }

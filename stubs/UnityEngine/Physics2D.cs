@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics (UnityEngine.Rigidbody2D, Collider2D, BoxCollider2D, CircleCollider2D, Physics2D): trigger messages from box/circle overlaps, no forces.
+// Stand-in for Unity's 2D physics (UnityEngine.Rigidbody2D, Collider2D, BoxCollider2D, Physics2D): trigger messages from box overlaps, no forces.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,13 +14,8 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
         internal Vector2 Scale { get { Vector3 s = transform.lossyScale; return new Vector2(Math.Abs(s.x), Math.Abs(s.y)); } }
-        internal Vector2 Center
-        {
-            get { Vector3 p = transform.position, s = transform.lossyScale; return new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y); }
-        }
+        internal Vector2 Center { get { return transform.position; } }
         /// <summary>Distance from the shape's edge to a point; 0 or less inside.</summary>
         internal abstract float Distance(Vector2 point);
     }
@@ -38,19 +33,6 @@ namespace UnityEngine
         }
     }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-
-        internal float WorldRadius { get { Vector2 s = Scale; return radius * Math.Max(s.x, s.y); } }
-        internal override float Distance(Vector2 point)
-        {
-            Vector2 c = Center;
-            float dx = point.x - c.x, dy = point.y - c.y;
-            return (float)Math.Sqrt(dx * dx + dy * dy) - WorldRadius;
-        }
-    }
-
     public static class Physics2D
     {
         static Dictionary<(int, int), (Collider2D, Collider2D)> touching = new Dictionary<(int, int), (Collider2D, Collider2D)>();
@@ -59,8 +41,6 @@ namespace UnityEngine
 
         static bool Overlap(Collider2D a, Collider2D b)
         {
-            if (b is CircleCollider2D cb) return a.Distance(cb.Center) <= cb.WorldRadius;
-            if (a is CircleCollider2D ca) return b.Distance(ca.Center) <= ca.WorldRadius;
             BoxCollider2D ba = (BoxCollider2D)a, bb = (BoxCollider2D)b;
             Vector2 c1 = ba.Center, c2 = bb.Center, h1 = ba.Half, h2 = bb.Half;
             return Math.Abs(c1.x - c2.x) <= h1.x + h2.x && Math.Abs(c1.y - c2.y) <= h1.y + h2.y;

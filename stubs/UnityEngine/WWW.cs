@@ -39,7 +39,6 @@ namespace UnityEngine
             catch (System.Exception e) { error = e.Message; }
         }
 
-        public bool isDone { get { return task.IsCompleted; } }
         /// <summary>Frames run at a fixed step, not in real time: `yield return www` takes one frame, then waits for the answer.</summary>
         public override bool keepWaiting { get { if (!polled) return polled = true; task.Wait(); return false; } }
         public byte[] bytes { get; private set; } = new byte[0];

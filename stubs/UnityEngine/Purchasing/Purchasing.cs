@@ -8,7 +8,7 @@ using System.Text.Json;
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Pending }
     public enum PurchaseFailureReason { UserCancelled }
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
     public enum FakeStoreUIMode { StandardUser }
@@ -37,7 +37,7 @@ namespace UnityEngine.Purchasing
     public class IDs : IEnumerable
     {
         internal readonly Dictionary<string, string> byStore = new Dictionary<string, string>();
-        public void Add(string id, params string[] stores) { foreach (var s in stores) byStore[s] = id; }
+        public void Add(string id, string store) { byStore[store] = id; }
         IEnumerator IEnumerable.GetEnumerator() { return byStore.GetEnumerator(); }
     }
 

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UI (UnityEngine.UI: Image, Text, RawImage, Button, Slider, InputField): plain state holders.
-using System;
 
 namespace UnityEngine.UI
 {
@@ -22,12 +21,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable { }
 
-    public class Slider : Selectable
-    {
-        float val, max = 1f;
-        public float maxValue { get { return max; } set { max = value; this.value = val; } }
-        public float value { get { return val; } set { val = Math.Max(0f, Math.Min(value, max)); } }
-    }
+    public class Slider : Selectable { public float maxValue, value; }
 
     public class InputField : Selectable { public string text = ""; }
 }
