@@ -13,15 +13,13 @@ namespace UnityEngine
     {
         internal class Routine
         {
-            public MonoBehaviour owner;
-            public string method;
             public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             public object waitFor;
             public float resumeAt;
-            public bool realtime, stopped, done;
+            public bool stopped, done;
         }
 
-        class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+        class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Invocation> invokes = new List<Invocation>();
@@ -162,7 +160,7 @@ namespace UnityEngine
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e)
         {
             if (e == null) return null;
-            var r = new Routine { owner = owner, method = e.GetType().Name.Split('>')[0].TrimStart('<') };
+            var r = new Routine();
             r.stack.Push(e);
             owner.routines.Add(r);
             Step(r);
@@ -175,8 +173,7 @@ namespace UnityEngine
             {
                 case null: return false;
                 case WaitForEndOfFrame _: return !endOfFrame;
-                case WaitForSeconds _: return (r.realtime ? Time.unscaledTime : Time.time) < r.resumeAt;
-                case WaitForSecondsRealtime _: return Time.unscaledTime < r.resumeAt;
+                case WaitForSeconds _: return Time.time < r.resumeAt;
                 case AsyncOperation op: return !op.isDone;
                 case Coroutine co: return !co.routine.done;
                 default: return false;
@@ -196,7 +193,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { r.stack.Push(nested); continue; }
                 r.waitFor = y;
                 if (y is WaitForSeconds ws) r.resumeAt = Time.time + ws.seconds;
-                if (y is WaitForSecondsRealtime wr) r.resumeAt = Time.unscaledTime + wr.seconds;
                 return;
             }
             r.done = true;
@@ -215,19 +211,18 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
+            invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time });
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method) { invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.owner == owner && i.method == method); }
 
         static void RunInvokes()
         {
             foreach (var i in invokes.ToArray())
             {
                 if (!invokes.Contains(i) || i.at > Time.time) continue;
-                if (i.repeat >= 0 && !i.owner.destroyed) i.at += Math.Max(i.repeat, 0.0001f); else invokes.Remove(i);
+                invokes.Remove(i);
                 if (!i.owner.destroyed && i.owner.gameObject.activeInHierarchy) Message(i.owner, i.method);
             }
         }
@@ -259,7 +254,7 @@ namespace UnityEngine
             if (!(c is Transform)) c.go.components.Remove(c);
         }
 
-        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             if (!(original is GameObject) && !(original is Component)) return original;
@@ -278,7 +273,6 @@ namespace UnityEngine
                     }
                     else if (pair.Key is Component oc) CopyFields(oc, (Component)pair.Value, map);
                 }
-                if (parent != null) root.transform.SetParent(parent, false);
                 if (position.HasValue) root.transform.position = position.Value;
                 if (rotation.HasValue) root.transform.rotation = rotation.Value;
                 return root;
@@ -288,7 +282,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeSelfFlag = src.activeSelfFlag };
+            var go = new GameObject(src.name) { tag = src.tag, activeSelfFlag = src.activeSelfFlag };
             map[src] = go;
             map[src.transform] = go.transform;
             foreach (var c in src.components.Where(c => !(c is Transform)))
@@ -420,7 +414,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction { internal readonly Engine.Routine routine; internal Coroutine(Engine.Routine r) { routine = r; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal readonly float seconds; public WaitForSecondsRealtime(float time) { seconds = time; } }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -440,19 +433,15 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool IsValid() { return name != null; }
     }
 
     public static class SceneManager
     {
         public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
         public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.LoadScene(sceneName); }
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             Engine.asyncLoad = new AsyncOperation { scene = sceneName };
