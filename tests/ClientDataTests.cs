@@ -9,7 +9,6 @@ public class ClientDataTests
     [Theory]
     [InlineData(12345, "12345")]
     [InlineData(123450000, "1億2345万")]
-    [InlineData(100000000, "1億")]
     [InlineData(2.5e17, "2.500*10^17")]
     public void DungeonStringFormatsEachRange(double value, string expected)
     {

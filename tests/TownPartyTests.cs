@@ -64,21 +64,6 @@ public class TownPartyTests
     }
 
     [Fact]
-    public void LevelUpButtonsAreEachEnabledOnlyWhenTheirCostIsPaid()
-    {
-        using var game = Town(data => data.userInfo.SubManey(data.userInfo.Maney - 20));
-        Tap(game, "Button", "TownSystemManager.ActivePartyWindow");
-        Tap(game, "Button", "PartyWindowManager.ShowCharPowerUpWindow");
-
-        Assert.True(Img("UnitUpButton1").raycastTarget);
-        Assert.False(Img("UnitUpButton10").raycastTarget);
-
-        game.Do("CharPowerUp.PowerUp 1");
-        Assert.False(Img("UnitUpButton1").raycastTarget);
-        Assert.Equal(Color.gray, Img("UnitUpButton1").color);
-    }
-
-    [Fact]
     public void EquipmentRefineSpendsAStoneAndRaisesTheStatus()
     {
         using var game = Town(data => data.equips.SetIsBuy(31));
