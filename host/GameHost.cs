@@ -298,7 +298,7 @@ public partial class GameHost
 
     static GameObject Find(string name)
     {
-        return GameObject.Find(name) ?? Engine.AllObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy)
+        return GameObject.Find(name)
             ?? Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == name)?.gameObject
             ?? Engine.AllObjects.FirstOrDefault(g => g.name == name); // a UI event also reaches a closed window
     }
