@@ -303,21 +303,66 @@ public partial class GameHost
             ?? Engine.AllObjects.FirstOrDefault(g => g.name == name); // a UI event also reaches a closed window
     }
 
+    /// <summary>The button a UI event comes through where the code greys, hides or blocks it ("Script.field", alternatives
+    /// split by '|'), as a scene wires its buttons; a script whose own object is a Button is its own button.</summary>
+    static readonly Dictionary<string, string> Buttons = new Dictionary<string, string>
+    {
+        ["CharPowerUp.PowerUp 1"] = "CharPowerUp.UnitUpButton1", ["CharPowerUp.PowerUp 10"] = "CharPowerUp.UnitUpButton10",
+        ["CharPowerUp.PowerUp 100"] = "CharPowerUp.UnitUpButton100", ["EquipLevelUp.LevelUp"] = "EquipLevelUp.pushButton",
+        ["TownShop.ItemsBuy"] = "ShopSelectEquip.button", ["TownShop.CheckReturn"] = "TownShop.returnTex", ["MovieAdv.Push"] = "PlayButton.tex",
+        ["BattleMenuButton.ButtonDown"] = "BattleManager.MenuButton", ["BattleMenuButton.ButtonUp"] = "BattleManager.MenuButton",
+        ["BattleMenuButton.PanelDown"] = "BattleMenuButton.menuPanel", ["SpeedUp.Push"] = "SpeedUp.tex",
+        ["BattleManager.ChangeScene"] = "BattleManager.Exit|BattleManager.GiveExit", ["BattleManager.SetClearSelect"] = "BattleManager.NoExit",
+    };
+
+    /// <summary>What the code runs only when the store answers paid: never a UI event.</summary>
+    static readonly string[] StoreAnswers = { "IAPManager.ProcessPurchase", "TownShop.RubyBuyFinish", "Continue.RubyBuyFinished" };
+
+    static GameObject ButtonOf(string path)
+    {
+        string[] p = path.Split('.');
+        var script = Engine.AllObjects.SelectMany(g => g.GetComponents<MonoBehaviour>()).FirstOrDefault(c => c.GetType().Name == p[0]);
+        object b = script == null ? null : Get(script, p[1]);
+        return b as GameObject ?? (b as Component)?.gameObject;
+    }
+
+    /// <summary>What Unity's event system asks of a button before a tap reaches it.</summary>
+    static bool Tappable(GameObject b)
+    {
+        if (b == null || !b.activeInHierarchy || b.GetComponents<Graphic>().Any(g => !g.raycastTarget) || b.GetComponent<Selectable>()?.interactable == false) return false;
+        for (Transform t = b.transform; t != null; t = t.parent)
+            if (t.GetComponent<CanvasGroup>()?.blocksRaycasts == false) return false;
+        return true;
+    }
+
     /// <summary>A UI or animation event: calls Method on the first script of the named object (or script) that has it.</summary>
     static string Send(string target, string method, string[] args)
     {
+        string name = target + "." + method;
+        if (StoreAnswers.Contains(name)) return name + " is the store's answer, not a UI event";
         GameObject go = Find(target);
         if (go == null) return "no object " + target;
+        string wired = Buttons.GetValueOrDefault(string.Join(" ", args.Prepend(name)), Buttons.GetValueOrDefault(name));
+        if (wired != null ? !wired.Split('|').Any(b => Tappable(ButtonOf(b))) : go.GetComponent<Button>() != null && !Tappable(go))
+            return "the button of " + name + " cannot be tapped now";
         foreach (var c in go.GetComponents<MonoBehaviour>())
         {
             var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null) continue;
-            // An object argument (a button the event passes) is named: the object, or its component of that type.
-            var values = m.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
-                : p.ParameterType == typeof(GameObject) ? Find(args[i])
-                : typeof(Component).IsAssignableFrom(p.ParameterType) ? Find(args[i])?.GetComponent(p.ParameterType)
-                : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+            object[] values;
+            try
+            {
+                // An object argument (a button the event passes) is named: the object, or its component of that type.
+                values = m.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
+                    : p.ParameterType == typeof(GameObject) ? Find(args[i])
+                    : typeof(Component).IsAssignableFrom(p.ParameterType) ? Find(args[i])?.GetComponent(p.ParameterType)
+                    : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+            }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException || ex is ArgumentException)
+            {
+                return "bad argument for " + name + ": " + ex.Message;
+            }
             try
             {
                 object r = m.Invoke(c, values);
@@ -326,7 +371,7 @@ public partial class GameHost
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
             return "";
         }
-        return "no method " + target + "." + method;
+        return "no method " + name;
     }
 
     /// <summary>The scene name and every active Text.</summary>

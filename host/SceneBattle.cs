@@ -132,6 +132,8 @@ public partial class GameHost
             O("Continue", null, g =>
             {
                 Set(g.GetComponent<Continue>(), "player", chars.Select(c => Named("Char_" + c).GetComponent<BaseCharactor>()).ToArray());
+                // The pause button it greys is the one BattleManager greys.
+                Replace(g.GetComponent<Continue>(), "menuButton", Get(Named("BattleManager").GetComponent<BattleManager>(), "MenuButton"));
                 g.SetActive(false);
             }, typeof(Continue)),
             O("ContinueRubyInfo", null, g =>

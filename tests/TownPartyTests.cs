@@ -61,6 +61,8 @@ public class TownPartyTests
         Assert.True(Img("UnitUpButton10").raycastTarget);
         Assert.False(Img("UnitUpButton100").raycastTarget);
         Assert.Equal(Color.gray, Img("UnitUpButton100").color);
+        game.Do("CharPowerUp.PowerUp 100");
+        Assert.Equal(11, sword.leval);
     }
 
     [Fact]

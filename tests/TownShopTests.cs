@@ -166,6 +166,7 @@ public class TownShopTests
         string printed = Printed(() => game.Do("TownShop.ItemsBuy Button"));
         Assert.Contains("[IAP] purchase", printed);
         Assert.True(game.RunUntil(() => Object.FindObjectOfType<ShortLoad>() == null));
+        game.Do("TownShop.RubyBuyFinish");
         game.Do("wait 1");
         Assert.Equal(10, User.Ruby);
         Assert.Equal(10, Saved<UserInfo>("UserInfo").Ruby);
