@@ -33,10 +33,12 @@ public partial class GameHost
         }
         // Prefabs are assets, not children: the code counts and toggles these objects' children.
         void Unchild(GameObject g) { g.transform.Find("prefabs")?.SetParent(null, false); }
-        void Box(GameObject g, float w, float h) { g.AddComponent<BoxCollider2D>().size = new Vector2(w, h); }
+        void Box(GameObject g, float w, float h) { var box = g.AddComponent<BoxCollider2D>(); box.size = new Vector2(w, h); box.isTrigger = true; }
 
         var table = new[]
         {
+            // The field's ground, where dropped coins and the chest land: a box below the party whose top is at y = -1.
+            O("Ground", null, g => { g.transform.position = new Vector3(0f, -1.5f, 0f); g.AddComponent<BoxCollider2D>().size = new Vector2(40f, 1f); }),
             O("BackGroundFront", null, typeof(BackGround)),
             O("BackGroundBack", null, g => { var b = g.GetComponent<BackGround>(); Set(b, "type", 1); }, typeof(BackGround)),
             O("BattleManager", null, g =>
@@ -64,6 +66,7 @@ public partial class GameHost
                     var t = (TempMonster)Get(g.GetComponent<WaveManager>(), f);
                     t.tag = "enemy";
                     Set(t, "movespeed", 1f);
+                    t.GetComponent<Rigidbody2D>().isKinematic = true; // the code moves monsters itself
                     if (f == "tempBoss") Box(t.gameObject, 2f, 3f); else Box(t.gameObject, 1f, 1f);
                 }
             }, typeof(WaveManager)),

@@ -52,14 +52,22 @@ public class BattleTests
     }
 
     [Fact]
-    public void DefeatedMonstersGoldIsAddedAndReturnHandsTheRunToResult()
+    public void DroppedCoinsLandAndArePickedUpMidStageAndReturnHandsTheRunToResult()
     {
         using var game = ToBattle(2);
+        // A coin lands on the ground and flies to the gold icon before the boss wave; the wave-end save holds it.
+        Assert.True(game.RunUntil(() => Manager.maney > 0, 30f));
+        Assert.True(Manager.wavecount < 5);
+        Assert.NotEqual("0", Manager.ManeyText.text);
+        Assert.True(game.RunUntil(() => DataManager.Instance.TemporaryInfo.getItemsData.Maney > 0, 30f));
         Assert.True(Cleared(game));
+        Assert.True(game.RunUntil(() => Object.FindObjectsOfType<dropManey>().Length == 0, 10f));
+        double picked = Manager.maney;
         game.Do("BattleManager.ChangeScene");
         Assert.True(game.RunUntil(() => Engine.ActiveScene == "Result", 20f));
         var info = DataManager.Instance.clientData.battleInfo;
-        // 12 monsters worth at least 11 gold each and the boss worth 110 at stage 2, dropped as coins.
+        // 12 monsters worth at least 11 gold each and the boss worth 110 at stage 2, all picked up as coins.
+        Assert.Equal(System.Math.Ceiling(picked), info.BattleManey);
         Assert.True(info.BattleManey >= 12 * 11 + 110, info.BattleManey.ToString());
         Assert.Equal(13, info.EnemyKill);
         Assert.Equal(2, info.NumStage);

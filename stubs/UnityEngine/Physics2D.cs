@@ -1,4 +1,5 @@
-// Stand-in for Unity's 2D physics (UnityEngine.Rigidbody2D, Collider2D, BoxCollider2D, Physics2D): trigger messages from box overlaps, no forces.
+// Stand-in for Unity's 2D physics (UnityEngine.Rigidbody2D, Collider2D, BoxCollider2D, Physics2D): trigger messages from box
+// overlaps; a non-kinematic body falls under gravity and comes to rest on the top of a non-trigger box below it; no other forces.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,7 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
+        public bool isTrigger;
         internal Vector2 Scale { get { Vector3 s = transform.lossyScale; return new Vector2(Math.Abs(s.x), Math.Abs(s.y)); } }
         internal Vector2 Center { get { return transform.position; } }
         /// <summary>Distance from the shape's edge to a point; 0 or less inside.</summary>
@@ -35,6 +37,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        public static Vector2 gravity = new Vector2(0f, -9.81f);
         static Dictionary<(int, int), (Collider2D, Collider2D)> touching = new Dictionary<(int, int), (Collider2D, Collider2D)>();
 
         static Collider2D[] Active() { return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToArray(); }
@@ -46,15 +49,27 @@ namespace UnityEngine
             return Math.Abs(c1.x - c2.x) <= h1.x + h2.x && Math.Abs(c1.y - c2.y) <= h1.y + h2.y;
         }
 
-        /// <summary>Once per frame (the engine calls it): OnTriggerEnter2D/Stay2D/Exit2D to both objects of each pair.</summary>
+        /// <summary>Once per frame (the engine calls it): bodies fall and land, then OnTriggerEnter2D/Stay2D/Exit2D to both
+        /// objects of each pair of which one is a trigger.</summary>
         internal static void Step()
         {
             Collider2D[] cols = Active().OrderBy(c => c.GetInstanceID()).ToArray();
+            foreach (var body in Object.FindObjectsOfType<Rigidbody2D>().Where(b => !b.isKinematic))
+            {
+                body.velocity += gravity * Time.deltaTime;
+                Vector3 from = body.transform.position, to = from + (Vector3)(body.velocity * Time.deltaTime);
+                foreach (var ground in cols.OfType<BoxCollider2D>().Where(g => !g.isTrigger && g.gameObject != body.gameObject && Math.Abs(to.x - g.Center.x) <= g.Half.x))
+                {
+                    float top = ground.Center.y + ground.Half.y;
+                    if (from.y >= top && to.y < top) { to.y = top; body.velocity = Vector2.zero; }
+                }
+                body.transform.position = to;
+            }
             var before = touching;
             touching = new Dictionary<(int, int), (Collider2D, Collider2D)>();
             for (int i = 0; i < cols.Length; i++)
                 for (int j = i + 1; j < cols.Length; j++)
-                    if (cols[i].gameObject != cols[j].gameObject && Overlap(cols[i], cols[j]))
+                    if (cols[i].gameObject != cols[j].gameObject && (cols[i].isTrigger || cols[j].isTrigger) && Overlap(cols[i], cols[j]))
                         touching[(cols[i].GetInstanceID(), cols[j].GetInstanceID())] = (cols[i], cols[j]);
             foreach (var pair in touching) Send(pair.Value, before.ContainsKey(pair.Key) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
             foreach (var pair in before) if (!touching.ContainsKey(pair.Key)) Send(pair.Value, "OnTriggerExit2D");
