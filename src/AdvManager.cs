@@ -53,13 +53,13 @@ public class AdvManager : MonoBehaviour
             // shown.
             Singleton<DataManager>.Instance.isShowInterstisal = false;
         }
+        counter = PlayerPrefs.GetInt ("InterAdv",0);
         if(Singleton<SceneLoader>.Instance.isTitleToTown){
             AddCount();
         }
         Singleton<SceneLoader>.Instance.isTitleToTown = false;
         Singleton<SceneLoader>.Instance.isResultToTown = false;
-        counter = PlayerPrefs.GetInt ("InterAdv",0);
-        time = (float)(System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("AdvTime"))).TotalSeconds;
+        time = PlayerPrefs.GetFloat("MovieAdvTime",0);
     }
     // Update is called once per frame
     void Update ()
@@ -78,13 +78,13 @@ public class AdvManager : MonoBehaviour
     {
         counter++;
         // Example: with AppearCount 3, every third call schedules an ad. The counter then restarts
-        // at 0 and is stored under InterAdv.
+        // at 0; every call stores it under InterAdv.
         if (counter >= Singleton<DataManager>.Instance.masterData.initAdvData.AppearCount)
         {
             Invoke("ShowInterstitial",0.25f);//表示処理にラグをつけて若干余裕を作る
             counter = 0;
-            PlayerPrefs.SetInt("InterAdv",counter);
         }
+        PlayerPrefs.SetInt("InterAdv",counter);
     }
     //表示処理
     void ShowInterstitial()

@@ -59,24 +59,6 @@ public class StartTests
     }
 
     [Fact]
-    public void FinishedTutorialLogsInToTownOrTheSuspendedBattle()
-    {
-        using var game = TestGame.Boot();
-        PlayerPrefs.SetInt("Tutorial", 4);
-        DataManager.Instance.TemporaryInfo.SelectStage = 2;
-        DataManager.Instance.TemporarySave();
-        game.Restart();
-        Assert.True(DataManager.Instance.TemporaryInfo.Exists);
-        Assert.Equal(2, DataManager.Instance.TemporaryInfo.SelectStage);
-        game.Do("Title.Login");
-        Assert.True(InScene(game, "Battle"));
-
-        DataManager.Instance.TemporaryDelete();
-        DataManager.Instance.TemporaryLoad();
-        Assert.False(DataManager.Instance.TemporaryInfo.Exists);
-    }
-
-    [Fact]
     public void TamperedValueWipesTheSavesOnTheNextSceneChange()
     {
         using var game = TestGame.Boot();

@@ -35,6 +35,17 @@ public sealed class TestGame : IDisposable
 
     public string Do(string command) { return Host.Command(command); }
 
+    /// <summary>What the game and the stand-ins print while act runs.</summary>
+    public static string Printed(Action act)
+    {
+        var was = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { act(); }
+        finally { Console.SetOut(was); }
+        return output.ToString();
+    }
+
     /// <summary>Runs frames until the condition holds (at most the given seconds).</summary>
     public bool RunUntil(Func<bool> condition, float seconds = 10f)
     {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -167,8 +168,7 @@ public class TownPartyTests
         Tap(game, "Button", "TownMenu.PushSe");
         Assert.Equal((3, 0), (PlayerPrefs.GetInt("VolumeBGM"), PlayerPrefs.GetInt("VolumeSE")));
 
-        Tap(game, "Button", "TownSystemManager.GoStore");
-        Assert.Equal(GameSettings.GooglePlayStoreUrl, Application.LastURL);
+        Assert.Contains("OpenURL: " + GameSettings.GooglePlayStoreUrl + "\n", TestGame.Printed(() => Tap(game, "Button", "TownSystemManager.GoStore")));
 
         game.Do("TownSystemManager.SceneTitleChange");
         Assert.True(game.RunUntil(() => Engine.ActiveScene == "Title"));
@@ -197,15 +197,13 @@ public class TownPartyTests
     public void SupportMailCarriesTheMemberIdAndShareGetsTextAndScreenshot()
     {
         using var game = Town();
-        Tap(game, "Button", "SuportMail.SendMail");
-        Assert.StartsWith("mailto:", Application.LastURL);
-        Assert.Contains(Uri.EscapeDataString("ID        : " + PlayerPrefs.GetString("TMemberId")), Application.LastURL);
+        string mail = TestGame.Printed(() => Tap(game, "Button", "SuportMail.SendMail"));
+        Assert.Contains("OpenURL: mailto:", mail);
+        Assert.Contains(Uri.EscapeDataString("ID        : " + PlayerPrefs.GetString("TMemberId")), mail);
 
-        SocialConnector.LastText = SocialConnector.LastImagePath = null;
-        Tap(game, "Button", "SocialShare.OnShare");
-        Assert.True(game.RunUntil(() => SocialConnector.LastText != null, 1f));
-        Assert.Contains("#どこクエ", SocialConnector.LastText);
-        Assert.True(File.Exists(SocialConnector.LastImagePath));
+        string shared = TestGame.Printed(() => { Tap(game, "Button", "SocialShare.OnShare"); game.Do("wait 1"); });
+        Assert.Contains("#どこクエ", shared);
+        Assert.True(File.Exists(Regex.Match(shared, @"\[Share\] url .* image (.*)").Groups[1].Value.Trim()));
     }
 
     [Fact]
@@ -270,6 +268,6 @@ public class TownPartyTests
 
         game.Do("DungeonDebug.DateDelete");
         Assert.True(Engine.QuitRequested);
-        Assert.False(PlayerPrefs.HasKey("Tutorial") || PlayerPrefs.HasKey("TMemberUuid"));
+        Assert.Equal((-1, ""), (PlayerPrefs.GetInt("Tutorial", -1), PlayerPrefs.GetString("TMemberUuid")));
     }
 }

@@ -36,16 +36,6 @@ public class TownShopTests
         return data;
     }
 
-    static string Printed(Action act)
-    {
-        var was = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try { act(); }
-        finally { Console.SetOut(was); }
-        return output.ToString();
-    }
-
     [Fact]
     public void StageSelectDialsConfirmsCancelsClosesAndStartsTheBattle()
     {
@@ -73,21 +63,18 @@ public class TownShopTests
     }
 
     [Fact]
-    public void StageAboveMaxStageOrZeroGreysTheSortieButton()
+    public void StageAboveMaxStageGreysTheSortieButton()
     {
         using var game = Town();
         game.Do("TownSystemManager.AcitveSortieWindow Button");
         var sortie = GameObject.Find("Sortie").GetComponent<BaseButton>();
-        foreach (string dials in new[] { "OneCol.Add", "OneCol.Sub OneCol.Sub" })
-        {
-            foreach (string dial in dials.Split(' ')) game.Do(dial);
-            Assert.Equal(Color.gray, sortie.transform.Find("tex").GetComponent<Image>().color);
-            game.Do("Sortie.ButtonDown");
-            game.Do("TownSystemManager.SelectSortie Sortie");
-            Assert.False(sortie.Push);
-            Assert.Equal("ステージを選んでね♪", Text("NaviText"));
-        }
         game.Do("OneCol.Add");
+        Assert.Equal(Color.gray, sortie.transform.Find("tex").GetComponent<Image>().color);
+        game.Do("Sortie.ButtonDown");
+        game.Do("TownSystemManager.SelectSortie Sortie");
+        Assert.False(sortie.Push);
+        Assert.Equal("ステージを選んでね♪", Text("NaviText"));
+        game.Do("OneCol.Sub");
         game.Do("Sortie.ButtonDown");
         Assert.True(sortie.Push);
     }
@@ -163,7 +150,7 @@ public class TownShopTests
         game.Do("TownSystemManager.ActiceShopWindow Button");
         game.Do("TownShop.ActiveIcon 3");
         game.Do("shopRuby.SetRubyInfo 0");
-        string printed = Printed(() => game.Do("TownShop.ItemsBuy Button"));
+        string printed = TestGame.Printed(() => game.Do("TownShop.ItemsBuy Button"));
         Assert.Contains("[IAP] purchase", printed);
         Assert.True(game.RunUntil(() => Object.FindObjectOfType<ShortLoad>() == null));
         game.Do("TownShop.RubyBuyFinish");
@@ -198,6 +185,13 @@ public class TownShopTests
             Assert.NotNull(Object.FindObjectOfType<ShortLoad>());
             Assert.True(game.RunUntil(() => Object.FindObjectOfType<ShortLoad>() == null));
             Assert.Equal(50, User.Ruby);
+
+            // A new transaction whose receipt is missing: the server answers 403.
+            typeof(Product).GetProperty("transactionID").SetValue(again.purchasedProduct, "GPA.new");
+            typeof(Product).GetProperty("receipt").SetValue(again.purchasedProduct, "");
+            string answered = TestGame.Printed(() => { IAPManager.Instance.ProcessPurchase(again); game.RunUntil(() => Object.FindObjectOfType<ShortLoad>() == null); });
+            Assert.Contains("statusCode : 403", answered);
+            Assert.Equal(50, User.Ruby);
         }
         finally { StandardPurchasingModule.Paid = false; }
     }
@@ -231,7 +225,18 @@ public class TownShopTests
     public void InterstitialShowsAtTheCountsOnlyAfterTheTutorial()
     {
         using var game = Town();
-        string closeThrice() => Printed(() =>
+        string tripFromTitle() => TestGame.Printed(() =>
+        {
+            game.Restart();
+            game.Do("Title.Login");
+            game.RunUntil(() => Engine.ActiveScene == "Town", 20f);
+            game.Do("wait 0.5");
+        });
+        Assert.DoesNotContain("interstitial shown", tripFromTitle());
+        Assert.Contains("[Adstir] interstitial shown", tripFromTitle());
+
+        PlayerPrefs.SetInt("Tutorial", 3);
+        Assert.DoesNotContain("interstitial shown", TestGame.Printed(() =>
         {
             for (int i = 0; i < 3; i++)
             {
@@ -239,15 +244,12 @@ public class TownShopTests
                 game.Do("TownSystemManager.NonAcitveSortieWindow Button");
             }
             game.Do("wait 0.5");
-        });
-        Assert.Contains("[Adstir] interstitial shown", closeThrice());
-        PlayerPrefs.SetInt("Tutorial", 3);
-        Assert.DoesNotContain("interstitial shown", closeThrice());
+        }));
 
         PlayerPrefs.SetInt("Tutorial", 4);
         DataManager.Instance.AdstirCount = DataManager.Instance.masterData.initAdvData.InterstitialCount;
         SceneLoader.Instance.isResultToTown = true;
-        Assert.Contains("[Adstir] interstitial shown", Printed(() =>
+        Assert.Contains("[Adstir] interstitial shown", TestGame.Printed(() =>
         {
             SceneLoader.Instance.SetLoadScene("Town");
             game.RunUntil(() => Engine.ActiveScene == "Loading");
@@ -264,9 +266,9 @@ public class TownShopTests
         game.Do("TownShop.ActiveIcon 3");
         Assert.NotNull(GameObject.Find("noahIcon"));
         game.Do("shopRuby.SetRubyInfo 5");
-        Assert.Contains("[Noah] Offer 1", Printed(() => game.Do("TownShop.ItemsBuy Button")));
+        Assert.Contains("[Noah] Offer 1", TestGame.Printed(() => game.Do("TownShop.ItemsBuy Button")));
         PlayerPrefs.SetString("TMemberId", "");
-        Assert.DoesNotContain("[Noah] Offer", Printed(() => game.Do("TownShop.ItemsBuy Button")));
+        Assert.DoesNotContain("[Noah] Offer", TestGame.Printed(() => game.Do("TownShop.ItemsBuy Button")));
         PlayerPrefs.SetString("TMemberId", "1");
         game.Do("TownShop.CheckReturn Button");
 

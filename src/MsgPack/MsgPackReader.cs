@@ -59,7 +59,7 @@ namespace MsgPack
 			return v;
 		}
 
-		// str8 and bin8/16/32 are reported as the raw kinds (FixRaw/Raw16/Raw32) BoxingPacker reads.
+		// str8 is reported as Raw16, a raw kind BoxingPacker reads.
 		public bool Read()
 		{
 			int b = this.strm.ReadByte();
@@ -87,14 +87,8 @@ namespace MsgPack
 				case TypePrefixes.True:
 					break;
 				case TypePrefixes.Str8:
-				case TypePrefixes.Bin8:
-				case TypePrefixes.Bin16:
-					this.Length = (uint)this.Take(this.Type == TypePrefixes.Bin16 ? 2 : 1);
+					this.Length = (uint)this.Take(1);
 					this.Type = TypePrefixes.Raw16;
-					break;
-				case TypePrefixes.Bin32:
-					this.Length = (uint)this.Take(4);
-					this.Type = TypePrefixes.Raw32;
 					break;
 				case TypePrefixes.Raw16:
 				case TypePrefixes.Array16:

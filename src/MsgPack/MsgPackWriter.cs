@@ -151,12 +151,6 @@ namespace MsgPack
 			this.strm.Write(bytes, 0, bytes.Length);
 		}
 
-		public void Write(byte[] v)
-		{
-			this.Header(TypePrefixes.Bin8, -1, 0xff, TypePrefixes.Bin16, v.Length);
-			this.strm.Write(v, 0, v.Length);
-		}
-
 		public void WriteArrayHeader(int len)
 		{
 			this.Header(TypePrefixes.FixArray, 15, 15, TypePrefixes.Array16, len);

@@ -27,8 +27,6 @@ namespace UnityEngine
         /// <summary>Builds the prefab (an inactive template) for a path that has no file; the host sets it.</summary>
         public static Func<string, GameObject> PrefabProvider;
 
-        static readonly string[] textTypes = { ".txt", ".json", ".bytes", ".csv", ".xml", ".html", ".htm", ".yaml" };
-        static readonly string[] audioTypes = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
 
         /// <summary>The file whose name without extension is the path's last part.</summary>
         static string FindFile(string path)
@@ -43,11 +41,11 @@ namespace UnityEngine
         static Object Asset(string file, Type type)
         {
             string ext = Path.GetExtension(file).ToLowerInvariant();
-            if (type == typeof(Object)) type = textTypes.Contains(ext) ? typeof(TextAsset) : audioTypes.Contains(ext) ? typeof(AudioClip) : typeof(Texture2D);
+            if (type == typeof(Object)) type = ext == ".json" ? typeof(TextAsset) : typeof(Texture2D);
             if (type == typeof(Texture)) type = typeof(Texture2D);
             Object asset;
-            if (type == typeof(TextAsset)) asset = textTypes.Contains(ext) ? new TextAsset { bytes = File.ReadAllBytes(file) } : null;
-            else if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(AudioClip)) asset = (Object)Activator.CreateInstance(type);
+            if (type == typeof(TextAsset)) asset = ext == ".json" ? new TextAsset { bytes = File.ReadAllBytes(file) } : null;
+            else if (type == typeof(Sprite) || type == typeof(Texture2D)) asset = (Object)Activator.CreateInstance(type);
             else return null;
             if (asset != null) asset.name = Path.GetFileNameWithoutExtension(file);
             return asset;

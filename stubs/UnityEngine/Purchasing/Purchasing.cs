@@ -92,13 +92,12 @@ namespace UnityEngine.Purchasing
         public static ConfigurationBuilder Instance(StandardPurchasingModule module) { return new ConfigurationBuilder(); }
         public T Configure<T>() where T : IStoreConfiguration { return (T)(IStoreConfiguration)this; }
 
-        // Metadata is what Unity's own fake store reports, as the real prices live in the store console.
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             products.Add(new Product
             {
                 definition = new ProductDefinition { id = id, storeSpecificId = storeIDs.byStore.TryGetValue(Store.Name, out var s) ? s : id },
-                metadata = new ProductMetadata { localizedPriceString = "$0.01", localizedTitle = "Fake title for " + id, localizedDescription = "Fake description", isoCurrencyCode = "USD", localizedPrice = 0.01m }
+                metadata = new ProductMetadata { localizedPriceString = "", localizedTitle = id, localizedDescription = "", isoCurrencyCode = "" }
             });
             return this;
         }
