@@ -37,7 +37,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Vector2 gravity = new Vector2(0f, -9.81f);
+        static readonly Vector2 gravity = new Vector2(0f, -9.81f); // Unity's default
         static Dictionary<(int, int), (Collider2D, Collider2D)> touching = new Dictionary<(int, int), (Collider2D, Collider2D)>();
 
         static Collider2D[] Active() { return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToArray(); }
