@@ -35,13 +35,6 @@ public class ResultTests
         Assert.True(game.RunUntil(() => GameObject.Find("TapEnd") != null, 5));
     }
 
-    static UserInfo Saved()
-    {
-        UserInfo saved = null;
-        DataManager.Instance.clientData.Load("UserInfo", ref saved);
-        return saved;
-    }
-
     static int Chests(string kind) { return GameObject.Find("Treasures").transform.Cast<Transform>().Count(t => t.name == kind + "(Clone)"); }
 
     [Fact]
@@ -54,7 +47,7 @@ public class ResultTests
         Assert.Equal(new[] { true, true, false, true, true }, Enumerable.Range(0, 5).Select(i => GameObject.Find("ResultRow" + i) != null));
         int gold = Chests("Maney");
         Assert.Equal(2, gold + Chests("Potion") + Chests("Ruby") + Chests("Stone"));
-        var saved = Saved();
+        var saved = TestGame.Saved<UserInfo>("UserInfo");
         Assert.Equal(before.Maney + 1001 + gold * Math.Ceiling(50 * Math.Pow(1.1, 5)), saved.Maney, 6);
         Assert.Equal(before.Potion + Chests("Potion"), saved.Potion);
         Assert.Equal(before.Ruby + Chests("Ruby"), saved.Ruby);
@@ -78,7 +71,7 @@ public class ResultTests
 
         Assert.NotNull(GameObject.Find("ResultRow2"));
         Assert.DoesNotContain(GameObject.Find("Treasures").transform.Cast<Transform>(), t => t.name.EndsWith("(Clone)"));
-        var saved = Saved();
+        var saved = TestGame.Saved<UserInfo>("UserInfo");
         Assert.Equal(before.Maney + 501, saved.Maney);
         Assert.Equal(before.Potion + before.Ruby + before.Stone, saved.Potion + saved.Ruby + saved.Stone);
         Assert.Equal(5, saved.MaxStage);

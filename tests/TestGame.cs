@@ -35,6 +35,14 @@ public sealed class TestGame : IDisposable
 
     public string Do(string command) { return Host.Command(command); }
 
+    /// <summary>The named save file as the game loads it.</summary>
+    public static T Saved<T>(string file) where T : class
+    {
+        T value = null;
+        DataManager.Instance.clientData.Load(file, ref value);
+        return value;
+    }
+
     /// <summary>What the game and the stand-ins print while act runs.</summary>
     public static string Printed(Action act)
     {

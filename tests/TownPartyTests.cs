@@ -34,13 +34,6 @@ public class TownPartyTests
 
     static Image Img(string name) { return GameObject.Find(name).GetComponent<Image>(); }
 
-    static T Saved<T>(string file) where T : class
-    {
-        T value = null;
-        DataManager.Instance.clientData.Load(file, ref value);
-        return value;
-    }
-
     [Fact]
     public void CharacterLevelUpSpendsGoldSavesAndDisablesWhatTheGoldCannotPay()
     {
@@ -56,8 +49,8 @@ public class TownPartyTests
 
         Assert.Equal(11, sword.leval);
         Assert.Equal(gold - cost, data.userInfo.Maney);
-        Assert.Equal(11, Saved<Status>("Status").getSwordStatus().leval);
-        Assert.Equal(gold - cost, Saved<UserInfo>("UserInfo").Maney);
+        Assert.Equal(11, TestGame.Saved<Status>("Status").getSwordStatus().leval);
+        Assert.Equal(gold - cost, TestGame.Saved<UserInfo>("UserInfo").Maney);
         Assert.Contains("ManeyCount: " + data.userInfo.Maney, GameHost.Show());
         Assert.True(Img("UnitUpButton10").raycastTarget);
         Assert.False(Img("UnitUpButton100").raycastTarget);
@@ -81,7 +74,7 @@ public class TownPartyTests
         game.Do("EquipLevelUp.LevelUp");
 
         Assert.Equal(stones - 1, data.userInfo.Stone);
-        Assert.Equal(2, Saved<EquipsData>("EquipsData").GetLevel(31));
+        Assert.Equal(2, TestGame.Saved<EquipsData>("EquipsData").GetLevel(31));
         Assert.True(data.equips.GetEquipsRise(31) > rise);
         Tap(game, "Button", "PartyWindowManager.HideEquipLevelUpWindow");
         var sword = data.statuses.getSwordStatus();
@@ -123,7 +116,7 @@ public class TownPartyTests
         Assert.Equal((1, 1, 11), (hero.equip.wepon, hero.equip.armor, hero.equip.access));
         Assert.Equal(Math.Floor(hero.originPower * (1 + data.equips.GetEquipsRise(62) / 100)), hero.power);
         Assert.Equal(Math.Floor(hero.originHp * (1 + (data.equips.GetEquipsRise(22) + data.equips.GetEquipsRise(12)) / 100)), hero.MaxHp);
-        var saved = Saved<Status>("Status").getHeroStatus();
+        var saved = TestGame.Saved<Status>("Status").getHeroStatus();
         Assert.Equal((1, 1, 11, hero.power, hero.MaxHp), (saved.equip.wepon, saved.equip.armor, saved.equip.access, saved.power, saved.MaxHp));
     }
 
@@ -155,7 +148,7 @@ public class TownPartyTests
         foreach (string field in new[] { "NameHero", "NameSword", "NameSpear", "NameWitch" }) game.Do("type " + field + " " + field.Substring(4));
         game.Do("NameInputCheck.SceneTownChange");
         Assert.True(game.RunUntil(() => Engine.ActiveScene == "Town"));
-        Assert.Equal("Spear", Saved<Status>("Status").getSpearStatus().CharName);
+        Assert.Equal("Spear", TestGame.Saved<Status>("Status").getSpearStatus().CharName);
     }
 
     [Fact]
@@ -255,7 +248,7 @@ public class TownPartyTests
         using var game = Town();
         var data = DataManager.Instance.clientData;
         game.Do("DungeonDebug.StageMath 5");
-        Assert.Equal(6, Saved<UserInfo>("UserInfo").MaxStage);
+        Assert.Equal(6, TestGame.Saved<UserInfo>("UserInfo").MaxStage);
         game.Do("DungeonDebug.StageMath -10");
         Assert.Equal(1, data.userInfo.MaxStage);
         Assert.Contains("stagetext: 現在の最大到達ステージ / 1", GameHost.Show());
@@ -264,7 +257,7 @@ public class TownPartyTests
         double gold = data.userInfo.Maney - data.statuses.getHeroStatus().LevelUpCost(1);
         game.Do("DungeonDebug.TutorialClear");
         Assert.Equal(4, PlayerPrefs.GetInt("Tutorial"));
-        Assert.Equal((2, gold + 500), (Saved<UserInfo>("UserInfo").MaxStage, Saved<UserInfo>("UserInfo").Maney));
+        Assert.Equal((2, gold + 500), (TestGame.Saved<UserInfo>("UserInfo").MaxStage, TestGame.Saved<UserInfo>("UserInfo").Maney));
 
         game.Do("DungeonDebug.DateDelete");
         Assert.True(Engine.QuitRequested);

@@ -29,13 +29,6 @@ public class TownShopTests
     static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
     static string ShopNavi() { return Object.FindObjectOfType<TownShop>().transform.Find("NaviText").GetComponent<Text>().text; }
 
-    static T Saved<T>(string file) where T : class
-    {
-        T data = null;
-        DataManager.Instance.clientData.Load(file, ref data);
-        return data;
-    }
-
     [Fact]
     public void StageSelectDialsConfirmsCancelsClosesAndStartsTheBattle()
     {
@@ -91,8 +84,8 @@ public class TownShopTests
         game.Do("TownShop.ItemsBuy Button");
 
         Assert.Equal(900, User.Maney);
-        Assert.Equal(900, Saved<UserInfo>("UserInfo").Maney);
-        Assert.True(Saved<EquipsData>("EquipsData").GetIsBuy(31));
+        Assert.Equal(900, TestGame.Saved<UserInfo>("UserInfo").Maney);
+        Assert.True(TestGame.Saved<EquipsData>("EquipsData").GetIsBuy(31));
         Assert.True(GameObject.Find("shopArmor").transform.Find("1").Find("Sold").gameObject.activeSelf);
         game.Do("TownShop.CheckReturn Button");
         game.Do("wait 0.5");
@@ -138,7 +131,7 @@ public class TownShopTests
             game.Do("TownShop.ItemsBuy Button");
         }
         Assert.Equal((4, 4, 1111d, 1), (User.Stone, User.Potion, User.Maney, User.Ruby));
-        var saved = Saved<UserInfo>("UserInfo");
+        var saved = TestGame.Saved<UserInfo>("UserInfo");
         Assert.Equal((4, 4, 1111d, 1), (saved.Stone, saved.Potion, saved.Maney, saved.Ruby));
     }
 
@@ -156,7 +149,7 @@ public class TownShopTests
         game.Do("TownShop.RubyBuyFinish");
         game.Do("wait 1");
         Assert.Equal(10, User.Ruby);
-        Assert.Equal(10, Saved<UserInfo>("UserInfo").Ruby);
+        Assert.Equal(10, TestGame.Saved<UserInfo>("UserInfo").Ruby);
     }
 
     [Fact]
@@ -174,7 +167,7 @@ public class TownShopTests
             Assert.True(game.RunUntil(() => User.Ruby == 50 && HttpManager.Instance.isUpload));
             game.Do("wait 1");
             Assert.Equal(50, User.Ruby);
-            Assert.Equal(50, Saved<UserInfo>("UserInfo").Ruby);
+            Assert.Equal(50, TestGame.Saved<UserInfo>("UserInfo").Ruby);
             Assert.Equal(File.ReadAllBytes(DataManager.Instance.PathSetting("UserInfo.json")),
                 File.ReadAllBytes(Path.Combine(game.Folder, "server", "members", "1", "UserInfo")));
 
@@ -209,7 +202,7 @@ public class TownShopTests
         var chest = Object.FindObjectOfType<AdvReward>().GetComponent<CanvasGroup>();
         Assert.Equal(1f, chest.alpha);
         Assert.Single(new[] { User.Maney == before.Maney + 630, User.Potion == before.Potion + 3, User.Ruby == before.Ruby + 2, User.Stone == before.Stone + 1 }, gained => gained);
-        var saved = Saved<UserInfo>("UserInfo");
+        var saved = TestGame.Saved<UserInfo>("UserInfo");
         Assert.Equal((User.Maney, User.Potion, User.Ruby, User.Stone), (saved.Maney, saved.Potion, saved.Ruby, saved.Stone));
 
         game.Do("click");
@@ -274,7 +267,7 @@ public class TownShopTests
 
         File.WriteAllText(Path.Combine(game.Folder, "server", "presents", "1.json"), "[{\"item_type\":1,\"item_num\":5,\"state\":0}]");
         Assert.True(game.RunUntil(() => User.Ruby == 15, 40f));
-        Assert.Equal(15, Saved<UserInfo>("UserInfo").Ruby);
+        Assert.Equal(15, TestGame.Saved<UserInfo>("UserInfo").Ruby);
         var popup = HttpManager.Instance.noahPresent;
         Assert.Contains("5個", popup.transform.Find("reward").GetComponent<Text>().text);
         game.Do("click");
