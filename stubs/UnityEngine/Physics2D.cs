@@ -54,11 +54,12 @@ namespace UnityEngine
         internal static void Step()
         {
             Collider2D[] cols = Active().OrderBy(c => c.GetInstanceID()).ToArray();
+            BoxCollider2D[] grounds = cols.OfType<BoxCollider2D>().Where(g => !g.isTrigger).ToArray();
             foreach (var body in Object.FindObjectsOfType<Rigidbody2D>().Where(b => !b.isKinematic))
             {
                 body.velocity += gravity * Time.deltaTime;
                 Vector3 from = body.transform.position, to = from + (Vector3)(body.velocity * Time.deltaTime);
-                foreach (var ground in cols.OfType<BoxCollider2D>().Where(g => !g.isTrigger && g.gameObject != body.gameObject && Math.Abs(to.x - g.Center.x) <= g.Half.x))
+                foreach (var ground in grounds.Where(g => g.gameObject != body.gameObject && Math.Abs(to.x - g.Center.x) <= g.Half.x))
                 {
                     float top = ground.Center.y + ground.Half.y;
                     if (from.y >= top && to.y < top) { to.y = top; body.velocity = Vector2.zero; }
