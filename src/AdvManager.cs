@@ -65,9 +65,10 @@ public class AdvManager : MonoBehaviour
     void Update ()
     {
         time+=Time.unscaledDeltaTime;//アラーム表示用時間計測
-        // Taps are refused until CheckEndFrame reports that the open animation has finished.
-        // CheckEndFrame also hides the reward graphics at that point.
-        if (Input.GetMouseButtonDown (0)&&RewardObj.CheckEndFrame()){            
+        // Taps count only while the reward panel is shown, and are refused until CheckEndFrame
+        // reports that the open animation has finished. CheckEndFrame also hides the reward
+        // graphics at that point.
+        if (Input.GetMouseButtonDown (0)&&canvas.blocksRaycasts&&RewardObj.CheckEndFrame()){            
             RewardObj.AnimatinoReset();//アニメーションをリセットしとく
             townShop.UpdateWindow();
             Hide();

@@ -37,9 +37,7 @@ public class ClientData
         var pc = new MsgPack.ObjectPacker();
 
         var btsStr = pc.Pack(jsonstr);
-        // OpenOrCreate does not truncate, so a shorter payload leaves stale bytes from an older,
-        // longer file after it.
-        using (System.IO.FileStream fs = new System.IO.FileStream(savePath, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write))
+        using (System.IO.FileStream fs = new System.IO.FileStream(savePath, System.IO.FileMode.Create, System.IO.FileAccess.Write))
         using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(fs)) writer.Write(btsStr);
 
     }

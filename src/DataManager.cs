@@ -141,7 +141,8 @@ public class DataManager : Singleton<DataManager>
 
     void Start()
     {
-        string strDate = PlayerPrefs.GetString("AdvTime");
+        // With no ad time stored yet, the ad clock starts now.
+        string strDate = PlayerPrefs.GetString("AdvTime", System.DateTime.Now.ToString());
         //DateTime型に変換
         startTime = System.DateTime.Parse(strDate);
 

@@ -71,7 +71,9 @@ public class DungeonDebug : MonoBehaviour
         {
             File.Delete(Application.temporaryCachePath + "Temporary.json");
         }
-        // The app quits so that no data still held in memory is written back.
+        // The app quits so that no data still held in memory is written back; with CheckFile
+        // cleared, DataManager's quit hook saves nothing.
+        Singleton<HttpManager>.Instance.CheckFile = false;
         Application.Quit();
     }
 }

@@ -186,9 +186,9 @@ public class EquipChange : MonoBehaviour
       isWepon = true;
       isArmor = false;
       isAccess = false;
-      // The last digit gives the slot; for example, 63 % 10 - 1 = 2, so the cursor goes to slot 2.
-      // A number ending in 0 gives -1, and SetTarget has no case for that.
-      SetTarget(numWepon % 10 - 1);
+      // The place in the row of ten gives the slot; for example, (63 - 1) % 10 = 2, so the cursor
+      // goes to slot 2, and a number ending in 0 goes to the last slot, 9.
+      SetTarget((numWepon - 1) % 10);
    }
 
    private void IsArmorOn()
@@ -196,7 +196,7 @@ public class EquipChange : MonoBehaviour
       isWepon = false;
       isArmor = true;
       isAccess = false;
-      SetTarget(numArmor % 10 - 1);
+      SetTarget((numArmor - 1) % 10);
    }
 
    private void IsAccessOn()
@@ -204,7 +204,7 @@ public class EquipChange : MonoBehaviour
       isWepon = false;
       isArmor = false;
       isAccess = true;
-      SetTarget(numAccess % 10 - 1);
+      SetTarget((numAccess - 1) % 10);
    }
 
    // 装備アイコンが押されたときに変更する
@@ -474,7 +474,7 @@ public class EquipChange : MonoBehaviour
 
          selectEquip.GetComponent<TownWindow>().ShowWindow();
          // スプライトの二種類が混じるのを回避する
-         if (numAccess < 10)
+         if (numAccess < 11)
          {
             selectEquip.isAccessAtk = true;
          }

@@ -73,6 +73,7 @@ public class PlayButton : MonoBehaviour
     {
         Debug.Log("[ADSTIR] Failed to load.");
         loaded = false;
+        Load();
     }
 
     public void OnComplete(int spot)

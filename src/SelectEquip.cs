@@ -103,7 +103,7 @@ public class SelectEquip : MonoBehaviour {
     {
         // Slots 1 to 5 form the top row and 6 to 10 the bottom row. The x value steps by 115 per
         // column, from -230 to 230.
-        Vector3 pos = target.transform.position;
+        Vector3 pos = target.transform.localPosition;
 
         if (SelectTarget < 6)
         {
@@ -135,8 +135,7 @@ public class SelectEquip : MonoBehaviour {
             pos.x = 230;
         }
 
-        // The values are local coordinates even though the vector was read from world position, so
-        // its z is left unchanged.
+        // The values are local coordinates, so the local z is left unchanged.
         target.transform.localPosition = pos;
     }
 

@@ -47,13 +47,13 @@ public class ShopAccessories : MonoBehaviour
 
     void Start()
     {
-        // Initially marks only the first slot as bought; SetSprite from Awake may be overwritten
-        // by this in Start.
         for (int i = 0; i < 10; i++)
         {
             BuyImage[i].SetActive(false);
         }
         BuyImage[0].SetActive(true);
+        // The markers are set again from the saved data.
+        AccessTexSet();
     }
     public void SetSprite(int value)
     {
@@ -130,6 +130,12 @@ public class ShopAccessories : MonoBehaviour
 
     public void AccessInfoSet()
     {
+        // Before a slot is tapped (nowTarget 0) no offer is picked, so the panel shows none.
+        if (nowTarget == 0)
+        {
+            selectInfo.InitTarget();
+            return;
+        }
         // For example, indexNum 11 with slot 4 gives index 14; the shop uses CheckTarget for
         // purchases.
         TargetInfoIndex = indexNum + nowTarget - 1;

@@ -62,6 +62,8 @@ public class ShopArmor : MonoBehaviour {
             BuyImage[i].SetActive(false);
         }
         BuyImage[0].SetActive(true);
+        // The markers are set again from the saved data.
+        WeponTexSet();
     }
     /// <summary>
     /// 指定した武器の情報を指定した数から埋める
@@ -175,6 +177,12 @@ public class ShopArmor : MonoBehaviour {
         // Reloads the row for the current character first, so indexNum matches select before the
         // target index is derived.
         WeponTexSet();
+        // Before a slot is tapped (nowTarget 0) no offer is picked, so the panel shows none.
+        if (nowTarget == 0)
+        {
+            selectInfo.InitTarget();
+            return;
+        }
         TargetInfoIndex = indexNum + nowTarget - 1;
         //現在のターゲットを設定
         shopWin.CheckTarget = TargetInfoIndex;

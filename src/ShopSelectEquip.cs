@@ -44,7 +44,7 @@ public class ShopSelectEquip : MonoBehaviour
         double nowManey = Singleton<DataManager>.Instance.clientData.userInfo.Maney;
         // Gold must be strictly greater than the price, so having exactly the price fails; gems
         // below allow equality.
-        if (nowManey > price)
+        if (nowManey > System.Math.Ceiling (price))
         {
 
 			// Rounded up so a fractional price never charges less than shown.

@@ -149,6 +149,12 @@ public class ShopWepon : MonoBehaviour
 
     public void WeponInfoSet()
     {
+        // Before a slot is tapped (nowTarget 0) no offer is picked, so the panel shows none.
+        if (nowTarget == 0)
+        {
+            selectInfo.InitTarget();
+            return;
+        }
         // Equip index = page start + slot - 1. Example: SWORD page 71, slot 3 gives 73.
         TargetInfoIndex = indexNum + (nowTarget - 1);
         shopWin.CheckTarget = TargetInfoIndex;

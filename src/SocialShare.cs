@@ -42,6 +42,8 @@ public class SocialShare : MonoBehaviour
         // Tap effects are cleared first so they do not appear in the capture.
         Singleton<TapEeffectParent>.Instance.ChildDelete();
         // スクリーンショット撮影
+        // The previous share's image is removed first, so the wait below sees only the new one.
+        File.Delete(Application.persistentDataPath + "/image.png");
         Application.CaptureScreenshot("image.png");
 
         // ローディングダイアログ

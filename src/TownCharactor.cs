@@ -109,7 +109,7 @@ public class TownCharactor : SpriteAnimationBase {
 			InitPos = this.transform.localPosition;
 			
 			Quaternion rotate = this.transform.rotation;
-			rotate.y += 180.0f;
+			rotate *= Quaternion.Euler(0, 180.0f, 0);
 			this.transform.rotation = rotate;
 
 			this.direction = -1.0f * this.direction;

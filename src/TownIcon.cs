@@ -44,7 +44,7 @@ public class TownIcon : MonoBehaviour
 	void Update()
 	{
 		// Every frame the shared wait state decides raycasts, which can turn a button back on
-		// before its own wait ends.
+		// before its own wait ends (a hidden one stays off).
 		if ( Singleton <ButtonsWait>.Instance.PushCheck()) RayCastTargetOn();
 		else RayCastTargetOff();
 
@@ -59,7 +59,8 @@ public class TownIcon : MonoBehaviour
 
 	public void RayCastTargetOn()
 	{
-        if (type == TYPE.LevelUp) return;
+        // A hidden (transparent) button stays off until Show.
+        if (type == TYPE.LevelUp || tex.color.a == 0.0f) return;
         tex.raycastTarget = true;
     }
 

@@ -99,7 +99,7 @@ public class TownPartyTests
     [Fact]
     public void EquipmentChangeForEachRowRecomputesAndSavesTheStatus()
     {
-        using var game = Town(data => { data.equips.SetIsBuy(62); data.equips.SetIsBuy(22); data.equips.SetIsBuy(12); });
+        using var game = Town(data => { data.equips.SetIsBuy(62); data.equips.SetIsBuy(22); data.equips.SetIsBuy(12); data.equips.SetIsBuy(10); data.statuses.getHeroStatus().equip.access = 9; });
         var data = DataManager.Instance.clientData;
         Tap(game, "Button", "TownSystemManager.ActivePartyWindow");
         Tap(game, "Button", "PartyWindowManager.ShowEquipChangeWindow");
@@ -107,7 +107,11 @@ public class TownPartyTests
         foreach (string row in new[] { "EquipChange.PushWepon", "EquipChange.PushArmor", "EquipChange.PushAccess" })
         {
             Tap(game, "Button", row);
-            if (row.EndsWith("Access")) game.Do("TownSelectEquip.IsAccessChange");
+            if (row.EndsWith("Access"))
+            {
+                Assert.True(UnityEngine.Object.FindObjectOfType<TownSelectEquip>().isAccessAtk);
+                game.Do("TownSelectEquip.IsAccessChange");
+            }
             game.Do("TownSelectEquip.TargetInfo 1");
             Tap(game, "Button", "TownSelectEquip.EquipChange");
         }
@@ -261,6 +265,7 @@ public class TownPartyTests
 
         game.Do("DungeonDebug.DateDelete");
         Assert.True(Engine.QuitRequested);
+        Assert.False(File.Exists(DataManager.Instance.PathSetting("UserInfo.json")));
         Assert.Equal((-1, ""), (PlayerPrefs.GetInt("Tutorial", -1), PlayerPrefs.GetString("TMemberUuid")));
     }
 }

@@ -79,6 +79,8 @@ public class TownShopTests
         game.Do("TownSystemManager.ActiceShopWindow Button");
         game.Do("TownShop.ActiveIcon 1");
         game.Do("shopArmor.ChangeRight");
+        Assert.Contains("value1: 商品が / 選択されていません", game.Do("show"));
+        Assert.Contains("cannot be tapped now", game.Do("TownShop.ItemsBuy Button"));
         game.Do("shopArmor.TargeSet 1");
         Assert.Equal(31, Object.FindObjectOfType<TownShop>().CheckTarget);
         game.Do("TownShop.ItemsBuy Button");
@@ -195,6 +197,9 @@ public class TownShopTests
         using var game = Town(prepare: () => PlayerPrefs.SetString("AdvTime", DateTime.Now.AddMinutes(-6).ToString()));
         var icon = GameObject.Find("PlayButton").transform.Find("tex").GetComponent<Image>();
         Assert.True(game.RunUntil(() => icon.raycastTarget));
+        AdstirVideoReward.OnFailToLoad(5);
+        game.Do("wait 1");
+        Assert.True(icon.raycastTarget);
         var before = (User.Maney, User.Potion, User.Ruby, User.Stone);
 
         game.Do("MovieAdv.Push");

@@ -114,7 +114,7 @@ namespace MsgPack
 				}
 				if (!type.IsArray)
 				{
-					return;
+					throw new NotSupportedException();
 				}
 				Array array = (Array)o;
 				Type elementType = type.GetElementType();
