@@ -119,6 +119,7 @@ public class BackGround : MonoBehaviour
 
     public void InitBgFront(int stagevalue)
     {
+        fileCount = stagevalue;
         Texture tex;
         if (fileCount < 10)
         {
@@ -138,6 +139,7 @@ public class BackGround : MonoBehaviour
 
     public void InitBgBack(int stagevalue)
     {
+        fileCount = stagevalue;
         Texture tex;
         if (fileCount < 10)
         {

@@ -63,8 +63,9 @@ public class BattleCharUi {
         Gauge[SliderIndex.Hp].value = ratio;
     }
     /// <summary>
-    /// value is the MP still missing, not MP held. With MaxMp 100: missing 70 or more locks all
-    /// skills, 35 or more unlocks skill 1, above 0 adds skill 2, and 0 unlocks skill 3.
+    /// value is the MP still missing, not MP held. With MaxMp 100 and skills costing 30, 65 and 100:
+    /// missing more than 70 locks all skills, 70 or less unlocks skill 1, 35 or less adds skill 2,
+    /// and 0 unlocks skill 3.
     /// </summary>
     public void MpSet(float value) {
         if (value > 70f) {

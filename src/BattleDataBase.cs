@@ -40,15 +40,14 @@ public class PlayerStatus {
 
         // Level growth is exponential: initHp * AdjustHp^leval, floored.
         double hp = initHp * System.Math.Pow(Singleton<DataManager>.Instance.masterData.initCharData.AdjustHp, leval);
-        if (!double.IsInfinity(initHp)) {
+        if (!double.IsInfinity(hp)) {
             originHp = System.Math.Floor(hp);
         } else {
             originHp = double.MaxValue;
         }
         
         double pow = initPower * System.Math.Pow(Singleton<DataManager>.Instance.masterData.initCharData.AdjustAtk, leval);
-        // This branch, like the HP one, tests initHp, not the computed value.
-        if (!double.IsInfinity(initHp)) {
+        if (!double.IsInfinity(pow)) {
             originPower = System.Math.Floor(pow);
         } else {
             originPower = double.MaxValue;
@@ -63,14 +62,14 @@ public class PlayerStatus {
     public void InitLevalUp(int value, double initHp, double initPower) {
         leval += value;
         double hp = initHp * System.Math.Pow(Singleton<DataManager>.Instance.masterData.initCharData.AdjustHp, leval);
-        if (!double.IsInfinity(initHp)) {
+        if (!double.IsInfinity(hp)) {
            originHp = System.Math.Floor(hp);
         } else {
             originHp = double.MaxValue;
         }
 
         double pow = initPower * System.Math.Pow(Singleton<DataManager>.Instance.masterData.initCharData.AdjustAtk, leval);
-        if (!double.IsInfinity(initHp)) {
+        if (!double.IsInfinity(pow)) {
             originPower = System.Math.Floor(pow);
         } else {
             originPower = double.MaxValue;

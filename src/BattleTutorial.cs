@@ -246,6 +246,7 @@ public class BattleTutorial : MonoBehaviour
         NaviImage.transform.localPosition = respos;
         Color color = panel.color;
         color.a = 0.333f;
+        panel.color = color;
         finger.GetComponent<CanvasGroup>().alpha = 0.0f;
         Show();
         WordCounter++;

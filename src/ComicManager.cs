@@ -63,6 +63,7 @@ public class ComicManager : MonoBehaviour
                         {
                             createComicObj.SetActive(false);
                             createComicObj.GetComponent<CanvasGroup>().alpha = 0;
+                            Destroy(createComicObj);
                             nowAnimatinoScene = 0;
                             nowAnimator++;
                             // The game speed is restored, but the tutorial flag keeps it paused.

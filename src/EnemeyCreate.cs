@@ -83,8 +83,7 @@ public class EnemeyCreate : MonoBehaviour
             texture = Resources.Load<Texture2D>(action);
             EnemySpritePkg.walk[i] = Sprite.Create(texture, new Rect(0, 0, offSetRectX, offSetRectY), Vector2.zero);
         }
-        // Only the last loaded texture is destroyed.
-        Destroy(texture);
+        // The sprites keep their textures; only this reference is dropped.
         texture = null;
     }
 }

@@ -130,7 +130,7 @@ public class HeroSkill : MonoBehaviour
             count++;
             Vector2 pos = transform.position;
             pos.Set(pos.x + 0.1f, 4);
-            ReceiveEnd = Instantiate(EffectEnd, transform.position, transform.rotation) as GameObject;
+            ReceiveEnd = Instantiate(EffectEnd, pos, transform.rotation) as GameObject;
             // Runs on unscaled time because the game is frozen.
             ReceiveEnd.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
             ReceiveEnd.transform.parent = gameObject.transform;

@@ -80,16 +80,16 @@ public class MagicSkill : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.tag == "enemy")
+        // One hit only: an overlap after the first waits on the deferred destroy and is ignored.
+        if (other.tag == "enemy" && !isDestroy)
         {
             AudioManager.Instance.PlaySE(17);
             isDestroy = true;
 
             animator.SetTrigger("destroy");
 
-            // Looks the enemy up by name, so if several objects share that name the first one
-            // found takes the damage.
-            GameObject.Find(other.name).SendMessage("Damage", power);
+            // The enemy that was hit takes the damage.
+            other.SendMessage("Damage", power);
 
             Destroy(gameObject, 0f);
         }

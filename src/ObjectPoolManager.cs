@@ -32,9 +32,9 @@ public class ObjectPoolManager : Singleton<ObjectPoolManager>
 
         for (int i = 0; i < poolObj[keyName].Count; i++)
         {
-            // An object counts as free once it is inactive in the hierarchy, so one under an
-            // inactive parent is also treated as free.
-            if (!poolObj[keyName][i].activeInHierarchy)
+            // An object counts as free once it is itself inactive; one under a hidden parent is
+            // still in use.
+            if (!poolObj[keyName][i].activeSelf)
             {
                 /*reset to the initial position*/
                 poolObj[keyName][i].transform.position = poolObjPos[keyName];

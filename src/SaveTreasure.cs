@@ -70,6 +70,11 @@ public class SaveTreasure : Singleton<SaveTreasure>
 	//宝箱が破壊されたとき
 	public void Drop()
 	{
+		// Past the tenth reward nothing is recorded, the money stages included.
+		if (count > 9)
+		{
+			return;
+		}
 		// The roll of 0 to 99 is compared with cumulative percentages. With money 40, potion 30
 		// and ruby 20, rolls 0-39 give money, 40-69 potion, 70-89 ruby and 90-99 stone.
 		int temp = Random.Range(0, 100);

@@ -82,7 +82,7 @@ public class SystemManager : MonoBehaviour {
     }
     //GiveUpPanelを開く
     public void YesGiveUp(){
-        GiveUpwindow.GetComponent<CanvasGroup>().alpha = 0;
+        GiveUpwindow.GetComponent<CanvasGroup>().alpha = 1;
         GiveUpwindow.GetComponent<CanvasGroup>().blocksRaycasts = true;
         Singleton<SpeedUp>.Instance.SetRaycast(true);
     }

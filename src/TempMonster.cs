@@ -301,7 +301,8 @@ public class TempMonster : SpriteAnimationBase
     public void Damage(double value)
     {
         //プレイヤー死んでいたらここまで
-        if (!bt_manager.WitchAlive()) { return; }
+        // A monster already dead (destroyed at the end of the frame) takes no further hit.
+        if (!bt_manager.WitchAlive() || !isAlive) { return; }
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.HIT);
 
         hp -= value;
@@ -378,9 +379,8 @@ public class TempMonster : SpriteAnimationBase
         //魔法だったら
         if (c.tag == "magic")
         {
-            // The magic component is fetched by name, so it reads the first object with that name
-            // in the scene.
-            bt_manager.PlayerToEnemyAttack(GameObject.Find(c.name).GetComponent<Magic>().power,c);
+            // The power is read from the magic that hit.
+            bt_manager.PlayerToEnemyAttack(c.GetComponent<Magic>().power,c);
         }
 
 

@@ -42,7 +42,7 @@ public class Witch : BaseCharactor
         Vector3 pos = bullet.transform.position;
         pos.y -= 0.3f;
         pos.x += 0.3f;
-        Instantiate(bullet, pos, bullet.transform.rotation);
+        GameObject magic = Instantiate(bullet, pos, bullet.transform.rotation);
 
         // The two buffs stack multiplicatively, e.g. power 10 with buffs 0.5 and 0.2 gives 15 then
         // 18.
@@ -50,7 +50,7 @@ public class Witch : BaseCharactor
         currentPower += currentPower * bt_manager.atkBuffPower2;//現在の火力
 
         //magicに火力を入れる
-        GameObject.Find("magic(Clone)").GetComponent<Magic>().power = currentPower;
+        magic.GetComponent<Magic>().power = currentPower;
     }
 
     //スキル１
@@ -69,8 +69,8 @@ public class Witch : BaseCharactor
         AnimationReset();//アニメーションセットいったんリセット
         animator.SetTrigger("skill1");//スキルアニメーション再生
 
-        Instantiate(skill1, pos, transform.rotation);
-        GameObject.Find("firebomb(Clone)").GetComponent<MagicSkill>().power = SkillCalcuation(str);
+        MagicSkill firebomb = Instantiate(skill1, pos, transform.rotation);
+        firebomb.power = SkillCalcuation(str);
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.WITCHSKILL1);
 
         

@@ -35,6 +35,12 @@ public class BattleTests
     {
         using var game = ToBattle(2);
         Assert.True(game.RunUntil(() => Object.FindObjectsOfType<TempMonster>().Length == 3, 20f));
+        // Two hits in one frame on the first monster: it dies once.
+        game.Do("wait 1");
+        var was = (DataManager.Instance.clientData.battleInfo.EnemyKill, Manager.countEnemy);
+        Manager.PlayerToEnemyAttack(1e9);
+        Manager.PlayerToEnemyAttack(1e9);
+        Assert.Equal((was.EnemyKill + 1, was.countEnemy - 1), (DataManager.Instance.clientData.battleInfo.EnemyKill, Manager.countEnemy));
         Assert.True(game.RunUntil(() => Manager.wavecount == 5 && Manager.countEnemy == 1, 60f));
         Assert.Single(Object.FindObjectsOfType<TempMonster>());
         Assert.True(Cleared(game));
