@@ -12,9 +12,10 @@ public class Magic : MonoBehaviour
 
     
 	// Use this for initialization
-	void Start ()
+	void Awake ()
     {
-        // Power is read from the witch's status when the projectile is spawned.
+        // Power is read from the witch's status when the projectile is spawned, before
+        // Witch.MagicAttack sets the buffed power on it.
         power = Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().power;
     }
 	

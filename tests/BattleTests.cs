@@ -114,6 +114,13 @@ public class BattleTests
         game.Do("CutIn_hero.CutInEnd");
         game.Do("Char_hero.SkillActiveReset");
         Assert.Equal(2f, Time.timeScale);
+        // Two shots under the buff: each bullet keeps the buffed power.
+        game.Do("Char_witch.MagicAttack");
+        game.Do("Char_witch.MagicAttack");
+        game.Do("wait 0.1");
+        double buffed = Field<BattleStatus>(Char("witch"), "status").Power * (1 + Manager.atkBuffPower1);
+        Assert.All(Object.FindObjectsOfType<Magic>().Where(m => m.name == "magic(Clone)"), m => Assert.Equal(buffed, m.power, 6));
+        Assert.Equal(2, Object.FindObjectsOfType<Magic>().Count(m => m.name == "magic(Clone)"));
 
         var monster = Manager.Enemy.First(m => m != null);
         double before = Field<double>(monster, "hp");
