@@ -119,8 +119,9 @@ public class BattleTests
         game.Do("Char_witch.MagicAttack");
         game.Do("wait 0.1");
         double buffed = Field<BattleStatus>(Char("witch"), "status").Power * (1 + Manager.atkBuffPower1);
-        Assert.All(Object.FindObjectsOfType<Magic>().Where(m => m.name == "magic(Clone)"), m => Assert.Equal(buffed, m.power, 6));
-        Assert.Equal(2, Object.FindObjectsOfType<Magic>().Count(m => m.name == "magic(Clone)"));
+        var shots = Object.FindObjectsOfType<Magic>().Where(m => m.name == "magic(Clone)").ToArray();
+        Assert.Equal(2, shots.Length);
+        Assert.All(shots, m => Assert.Equal(buffed, m.power, 6));
 
         var monster = Manager.Enemy.First(m => m != null);
         double before = Field<double>(monster, "hp");
