@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class Data2
+public class AccountData
 {
     /// <summary>
     /// Serializable account record.

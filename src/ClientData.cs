@@ -26,19 +26,19 @@ public class ClientData
     /// <summary>
     /// 指定したデータのセーブ
     /// </summary>
-    /// <typeparam name="Type"></typeparam>
-    /// <param name="type"></param>
-    public void Save<Type>(Type type)
+    /// <typeparam name="T"></typeparam>
+    /// <param name="data"></param>
+    public void Save<T>(T data)
     {
         //JSON化
-        string jsonstr = JsonUtility.ToJson(type, true);
+        string jsonstr = JsonUtility.ToJson(data, true);
         //Dataフォルダー下にList.jsonで保存
-        var savePath = DataManager.Instance.PathSetting(type.ToString() + ".json");
-        var pc = new MsgPack.ObjectPacker();
+        var savePath = DataManager.Instance.PathSetting(data.ToString() + ".json");
+        var packer = new MsgPack.ObjectPacker();
 
-        var btsStr = pc.Pack(jsonstr);
+        var packed = packer.Pack(jsonstr);
         using (System.IO.FileStream fs = new System.IO.FileStream(savePath, System.IO.FileMode.Create, System.IO.FileAccess.Write))
-        using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(fs)) writer.Write(btsStr);
+        using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(fs)) writer.Write(packed);
 
     }
 
@@ -52,9 +52,9 @@ public class ClientData
         Save(equips);
     }
 
-    public void Load<Type>(string filename, ref Type value, bool init = false)
+    public void Load<T>(string filename, ref T value, bool init = false)
     {
-        var pc = new MsgPack.ObjectPacker();
+        var packer = new MsgPack.ObjectPacker();
         string filePath = DataManager.Instance.PathSetting(filename + ".json");
         string rawdata = string.Empty;
 
@@ -76,29 +76,24 @@ public class ClientData
                 using (System.IO.FileStream fs = new System.IO.FileStream(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 using (System.IO.BinaryReader reader = new System.IO.BinaryReader(fs))
                 {
-                    byte[] data = new byte[0];
+                    byte[] data = reader.ReadBytes((int)reader.BaseStream.Length);
 
-                    data = reader.ReadBytes((int)reader.BaseStream.Length);
-
-                    rawdata = pc.Unpack<string>(data);
+                    rawdata = packer.Unpack<string>(data);
                 }
             }
         }
 
         // With a missing file, rawdata stays empty.
-        value = JsonUtility.FromJson<Type>(rawdata);
+        value = JsonUtility.FromJson<T>(rawdata);
 
     }
 
     //全てのロードを行う
     public void LoadAll()
     {
-        int tutor = PlayerPrefs.GetInt("Tutorial", 0);
-
-
         // Saves are read only after the tutorial ends; otherwise progress restarts from bundled
         // defaults and the tutorial step is reset.
-        if (tutor == (int)Tutorial.Name.DAY_2_END)
+        if (PlayerPrefs.GetInt("Tutorial", 0) == (int)Tutorial.Name.DAY_2_END)
         {
             Debug.Log("チュートリアルは終わっている");
 
@@ -155,12 +150,12 @@ public class ClientData
     /// Above 1e16 this gives scientific form with 3 decimals (e.g. 2.5e17 gives "2.500*10^17").
     /// Below 99,999,999 it gives the plain integer; otherwise 万/億/兆 grouping.
     /// </summary>
-    public string doubleToDungeonString(double temp)
+    public string doubleToDungeonString(double value)
     {
         //1*10^16
-        if (temp > 10000000000000000)
+        if (value > 10000000000000000)
         {
-            string check = temp.ToString("#");
+            string check = value.ToString("#");
 
             int digit = check.Length - 1;
 
@@ -171,18 +166,18 @@ public class ClientData
                 OnePower *= 10;
             }
 
-            return (temp / OnePower).ToString("f3") + "*10^" + digit;
+            return (value / OnePower).ToString("f3") + "*10^" + digit;
         }
 
         //9999万以下は
-        if (temp < 99999999)
+        if (value < 99999999)
         {
-            return temp.ToString("f0");
+            return value.ToString("f0");
 
         }
         else
         {
-            return JapanManey(temp);
+            return JapanManey(value);
         }
     }
 

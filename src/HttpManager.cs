@@ -54,12 +54,12 @@ public class HttpManager : Singleton<HttpManager>
 
     IEnumerator SignIn()
     {
-        var account = new Data2 { uuid = PlayerPrefs.GetString("TMemberUuid"), pw = PlayerPrefs.GetString("TMemberPw") };
+        var account = new AccountData { uuid = PlayerPrefs.GetString("TMemberUuid"), pw = PlayerPrefs.GetString("TMemberPw") };
         var www = Post(HostUrl + "/app/member", JsonUtility.ToJson(account));
         yield return www;
         if (www.error == null)
         {
-            PlayerPrefs.SetString("TMemberId", JsonUtility.FromJson<Data1>(www.text).id.ToString());
+            PlayerPrefs.SetString("TMemberId", JsonUtility.FromJson<MemberIdData>(www.text).id.ToString());
             PlayerPrefs.Save();
         }
         else
@@ -144,7 +144,7 @@ public class HttpManager : Singleton<HttpManager>
     {
         string id = LoadAuthTMemberIdData();
         if (id == string.Empty) yield break;
-        var www = Post(HostUrl + "/app/present", JsonUtility.ToJson(new Data1 { id = int.Parse(id) }));
+        var www = Post(HostUrl + "/app/present", JsonUtility.ToJson(new MemberIdData { id = int.Parse(id) }));
         yield return www;
         if (www.error != null)
         {

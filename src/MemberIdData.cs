@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class Data1
+public class MemberIdData
 {
     /// <summary>
     /// Serializable record for server data.
