@@ -233,7 +233,7 @@ public class CharPowerUp : MonoBehaviour
                , Singleton<DataManager>.Instance.masterData.initCharData.Hero.originPower);
             // The two numbers per character are the same weapon and armor bases EquipChange uses
             // for that character (hero 61/21, sword 71/31, spear 81/41, witch 91/51).
-            Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().SetBattleStatus(61, 21);
+            Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().SetBattleStatus(61, (int)EqIndex.HERO_ARMOR);
             h_s_status.SetStatus();
             break;
 
@@ -242,7 +242,7 @@ public class CharPowerUp : MonoBehaviour
             Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().LevalUp(levelupcount
                , Singleton<DataManager>.Instance.masterData.initCharData.Sword.originHp
                , Singleton<DataManager>.Instance.masterData.initCharData.Sword.originPower);
-            Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().SetBattleStatus(71, 31);
+            Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().SetBattleStatus(71, (int)EqIndex.SWORD_ARMOR);
             sw_s_status.SetStatus();
             break;
 
@@ -251,7 +251,7 @@ public class CharPowerUp : MonoBehaviour
             Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().LevalUp(levelupcount
                , Singleton<DataManager>.Instance.masterData.initCharData.Spear.originHp
                , Singleton<DataManager>.Instance.masterData.initCharData.Spear.originPower);
-            Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().SetBattleStatus(81, 41);
+            Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().SetBattleStatus(81, (int)EqIndex.SPEAR_ARMOR);
             sp_s_status.SetStatus();
             break;
 
@@ -260,7 +260,7 @@ public class CharPowerUp : MonoBehaviour
             Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().LevalUp(levelupcount
                , Singleton<DataManager>.Instance.masterData.initCharData.Witch.originHp
                , Singleton<DataManager>.Instance.masterData.initCharData.Witch.originPower);
-            Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().SetBattleStatus(91, 51);
+            Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().SetBattleStatus(91, (int)EqIndex.WITCH_ARMOR);
             w_s_status.SetStatus();
             break;
       }

@@ -140,10 +140,10 @@ public class ClientData
         statuses.getSpearStatus().InitLevalUp(1, DataManager.Instance.masterData.initCharData.Spear.originHp, DataManager.Instance.masterData.initCharData.Spear.originPower);
         statuses.getWitchStatus().InitLevalUp(1, DataManager.Instance.masterData.initCharData.Witch.originHp, DataManager.Instance.masterData.initCharData.Witch.originPower);
 
-        statuses.getHeroStatus().SetBattleStatus(61, 21);
-        statuses.getSwordStatus().SetBattleStatus(71, 31);
-        statuses.getSpearStatus().SetBattleStatus(81, 41);
-        statuses.getWitchStatus().SetBattleStatus(91, 51);
+        statuses.getHeroStatus().SetBattleStatus(61, (int)EqIndex.HERO_ARMOR);
+        statuses.getSwordStatus().SetBattleStatus(71, (int)EqIndex.SWORD_ARMOR);
+        statuses.getSpearStatus().SetBattleStatus(81, (int)EqIndex.SPEAR_ARMOR);
+        statuses.getWitchStatus().SetBattleStatus(91, (int)EqIndex.WITCH_ARMOR);
     }
 
     /// <summary>

@@ -120,7 +120,7 @@ public class EquipChange : MonoBehaviour
       icon.WitchIcon.color = Color.gray;
       // キャラによって装備するアイコンの番号を変える
       numWepon = 61 + Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.wepon;
-      numArmor = 21 + Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.armor;
+      numArmor = (int)EqIndex.HERO_ARMOR + Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.armor;
       numAccess = 1 + Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.access;
       SetEquipInfo();
       h_s_status.SetStatus();
@@ -148,7 +148,7 @@ public class EquipChange : MonoBehaviour
          CharBg.sprite = Resources.Load<Sprite>("Town/unit_01");
          // キャラによって装備するアイコンの番号を変える
          numWepon = 61 + Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.wepon;
-         numArmor = 21 + Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.armor;
+         numArmor = (int)EqIndex.HERO_ARMOR + Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.armor;
          numAccess = 1 + Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.access;
       }
       else if (obj.tag == "sword")
@@ -157,7 +157,7 @@ public class EquipChange : MonoBehaviour
          CharBg.sprite = Resources.Load<Sprite>("Town/unit_02");
          // キャラによって装備するアイコンの番号を変える
          numWepon = 71 + Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().equip.wepon;
-         numArmor = 31 + Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().equip.armor;
+         numArmor = (int)EqIndex.SWORD_ARMOR + Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().equip.armor;
          numAccess = 1 + Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().equip.access;
       }
       else if (obj.tag == "spear")
@@ -166,7 +166,7 @@ public class EquipChange : MonoBehaviour
          CharBg.sprite = Resources.Load<Sprite>("Town/unit_03");
          // キャラによって装備するアイコンの番号を変える
          numWepon = 81 + Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().equip.wepon;
-         numArmor = 41 + Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().equip.armor;
+         numArmor = (int)EqIndex.SPEAR_ARMOR + Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().equip.armor;
          numAccess = 1 + Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().equip.access;
       }
       else if (obj.tag == "witch")
@@ -175,7 +175,7 @@ public class EquipChange : MonoBehaviour
          CharBg.sprite = Resources.Load<Sprite>("Town/unit_04");
          // キャラによって装備するアイコンの番号を変える
          numWepon = 91 + Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().equip.wepon;
-         numArmor = 51 + Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().equip.armor;
+         numArmor = (int)EqIndex.WITCH_ARMOR + Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().equip.armor;
          numAccess = 1 + Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().equip.access;
       }
       SetEquipInfo();
@@ -230,22 +230,22 @@ public class EquipChange : MonoBehaviour
          case SELECT.HERO:
             // Stats are recomputed after the equipment changes so the display shows the new
             // values.
-            Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().SetBattleStatus(61, 21);
+            Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().SetBattleStatus(61, (int)EqIndex.HERO_ARMOR);
             h_s_status.SetStatus();
             break;
 
          case SELECT.SWORD:
-            Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().SetBattleStatus(71, 31);
+            Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().SetBattleStatus(71, (int)EqIndex.SWORD_ARMOR);
             sw_s_status.SetStatus();
             break;
 
          case SELECT.SPEAR:
-            Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().SetBattleStatus(81, 41);
+            Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().SetBattleStatus(81, (int)EqIndex.SPEAR_ARMOR);
             sp_s_status.SetStatus();
             break;
 
          case SELECT.WITCH:
-            Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().SetBattleStatus(91, 51);
+            Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().SetBattleStatus(91, (int)EqIndex.WITCH_ARMOR);
             w_s_status.SetStatus();
             break;
       }
@@ -338,22 +338,22 @@ public class EquipChange : MonoBehaviour
       {
          case SELECT.HERO:
             Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.armor = nowTarget;
-            numArmor = 21 + Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.armor;
+            numArmor = (int)EqIndex.HERO_ARMOR + Singleton<DataManager>.Instance.clientData.statuses.getHeroStatus().equip.armor;
             break;
 
          case SELECT.SWORD:
             Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().equip.armor = nowTarget;
-            numArmor = 31 + Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().equip.armor;
+            numArmor = (int)EqIndex.SWORD_ARMOR + Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus().equip.armor;
             break;
 
          case SELECT.SPEAR:
             Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().equip.armor = nowTarget;
-            numArmor = 41 + Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().equip.armor;
+            numArmor = (int)EqIndex.SPEAR_ARMOR + Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus().equip.armor;
             break;
 
          case SELECT.WITCH:
             Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().equip.armor = nowTarget;
-            numArmor = 51 + Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().equip.armor;
+            numArmor = (int)EqIndex.WITCH_ARMOR + Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus().equip.armor;
             break;
       }
    }
