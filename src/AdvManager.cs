@@ -91,7 +91,7 @@ public class AdvManager : MonoBehaviour
     void ShowInterstitial()
     {
         // Interstitials stay off until the Tutorial pref is exactly 4.
-        if (PlayerPrefs.GetInt("Tutorial",0) == 4){
+        if (PlayerPrefs.GetInt("Tutorial",0) == (int)Tutorial.Name.DAY_2_END){
             interstitial.ShowAd();
         }
     }

@@ -36,7 +36,7 @@ public class DungeonDebug : MonoBehaviour
      
 
         // Tutorial step 4 marks the tutorial as done.
-        PlayerPrefs.SetInt("Tutorial", 4);
+        PlayerPrefs.SetInt("Tutorial", (int)Tutorial.Name.DAY_2_END);
         PlayerPrefs.Save();
 
         Singleton<DataManager>.Instance.clientData.userInfo.MaxStage = 2;

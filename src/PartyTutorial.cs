@@ -600,7 +600,7 @@ public class PartyTutorial : MonoBehaviour
         if(this.step == 31)
         {
             AllIcon.blocksRaycasts = false;
-            PlayerPrefs.SetInt("Tutorial", 4);
+            PlayerPrefs.SetInt("Tutorial", (int)global::Tutorial.Name.DAY_2_END);
             PlayerPrefs.Save();
             end = true;
             Singleton<DataManager>.Instance.clientData.AllSave();

@@ -88,7 +88,7 @@ public class Title : MonoBehaviour
             Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.ENTER);
 
             // チュートリアル最後までクリアしていたら
-            if (PlayerPrefs.GetInt("Tutorial", 0) == 4)
+            if (PlayerPrefs.GetInt("Tutorial", 0) == (int)Tutorial.Name.DAY_2_END)
             {
                // Existing temporary info resumes straight into battle; otherwise the player lands
                // in town.

@@ -90,7 +90,7 @@ public class TownSystemManager : MonoBehaviour {
             }
             StageSelectWin.gameObject.SetActive(true);
             SortieWin.gameObject.SetActive(true);
-            if (PlayerPrefs.GetInt("Tutorial") == 4)
+            if (PlayerPrefs.GetInt("Tutorial") == (int)Tutorial.Name.DAY_2_END)
             {
                 Navi.SetActive(true);
                 NaviText.text = "ステージを選んでね♪";

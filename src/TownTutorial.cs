@@ -60,7 +60,7 @@ public class TownTutorial : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        if (PlayerPrefs.GetInt("Tutorial", 0) == 4)
+        if (PlayerPrefs.GetInt("Tutorial", 0) == (int)global::Tutorial.Name.DAY_2_END)
         {
             transform.parent.gameObject.SetActive(false);
         }
