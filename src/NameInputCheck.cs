@@ -19,7 +19,7 @@ public class NameInputCheck : MonoBehaviour {
     private InputField NameSpear;                    // 名前入力欄欄の参照
 
 	void Start () {
-        Singleton<AudioManager>.Instance.PlayBGM(5);
+        Singleton<AudioManager>.Instance.PlayBGM(BGMIndex.RESULT);
     }
     public void SceneTownChange()
     {

@@ -71,7 +71,7 @@ public class Opeaning : MonoBehaviour
                 {
                     //アニメーションが終了したら
                     cursor_s.GetComponent<Animator>().SetTrigger("hide");
-                    Singleton<AudioManager>.Instance.PlaySE(0);
+                    Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
                     animator.SetTrigger("Check1");
                     triggerCount = 0;
                     // count becomes 2 here and 3 in the second branch; any value above 2 falls
@@ -93,7 +93,7 @@ public class Opeaning : MonoBehaviour
                 {
                     //アニメーションが終了したら
                     cursor_s.GetComponent<Animator>().SetTrigger("hide");
-                    Singleton<AudioManager>.Instance.PlaySE(0);
+                    Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
                     animator.SetTrigger("Check2");
                     triggerCount = 0;
                     count++;
@@ -115,7 +115,7 @@ public class Opeaning : MonoBehaviour
                     triggerCount = 0;
                     // Unlike the earlier scenes, this click sends no Check trigger and leaves
                     // count unchanged.
-                    Singleton<AudioManager>.Instance.PlaySE(0);
+                    Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
                     Singleton<AudioManager>.Instance.StopBGM();
                     Singleton<SceneLoader>.Instance.SetLoadScene("NameInput");
                 }
@@ -143,7 +143,7 @@ public class Opeaning : MonoBehaviour
     //サウンドの呼び出し
     public void OpeaningSE()
     {
-        // Index 32 is a different effect from index 0, which every advancing click plays.
-        Singleton<AudioManager>.Instance.PlaySE(32);
+        // The opening effect, not the Enter sound that every advancing click plays.
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.OPEANING);
     }
 }

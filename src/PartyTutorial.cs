@@ -586,7 +586,7 @@ public class PartyTutorial : MonoBehaviour
         {
             return false;
         }
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         this.animator.Play("Speak", 0, 0f);
         this.setText = false;
         this.WordCounter += 1;
@@ -620,7 +620,7 @@ public class PartyTutorial : MonoBehaviour
         this.setText = false;
         this.WordCounter += 1;
         this.step = (int)this.WordCounter;
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         this.time = 0f;
         this.Navi.text = this.NaviWord[(int)this.WordCounter];
     }

@@ -37,7 +37,7 @@ public class ShopItem : MonoBehaviour
     //使われているitemに合わせて入っている値の整たり
     public void SetItemInfo(int value)
     {
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         // The target index is stored before the panel is filled, so the shop knows which offer is
         // selected.
         shopWin.CheckTarget = value;

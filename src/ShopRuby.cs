@@ -55,7 +55,7 @@ public class ShopRuby : MonoBehaviour
     //使われているitemに合わせて入っている値の整たり
     public void SetRubyInfo(int value)
     {
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         shopWin.CheckTarget = value;
         selectInfo.SetImage(rubyInfo[value].tex);
         selectInfo.SetValue1(rubyInfo[value].name);

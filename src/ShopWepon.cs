@@ -90,7 +90,7 @@ public class ShopWepon : MonoBehaviour
             // Paging wraps around: past WITCH returns to HERO, and before HERO goes to WITCH.
             select ++;
         }
-        Singleton<AudioManager>.Instance.PlaySE(2);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.TAB);
         WeponTexSet();
         WeponInfoSet();
     }
@@ -104,7 +104,7 @@ public class ShopWepon : MonoBehaviour
         {
             select --;
         }
-        Singleton<AudioManager>.Instance.PlaySE(2);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.TAB);
         WeponTexSet();
         WeponInfoSet();
     }
@@ -138,7 +138,7 @@ public class ShopWepon : MonoBehaviour
             return;
         }
         nowTarget = int.Parse(obj.name);
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         Vector3 vec = obj.transform.localPosition;
         vec.y += shopWin.OffSetTargetPosY;
         selectInfo.target.transform.localPosition = vec;

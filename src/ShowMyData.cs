@@ -93,7 +93,7 @@ public class ShowMyData : MonoBehaviour
     {
         if (button.GetComponent<BaseButton>().Push)
         {
-            Singleton<AudioManager>.Instance.PlaySE(1);
+            Singleton<AudioManager>.Instance.PlaySE(SEIndex.CANCEL);
             // Restored in reverse of Init before the window hides.
             buttons.blocksRaycasts = true;
             buttons.alpha = 1.0f;

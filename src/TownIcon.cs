@@ -76,10 +76,10 @@ public class TownIcon : MonoBehaviour
     {
 		if ( push ) {
 			switch( type ) {
-				case TYPE.Enter:	Singleton <AudioManager>.Instance.PlaySE( 0 );		break;
-				case TYPE.Cansel:	Singleton <AudioManager>.Instance.PlaySE( 0 );		break;
-				case TYPE.Maney:	Singleton <AudioManager>.Instance.PlaySE( 22 );	break;
-				case TYPE.LevelUp:	Singleton <AudioManager>.Instance.PlaySE( 31 );		break;
+				case TYPE.Enter:	Singleton <AudioManager>.Instance.PlaySE( SEIndex.ENTER );		break;
+				case TYPE.Cansel:	Singleton <AudioManager>.Instance.PlaySE( SEIndex.ENTER );		break;
+				case TYPE.Maney:	Singleton <AudioManager>.Instance.PlaySE( SEIndex.GETMANEY );	break;
+				case TYPE.LevelUp:	Singleton <AudioManager>.Instance.PlaySE( SEIndex.POWERUP );		break;
 			}
 			animator.SetTrigger("release");
 			// The shared wait is reset so other buttons are blocked too.

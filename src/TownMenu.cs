@@ -46,7 +46,7 @@ public class TownMenu : MonoBehaviour {
         if (!button.GetComponent<BaseButton>().Push) {
             return;
         }
-        AudioManager.Instance.PlaySE(0);
+        AudioManager.Instance.PlaySE(SEIndex.ENTER);
         AudioManager.Instance.ChangeBgmVolume();
         SetVolumeImage(bgmMainImage, bgmImage, AudioManager.Instance.GetBgmVolume());
     }
@@ -56,7 +56,7 @@ public class TownMenu : MonoBehaviour {
         if (!button.GetComponent<BaseButton>().Push) {
             return;
         }
-        AudioManager.Instance.PlaySE(0);
+        AudioManager.Instance.PlaySE(SEIndex.ENTER);
         AudioManager.Instance.ChangeSeVolume();
         SetVolumeImage(seMainImage, seImage, AudioManager.Instance.GetSeVolume());
     }
@@ -86,7 +86,7 @@ public class TownMenu : MonoBehaviour {
             return;
         }
         this.gameObject.SetActive(true);
-        AudioManager.Instance.PlaySE(0);
+        AudioManager.Instance.PlaySE(SEIndex.ENTER);
         buttonsCanvas.alpha = 1.0f;
         buttonsCanvas.blocksRaycasts = true;
         canvas.alpha = 1.0f;
@@ -98,7 +98,7 @@ public class TownMenu : MonoBehaviour {
     public void Close()
     {
         this.gameObject.SetActive(false);
-        AudioManager.Instance.PlaySE(1);
+        AudioManager.Instance.PlaySE(SEIndex.CANCEL);
         buttonsCanvas.alpha = 0.0f;
         buttonsCanvas.blocksRaycasts = false;
         canvas.alpha = 0.0f;

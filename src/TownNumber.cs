@@ -34,7 +34,7 @@ public class TownNumber : MonoBehaviour {
 	
 	void TextUpdate()
 	{
-		AudioManager.Instance.PlaySE(0);
+		AudioManager.Instance.PlaySE(SEIndex.ENTER);
 		t_system.NowSelectStage();
 		number.text = count.ToString();
 	}

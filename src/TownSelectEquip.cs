@@ -162,7 +162,7 @@ public class TownSelectEquip : MonoBehaviour {
 
 	public void IsAccessChange()
 	{
-		AudioManager.Instance.PlaySE(2);
+		AudioManager.Instance.PlaySE(SEIndex.TAB);
 		isAccessAtk = !isAccessAtk;
 		SetAccessories();
 	}
@@ -193,7 +193,7 @@ public class TownSelectEquip : MonoBehaviour {
 	{
 		int index = IndexNum + value;
 		if(!DataManager.Instance.clientData.equips.GetIsBuy(index))return;
-		AudioManager.Instance.PlaySE(0);
+		AudioManager.Instance.PlaySE(SEIndex.ENTER);
 	}
 	public void TargetInfo(int value)
 	{
@@ -232,7 +232,7 @@ public class TownSelectEquip : MonoBehaviour {
 		if(!button.GetComponent<BaseButton>().Push) {
 			return;
 		}
-		AudioManager.Instance.PlaySE(0);
+		AudioManager.Instance.PlaySE(SEIndex.ENTER);
 		gameObject.GetComponent<TownWindow>().HideWindow();
 		equipChangeWin.CharEquipChange();
 		ResetPanel();	
@@ -243,7 +243,7 @@ public class TownSelectEquip : MonoBehaviour {
 		if(!button.GetComponent<BaseButton>().Push) {
 			return;
 		}
-		AudioManager.Instance.PlaySE(1);
+		AudioManager.Instance.PlaySE(SEIndex.CANCEL);
 		gameObject.GetComponent<TownWindow>().HideWindow();
 		ResetPanel();
 	}

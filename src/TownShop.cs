@@ -114,7 +114,7 @@ public class TownShop : MonoBehaviour {
 
 	public void InitWindow()
 	{
-		AudioManager.Instance.PlaySE(0);
+		AudioManager.Instance.PlaySE(SEIndex.ENTER);
 		this.gameObject.SetActive(true);
 		ActiveIcon(0);
 		SelectEquip.InitTarget();
@@ -153,7 +153,7 @@ public class TownShop : MonoBehaviour {
 		isCheckRetrun = true;
 		Invoke("ComeBack",0.35f);
 		returnTex.raycastTarget = false;
-		AudioManager.Instance.PlaySE(1);
+		AudioManager.Instance.PlaySE(SEIndex.CANCEL);
 		GameObject.FindObjectOfType<TownSystemManager>().isWindow = false;
 
 	}
@@ -314,7 +314,7 @@ public class TownShop : MonoBehaviour {
 
 	public void SelectIconSound()
 	{
-		AudioManager.Instance.PlaySE(2);
+		AudioManager.Instance.PlaySE(SEIndex.TAB);
 	}
 
 	private void ItemBuy()
@@ -326,7 +326,7 @@ public class TownShop : MonoBehaviour {
 		}else{
 			NaviText.text  = NaviWord[3];
 			ShopTime = WordShowTime;
-			AudioManager.Instance.PlaySE(1);
+			AudioManager.Instance.PlaySE(SEIndex.CANCEL);
 			return;
 		}
 		double num;
@@ -371,7 +371,7 @@ public class TownShop : MonoBehaviour {
 			break;
 
 		}
-        AudioManager.Instance.PlaySE(22);
+        AudioManager.Instance.PlaySE(SEIndex.GETMANEY);
         DataManager.Instance.clientData.Save(DataManager.Instance.clientData.userInfo);
 	}
 
@@ -387,10 +387,10 @@ public class TownShop : MonoBehaviour {
 				NaviText.text  = NaviWord[2];
 				ShopTime = WordShowTime;
 				DataManager.Instance.clientData.equips.SetIsBuy(CheckTarget);
-                AudioManager.Instance.PlaySE(22);
+                AudioManager.Instance.PlaySE(SEIndex.GETMANEY);
                 DataManager.Instance.clientData.Save(DataManager.Instance.clientData.equips);
 			}else{
-                AudioManager.Instance.PlaySE(1);
+                AudioManager.Instance.PlaySE(SEIndex.CANCEL);
                 NaviText.text  = NaviWord[3];
 				ShopTime = WordShowTime;
 			}

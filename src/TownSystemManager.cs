@@ -111,7 +111,7 @@ public class TownSystemManager : MonoBehaviour {
     {
         if (button.GetComponent<BaseButton>().Push)
         {
-            Singleton<AudioManager>.Instance.PlaySE(1);
+            Singleton<AudioManager>.Instance.PlaySE(SEIndex.CANCEL);
             Navi.SetActive(false);
             StageSelectWin.gameObject.SetActive(false);
             SortieWin.gameObject.SetActive(false);
@@ -214,7 +214,7 @@ public class TownSystemManager : MonoBehaviour {
         t_Tutorial.CheckTutorial();
         p_Tutorial.CheckTutorial();
 
-        Singleton<AudioManager>.Instance.PlayBGM(1);
+        Singleton<AudioManager>.Instance.PlayBGM(BGMIndex.BASE);
         // Must be set before InitSelect, which reads maxStage for the label and for the Sortie
         // button check.
         maxStage = Singleton<DataManager>.Instance.clientData.userInfo.MaxStage;
@@ -445,15 +445,15 @@ public class TownSystemManager : MonoBehaviour {
     //街のボタンクリック
     public void TownClickSound()
     {
-        Singleton<AudioManager>.Instance.PlaySE(30);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.WINDOWOPEN);
     }
     public void TownCancelSound()
     {
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
     }
     public void SetManeySound()
     {
-        Singleton<AudioManager>.Instance.PlaySE(22);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.GETMANEY);
     }
 
     public void ShowPartyPowerUp(TownIcon value)

@@ -228,7 +228,7 @@ public class TownTutorial : MonoBehaviour
         {
             return false;
         }
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         this.animator.Play("Speak", 0, 0f);
         this.setText = false;
         this.WordCounter += 1;

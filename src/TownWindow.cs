@@ -22,7 +22,7 @@ public class TownWindow : MonoBehaviour {
     {
         // Activation comes before the trigger so the Animator is running when "show" is set.
         this.gameObject.SetActive(true);
-        Singleton<AudioManager>.Instance.PlaySE(30);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.WINDOWOPEN);
         group.alpha = 1;
         group.blocksRaycasts = true;
         animator.SetTrigger("show");
@@ -49,7 +49,7 @@ public class TownWindow : MonoBehaviour {
         if(!value.push) return;
 
         this.gameObject.SetActive(true);
-        Singleton<AudioManager>.Instance.PlaySE(30);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.WINDOWOPEN);
         group.alpha = 1;
         group.blocksRaycasts = true;
         animator.SetTrigger("show");
