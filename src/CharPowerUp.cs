@@ -178,7 +178,7 @@ public class CharPowerUp : MonoBehaviour
    /// </summary>
    public void ActiveIcons(GameObject obj)
    {
-      Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.ENTER);
+      Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
 
       HeroIcon.color = Color.gray;
       SwordIcon.color = Color.gray;
@@ -215,7 +215,7 @@ public class CharPowerUp : MonoBehaviour
    /// <param name="levelupcount">アップする回数</param>
    public void PowerUp(int levelupcount)
    {
-      Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.POWERUP);
+      Singleton<AudioManager>.Instance.PlaySE(SEIndex.POWERUP);
 
       // Falls back to this object's transform if no case matches, so the effect still has a
       // parent.

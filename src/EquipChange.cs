@@ -136,7 +136,7 @@ public class EquipChange : MonoBehaviour
       icon.SpearIcon.color = Color.gray;
       icon.WitchIcon.color = Color.gray;
 
-      Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.ENTER);
+      Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
       // 選択したキャラを白くする
       obj.GetComponent<Image>().color = Color.white;
 

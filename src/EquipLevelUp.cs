@@ -64,7 +64,7 @@ public class EquipLevelUp : MonoBehaviour
     private void Awake()
     {
         swordIcon.GetComponent<Image>().color = Color.gray;
-        spearIcon.GetComponent<Image>().color = Color.gray; ;
+        spearIcon.GetComponent<Image>().color = Color.gray;
         witchIcon.GetComponent<Image>().color = Color.gray;
         armorIcon.GetComponent<Image>().color = Color.gray;
         accessoriesIcon.GetComponent<Image>().color = Color.gray;
@@ -85,7 +85,7 @@ public class EquipLevelUp : MonoBehaviour
     public void Set()
     {
         swordIcon.GetComponent<Image>().color = Color.gray;
-        spearIcon.GetComponent<Image>().color = Color.gray; ;
+        spearIcon.GetComponent<Image>().color = Color.gray;
         witchIcon.GetComponent<Image>().color = Color.gray;
         armorIcon.GetComponent<Image>().color = Color.gray;
         accessoriesIcon.GetComponent<Image>().color = Color.gray;
@@ -287,7 +287,7 @@ public class EquipLevelUp : MonoBehaviour
 
     private void PlayTabSe()
     {
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.TAB);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.TAB);
     }
 
     /// <summary>
@@ -295,7 +295,7 @@ public class EquipLevelUp : MonoBehaviour
     /// </summary>
     public void LevelUp()
     {
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.POWERUP);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.POWERUP);
 
         showSelectInfo.LevelUp();
 

@@ -83,7 +83,7 @@ public class HelpMenu : MonoBehaviour
     {
         // The sound plays even on the last page, where the index does not move.
         if (button.Push == false) return;
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.ENTER);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         // Hides the current page before advancing, so two pages are never visible together.
         if (num < MAX)
         {
@@ -96,7 +96,7 @@ public class HelpMenu : MonoBehaviour
     public void HelpPrev(BaseButton button)
     {
         if (button.Push == false) return;
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.ENTER);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         // Stops at page 1 and does not wrap around to the last page.
         if (num > MIN)
         {
@@ -179,7 +179,7 @@ public class HelpMenu : MonoBehaviour
     {
         if (button.Push)
         {
-            Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.CANCEL);
+            Singleton<AudioManager>.Instance.PlaySE(SEIndex.CANCEL);
             gameObject.GetComponent<TownWindow>().HideWindow();
         }
     }

@@ -197,7 +197,7 @@ public class NoahPassController : Singleton<NoahPassController>
 	public void StartRequestBanner()
 	{
 		Debug.Log ("[noah]---- StartRequestBanner ----");
-		Noah.Instance.GetBannerView((Noah.BannerSize)Noah.BannerSize.Size_320x560, 0, 0, null);
+		Noah.Instance.GetBannerView(Noah.BannerSize.Size_320x560, 0, 0, null);
 	}
 
 	// offer wall call

@@ -133,7 +133,7 @@ public class PartyTutorial : MonoBehaviour
         {
             this.MaxWord++;
         }
-        this.Navi.text = this.NaviWord[(int)this.WordCounter];
+        this.Navi.text = this.NaviWord[this.WordCounter];
         this.animator = this.TalkWin.GetComponent<Animator>();
         this.PartyTutorialCanvas = base.GetComponent<CanvasGroup>();
         // Any saved progress other than 3 keeps Update hiding the tutorial.
@@ -590,7 +590,7 @@ public class PartyTutorial : MonoBehaviour
         this.animator.Play("Speak", 0, 0f);
         this.setText = false;
         this.WordCounter += 1;
-        this.step = (int)this.WordCounter;
+        this.step = this.WordCounter;
 
         // Called after step is updated, so PushConst sees the new step.
         PushConst();
@@ -611,7 +611,7 @@ public class PartyTutorial : MonoBehaviour
 
         this.time = 0f;
         // Still runs after End; index 31 is the empty last line.
-        this.Navi.text = this.NaviWord[(int)this.WordCounter];
+        this.Navi.text = this.NaviWord[this.WordCounter];
         return true;
     }
     private void Wset()
@@ -619,10 +619,10 @@ public class PartyTutorial : MonoBehaviour
         this.animator.Play("Speak", 0, 0f);
         this.setText = false;
         this.WordCounter += 1;
-        this.step = (int)this.WordCounter;
+        this.step = this.WordCounter;
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         this.time = 0f;
-        this.Navi.text = this.NaviWord[(int)this.WordCounter];
+        this.Navi.text = this.NaviWord[this.WordCounter];
     }
     public void SetText()
     {

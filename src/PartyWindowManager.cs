@@ -53,7 +53,7 @@ public class PartyWindowManager : MonoBehaviour {
         panelColor.a = 0.333f;
         basePanel.color = panelColor;
 
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.WINDOWOPEN);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.WINDOWOPEN);
 
 		partyButtons.SetActive(true);
 	}
@@ -76,7 +76,7 @@ public class PartyWindowManager : MonoBehaviour {
         basePanel.color = Color.clear;
 
         partyButtons.SetActive(false);
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.CANCEL);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.CANCEL);
     }
 
     //次の窓に進む時に呼ばれる

@@ -48,7 +48,7 @@ public class SelectEquip : MonoBehaviour {
 
     public void SetSound(int value) {
       if( !Singleton<DataManager>.Instance.clientData.equips.GetIsBuy( Index +  value - 1 ) ) return;
-      Singleton<AudioManager>.Instance.PlaySE( (int)SEIndex.ENTER );
+      Singleton<AudioManager>.Instance.PlaySE( SEIndex.ENTER );
     }
 
     /// <summary>

@@ -79,7 +79,7 @@ public class ShopAccessories : MonoBehaviour
     public void ChangeRight()
     {
         isAtk = !isAtk;
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.TAB);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.TAB);
         AccessTexSet();
         AccessInfoSet();
     }
@@ -87,7 +87,7 @@ public class ShopAccessories : MonoBehaviour
     public void ChangeLeft()
     {
         isAtk = !isAtk;
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.TAB);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.TAB);
         AccessTexSet();
         AccessInfoSet();
     }
@@ -114,7 +114,7 @@ public class ShopAccessories : MonoBehaviour
         {
             return;
         }
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.ENTER);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         nowTarget = int.Parse(obj.name);
         Vector3 pos = obj.transform.localPosition;
 

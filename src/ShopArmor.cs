@@ -100,7 +100,7 @@ public class ShopArmor : MonoBehaviour {
         {
             select++;
         }
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.TAB);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.TAB);
         //指定した武器の画像を設定
         WeponTexSet();
         WeponInfoSet();
@@ -117,7 +117,7 @@ public class ShopArmor : MonoBehaviour {
         {
             select--;
         }
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.TAB);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.TAB);
         //指定した武器の画像を設定
         WeponTexSet();
         WeponInfoSet();
@@ -162,7 +162,7 @@ public class ShopArmor : MonoBehaviour {
         {
             return;
         }
-        Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.ENTER);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         nowTarget = int.Parse(obj.name);
         Vector3 pos = obj.transform.localPosition;
 

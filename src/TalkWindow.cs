@@ -54,7 +54,7 @@ public class TalkWindow : MonoBehaviour
         {
             this.MaxWord++;
         }
-        this.Navi.text = this.NaviWord[(int)this.WordCounter];
+        this.Navi.text = this.NaviWord[this.WordCounter];
         Color color = Finger_cursor.color;
         color.a = 0;
         Finger_cursor.color = color;
@@ -190,9 +190,9 @@ public class TalkWindow : MonoBehaviour
         this.animator.Play("Speak", 0, 0f);
         this.setText = false;
         this.WordCounter += 1;
-        this.step = (int)this.WordCounter;
+        this.step = this.WordCounter;
         this.time = 0f;
-        this.Navi.text = this.NaviWord[(int)this.WordCounter];
+        this.Navi.text = this.NaviWord[this.WordCounter];
         return true;
     }
     public void SetText()

@@ -22,7 +22,7 @@ public class Title : MonoBehaviour
    void Start()
    {
       // titleロゴコールと同時にBGMスタート
-      Singleton<AudioManager>.Instance.PlayBGM((int)BGMIndex.TITLE);
+      Singleton<AudioManager>.Instance.PlayBGM(BGMIndex.TITLE);
 
       // The panel starts with raycastTarget off, so taps on the title are ignored until PanelRay
       // enables them one second after Start.
@@ -85,7 +85,7 @@ public class Title : MonoBehaviour
 
                isCloseBaner = true;
             }
-            Singleton<AudioManager>.Instance.PlaySE((int)SEIndex.ENTER);
+            Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
 
             // チュートリアル最後までクリアしていたら
             if (PlayerPrefs.GetInt("Tutorial", 0) == (int)Tutorial.Name.DAY_2_END)

@@ -93,7 +93,7 @@ public class TownTutorial : MonoBehaviour
         {
             this.MaxWord++;
         }
-        this.Navi.text = this.NaviWord[(int)this.WordCounter];
+        this.Navi.text = this.NaviWord[this.WordCounter];
         finger.GetComponent<CanvasGroup>().alpha = 0;
         this.animator = this.TalkWin.GetComponent<Animator>();
         this.TownTutorialCanvas = base.GetComponent<CanvasGroup>();
@@ -239,9 +239,9 @@ public class TownTutorial : MonoBehaviour
             End();
             return false;
         }
-        this.step = (int)this.WordCounter;
+        this.step = this.WordCounter;
         this.time = 0f;
-        this.Navi.text = this.NaviWord[(int)this.WordCounter];
+        this.Navi.text = this.NaviWord[this.WordCounter];
         return true;
     }
     public void SetText()
