@@ -224,7 +224,7 @@ public class EquipLevelUp : MonoBehaviour
     }
 
     /// <summary>
-    /// Armor rows use bases 21, 31, 41 and 51 in the same character order.
+    /// Armor rows start at the EqIndex armor bases, in the same character order.
     /// </summary>
     private void CharToArmor()
     {
@@ -232,22 +232,22 @@ public class EquipLevelUp : MonoBehaviour
         {
             case SELECT.HERO:
             {
-                showSelectInfo.SetTargetIndex(21);
+                showSelectInfo.SetTargetIndex((int)EqIndex.HERO_ARMOR);
                 break;
             }
             case SELECT.SWORD:
             {
-                showSelectInfo.SetTargetIndex(31);
+                showSelectInfo.SetTargetIndex((int)EqIndex.SWORD_ARMOR);
                 break;
             }
             case SELECT.SPEAR:
             {
-                showSelectInfo.SetTargetIndex(41);
+                showSelectInfo.SetTargetIndex((int)EqIndex.SPEAR_ARMOR);
                 break;
             }
             case SELECT.WITCH:
             {
-                showSelectInfo.SetTargetIndex(51);
+                showSelectInfo.SetTargetIndex((int)EqIndex.WITCH_ARMOR);
                 break;
             }
         }

@@ -118,19 +118,19 @@ public class TownSelectEquip : MonoBehaviour {
 		else if (isArmor){
 			switch(select){
 			case SELECT.HERO:
-				SetSprite (21);
+				SetSprite ((int)EqIndex.HERO_ARMOR);
 				TargetInfo(DataManager.Instance.clientData.statuses.getHeroStatus().equip.armor);
 				break;
 			case SELECT.SWORD:
-				SetSprite (31);
+				SetSprite ((int)EqIndex.SWORD_ARMOR);
 				TargetInfo(DataManager.Instance.clientData.statuses.getSwordStatus().equip.armor);
 				break;
 			case SELECT.SPEAR:
-				SetSprite (41);
+				SetSprite ((int)EqIndex.SPEAR_ARMOR);
 				TargetInfo(DataManager.Instance.clientData.statuses.getSpearStatus().equip.armor);
 				break;
 			case SELECT.WITCH:
-				SetSprite (51);
+				SetSprite ((int)EqIndex.WITCH_ARMOR);
 				TargetInfo(DataManager.Instance.clientData.statuses.getWitchStatus().equip.armor);
 				break;
 			}
