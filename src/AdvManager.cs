@@ -102,9 +102,9 @@ public class AdvManager : MonoBehaviour
         // chest image show the same prize.
         playButton.NonActiveMovieIcon();
         Show();//最前面表示
-        int temp = RewardTypeSet();//メモリ削減のため乱数は一回だけ使用
-        Reward(temp);//報酬ランダム取得   
-        RewardObj.SetSpriteNum(temp);//アタッチされているAdvRewardオブジェクトに報酬情報をわたす
+        int rewardType = RewardTypeSet();//メモリ削減のため乱数は一回だけ使用
+        Reward(rewardType);//報酬ランダム取得   
+        RewardObj.SetSpriteNum(rewardType);//アタッチされているAdvRewardオブジェクトに報酬情報をわたす
         RewardObj.Play();//アニメーションの再生
     }
     //報酬
@@ -114,7 +114,7 @@ public class AdvManager : MonoBehaviour
         {
             case RewardManey:
                 //　ステージ１～１０の間と仮定すると確率で大金が入るようにすると破綻しない程度になる
-                double money = Singleton<DataManager>.Instance.masterData.initTresureData.GoldInitManey*System.Math.Pow(Singleton<DataManager>.Instance.masterData.initEnemyData.AdjustManey,(double)Singleton<DataManager>.Instance.clientData.userInfo.MaxStage);
+                double money = Singleton<DataManager>.Instance.masterData.initTresureData.GoldInitManey*System.Math.Pow(Singleton<DataManager>.Instance.masterData.initEnemyData.AdjustManey,Singleton<DataManager>.Instance.clientData.userInfo.MaxStage);
                 // Example: GoldInitManey 10, AdjustManey 1.1 and MaxStage 2 give 10 × 1.21 = 12.1.
                 // Times 12 that is 145.2, rounded up to 146 gold.
                 money *= 12;
@@ -144,14 +144,14 @@ public class AdvManager : MonoBehaviour
         // The percentages form cumulative ranges over a 0–99 roll. With Gold 50, Potion 30 and
         // Ruby 15, a roll of 60 gives potion, 90 gives ruby, and 95 or more gives stone. Stone
         // takes whatever share the three percentages leave.
-        int temp = Random.Range(0,100);
+        int roll = Random.Range(0,100);
         int GOLD = Singleton<DataManager>.Instance.masterData.initTresureData.GoldPercent;
         int POTION = Singleton<DataManager>.Instance.masterData.initTresureData.PotionPercent;             
         int RUBY = Singleton<DataManager>.Instance.masterData.initTresureData.RubyPercent;
 
-        if (temp < GOLD) return RewardManey; //GOLD値であるとき
-        if (temp < GOLD + POTION) return RewardPotion; //POTION値であるとき
-        if (temp < GOLD + POTION + RUBY) return RewardRuby; //RUBY値であるとき
+        if (roll < GOLD) return RewardManey; //GOLD値であるとき
+        if (roll < GOLD + POTION) return RewardPotion; //POTION値であるとき
+        if (roll < GOLD + POTION + RUBY) return RewardRuby; //RUBY値であるとき
         return RewardStone; //STONE値であるとき
 
     }

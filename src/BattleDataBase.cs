@@ -20,11 +20,11 @@ public class PlayerStatus {
     /// 23.
     /// </summary>
     public double LevelUpCost(int value) {
-        double num = 0;
+        double cost = 0;
         for (int i = 0; i < value; i++) {
-            num += System.Math.Floor(Singleton<DataManager>.Instance.masterData.initCharData.StrInitGold * System.Math.Pow(Singleton<DataManager>.Instance.masterData.initCharData.AdjustStrGold, leval + i));
+            cost += System.Math.Floor(Singleton<DataManager>.Instance.masterData.initCharData.StrInitGold * System.Math.Pow(Singleton<DataManager>.Instance.masterData.initCharData.AdjustStrGold, leval + i));
         }
-        return num;
+        return cost;
     }
 
     /// <summary>
@@ -32,9 +32,9 @@ public class PlayerStatus {
     /// then saves.
     /// </summary>
     public void LevalUp(int value, double initHp, double initPower) {
-        double num = 0;
+        double cost = 0;
         for (int i = 0; i < value; i++) {
-            num += System.Math.Floor(Singleton<DataManager>.Instance.masterData.initCharData.StrInitGold * System.Math.Pow(Singleton<DataManager>.Instance.masterData.initCharData.AdjustStrGold, leval + i));
+            cost += System.Math.Floor(Singleton<DataManager>.Instance.masterData.initCharData.StrInitGold * System.Math.Pow(Singleton<DataManager>.Instance.masterData.initCharData.AdjustStrGold, leval + i));
         }
         leval += value;
 
@@ -53,7 +53,7 @@ public class PlayerStatus {
             originPower = double.MaxValue;
         }
 
-        Singleton<DataManager>.Instance.clientData.userInfo.SubManey(num);
+        Singleton<DataManager>.Instance.clientData.userInfo.SubManey(cost);
         Singleton<DataManager>.Instance.clientData.Save(Singleton<DataManager>.Instance.clientData.statuses);
     }
     /// <summary>

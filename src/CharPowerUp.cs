@@ -37,7 +37,7 @@ public class CharPowerUp : MonoBehaviour
    [SerializeField]
    private GameObject PowerUpEffect;
 
-   private GameObject receive;
+   private GameObject effect;
 
    [SerializeField]
    private Text PowerUpCost1;
@@ -222,7 +222,7 @@ public class CharPowerUp : MonoBehaviour
       Transform target = this.transform;
 
       // The effect is created before the switch so every branch can parent it to the chosen icon.
-      receive = Instantiate(PowerUpEffect) as GameObject;
+      effect = Instantiate(PowerUpEffect);
 
       switch (selectChar)
       {
@@ -265,9 +265,9 @@ public class CharPowerUp : MonoBehaviour
             break;
       }
 
-      receive.transform.parent = target;
-      receive.transform.localScale = new Vector3(1, 1, 1);
-      receive.transform.localPosition = new Vector3(0, 0, 0);
+      effect.transform.parent = target;
+      effect.transform.localScale = new Vector3(1, 1, 1);
+      effect.transform.localPosition = new Vector3(0, 0, 0);
 
       // Money is read after LevalUp, so the text shows the balance after any deduction that call
       // makes.
@@ -286,7 +286,7 @@ public class CharPowerUp : MonoBehaviour
       ButtonsCheck();
 
       // The effect is removed after 0.4 seconds; a new one is created on each power-up.
-      Destroy(receive, 0.4f);
+      Destroy(effect, 0.4f);
    }
 
    /// <summary>

@@ -26,18 +26,18 @@ public class EquipData
 
         // 1.1f is a float widened to double, so riseValue 100 becomes about 110.0000024. The level
         // is already raised, so on the early returns the level changes while riseValue does not.
-        double temp = riseValue * 1.1f;
-        if (double.IsInfinity(temp))
+        double newRise = riseValue * 1.1f;
+        if (double.IsInfinity(newRise))
         {
             return;
         }
-        if(temp < 0)
+        if(newRise < 0)
         {
             DataManager.Instance.UserDataBreak();
             return;
         }
 
-        riseValue = temp;
+        riseValue = newRise;
 
         // Equips書き換え
         DataManager.Instance.clientData.Save(DataManager.Instance.clientData.equips);

@@ -311,29 +311,29 @@ public class EquipLevelUp : MonoBehaviour
     /// "Sword", "Spear" or "Witch". Any other name keeps the previous character but still
     /// highlights the icon.
     /// </summary>
-    public void SelectCharactor(GameObject obj)
+    public void SelectCharactor(GameObject icon)
     {
         heroIcon.GetComponent<Image>().color = Color.gray;
         swordIcon.GetComponent<Image>().color = Color.gray;
         spearIcon.GetComponent<Image>().color = Color.gray;
         witchIcon.GetComponent<Image>().color = Color.gray;
 
-        obj.GetComponent<Image>().color = Color.white;
+        icon.GetComponent<Image>().color = Color.white;
 
 
-        if (obj.name == "Hero")
+        if (icon.name == "Hero")
         {
             selectchar = SELECT.HERO;
         }
-        if (obj.name == "Sword")
+        if (icon.name == "Sword")
         {
             selectchar = SELECT.SWORD;
         }
-        if (obj.name == "Spear")
+        if (icon.name == "Spear")
         {
             selectchar = SELECT.SPEAR;
         }
-        if (obj.name == "Witch")
+        if (icon.name == "Witch")
         {
             selectchar = SELECT.WITCH;
         }
@@ -344,25 +344,25 @@ public class EquipLevelUp : MonoBehaviour
     }
 
 
-    public void SelectEquip(GameObject obj)
+    public void SelectEquip(GameObject icon)
     {
         weponIcon.GetComponent<Image>().color = Color.gray;
         armorIcon.GetComponent<Image>().color = Color.gray;
         accessoriesIcon.GetComponent<Image>().color = Color.gray;
 
-        obj.GetComponent<Image>().color = Color.white;
+        icon.GetComponent<Image>().color = Color.white;
 
         // Unlike the character picker, an unknown name returns before the sound plays and before
         // the refresh, even though that icon has already been turned white.
-        if (obj.name == "Wepon")
+        if (icon.name == "Wepon")
         {
             selectequip = SELECTEQUIP.WEPON;
         }
-        else if (obj.name == "Armor")
+        else if (icon.name == "Armor")
         {
             selectequip = SELECTEQUIP.ARMOR;
         }
-        else if (obj.name == "Access")
+        else if (icon.name == "Access")
         {
             selectequip = SELECTEQUIP.ACCESSORIES;
         }

@@ -36,9 +36,9 @@ public class EquipsData
         for (int i = 1; i < 11; i++)
         {
             // 装備の開放ステージ
-            int OpenGradehundred = DataManager.Instance.masterData.initEquipEtcData.Grade(i - 1);
+            int openStage = DataManager.Instance.masterData.initEquipEtcData.Grade(i - 1);
 
-            if (CurrentStage >= OpenGradehundred)
+            if (CurrentStage >= openStage)
             {
                 Bank[i].isOpen = true;
                 Bank[i + 10].isOpen = true;

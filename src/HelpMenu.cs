@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Pages through nine help images with exactly one visible at a time; num is the 1-based page
+/// Pages through nine help images with exactly one visible at a time; page is the 1-based page
 /// shown.
 /// </summary>
 public class HelpMenu : MonoBehaviour
@@ -33,19 +33,19 @@ public class HelpMenu : MonoBehaviour
     private int MIN;
     private int MAX;
 
-    private int num;
+    private int page;
 
 
     void Awake()
     {
         MIN = 1;
         MAX = 9;
-        num = 1;
+        page = 1;
     }
 
     void Start()
     {
-        num = 1;
+        page = 1;
         image1.SetActive(true);
         image2.SetActive(false);
         image3.SetActive(false);
@@ -64,7 +64,7 @@ public class HelpMenu : MonoBehaviour
     {
         if (button.GetComponent<BaseButton>().Push)
         {
-            num = 1;
+            page = 1;
             image1.SetActive(true);
             image2.SetActive(false);
             image3.SetActive(false);
@@ -85,10 +85,10 @@ public class HelpMenu : MonoBehaviour
         if (button.Push == false) return;
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         // Hides the current page before advancing, so two pages are never visible together.
-        if (num < MAX)
+        if (page < MAX)
         {
-            LostImage(num);
-            AppearImage(++num);
+            LostImage(page);
+            AppearImage(++page);
         }
     }
 
@@ -98,10 +98,10 @@ public class HelpMenu : MonoBehaviour
         if (button.Push == false) return;
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         // Stops at page 1 and does not wrap around to the last page.
-        if (num > MIN)
+        if (page > MIN)
         {
-            LostImage(num);
-            AppearImage(--num);
+            LostImage(page);
+            AppearImage(--page);
         }
     }
 

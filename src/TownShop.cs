@@ -131,14 +131,13 @@ public class TownShop : MonoBehaviour {
 	{
 
 		maneyText.text = DataManager.Instance.clientData.doubleToDungeonString(DataManager.Instance.clientData.userInfo.Maney);
-		string TextA = maneyText.text;
-		int LargeA = TextA.Length;
-		Vector3 MoneyIcon= maneyIcon.transform.localPosition;
-		MoneyIcon.x = 223;
-		for(int i=0; i<LargeA; i++)
+		int cashLength = maneyText.text.Length;
+		Vector3 pos= maneyIcon.transform.localPosition;
+		pos.x = 223;
+		for(int i=0; i<cashLength; i++)
 		{
-			MoneyIcon.x -= 19;
-			maneyIcon.transform.localPosition = MoneyIcon;
+			pos.x -= 19;
+			maneyIcon.transform.localPosition = pos;
 		}
 		rubyText.text = DataManager.Instance.clientData.userInfo.Ruby.ToString();
 	}
@@ -329,7 +328,7 @@ public class TownShop : MonoBehaviour {
 			AudioManager.Instance.PlaySE(SEIndex.CANCEL);
 			return;
 		}
-		double num;
+		double gold;
 		switch(CheckTarget)
 		{
 		case 0:
@@ -355,19 +354,19 @@ public class TownShop : MonoBehaviour {
 			DataManager.Instance.clientData.userInfo.AddPotion(10);
 			break;
 		case 7:
-			num = DataManager.Instance.masterData.initRubyShopData.GoldA * System.Math.Pow(DataManager.Instance.masterData.initRubyShopData.AdjustGold ,(double)DataManager.Instance.clientData.userInfo.MaxStage);
-			num = System.Math.Ceiling(num);
-			DataManager.Instance.clientData.userInfo.AddManey(num);
+			gold = DataManager.Instance.masterData.initRubyShopData.GoldA * System.Math.Pow(DataManager.Instance.masterData.initRubyShopData.AdjustGold ,DataManager.Instance.clientData.userInfo.MaxStage);
+			gold = System.Math.Ceiling(gold);
+			DataManager.Instance.clientData.userInfo.AddManey(gold);
 			break;
 		case 8:
-			num = DataManager.Instance.masterData.initRubyShopData.GoldB * System.Math.Pow(DataManager.Instance.masterData.initRubyShopData.AdjustGold ,(double)DataManager.Instance.clientData.userInfo.MaxStage);
-			num = System.Math.Ceiling(num);
-			DataManager.Instance.clientData.userInfo.AddManey(num);
+			gold = DataManager.Instance.masterData.initRubyShopData.GoldB * System.Math.Pow(DataManager.Instance.masterData.initRubyShopData.AdjustGold ,DataManager.Instance.clientData.userInfo.MaxStage);
+			gold = System.Math.Ceiling(gold);
+			DataManager.Instance.clientData.userInfo.AddManey(gold);
 			break;
 		case 9:
-			num = DataManager.Instance.masterData.initRubyShopData.GoldC * System.Math.Pow(DataManager.Instance.masterData.initRubyShopData.AdjustGold ,(double)DataManager.Instance.clientData.userInfo.MaxStage);
-			num = System.Math.Ceiling(num);
-			DataManager.Instance.clientData.userInfo.AddManey(num);
+			gold = DataManager.Instance.masterData.initRubyShopData.GoldC * System.Math.Pow(DataManager.Instance.masterData.initRubyShopData.AdjustGold ,DataManager.Instance.clientData.userInfo.MaxStage);
+			gold = System.Math.Ceiling(gold);
+			DataManager.Instance.clientData.userInfo.AddManey(gold);
 			break;
 
 		}
