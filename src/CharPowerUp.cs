@@ -294,9 +294,8 @@ public class CharPowerUp : MonoBehaviour
    /// </summary>
    private void ManeyTextSet()
    {
-      string text = ManeyCount.text;
       // 長さ
-      int leng = text.Length;
+      int leng = ManeyCount.text.Length;
       Vector3 pos = maneyIcon.transform.localPosition;
       // The icon is reset to x = 243 each time and then moves 21.5 left per character; for
       // example, a 4-character string ends at 243 - 86 = 157.

@@ -151,9 +151,7 @@ public class DataManager : Singleton<DataManager>
 
     public string PathSetting(string filename)//UserData以下の指定したパスを渡す
     {
-        string path = SaveDataPath + "/" + filename;
-
-        return path;
+        return SaveDataPath + "/" + filename;
     }
 
     public void MasterDataLoad()

@@ -308,8 +308,7 @@ public class TownSystemManager : MonoBehaviour {
         // Money is re-formatted and the icon re-placed every frame, so it tracks the balance
         // without a change event.
         maneyText.text = Singleton<DataManager>.Instance.clientData.doubleToDungeonString(Singleton<DataManager>.Instance.clientData.userInfo.Maney);
-        string cash = maneyText.text;
-        int vCashKetasu = cash.Length;
+        int vCashKetasu = maneyText.text.Length;
         Vector3 pos = ManeyIcon.transform.localPosition;
         pos.x = 243;
         for (int i = 0; i < vCashKetasu; i++)
@@ -345,10 +344,9 @@ public class TownSystemManager : MonoBehaviour {
     public void ShowSelectNumber()
     {
         StageNumbersInit();
-        int maxStageCnt = maxStage;
         // Only as many dials are shown as maxStage has digits. If it has 0 or more than 6 digits,
         // every dial stays hidden.
-        int maxLength = maxStageCnt.ToString().Length;
+        int maxLength = maxStage.ToString().Length;
         //桁数の確認
         switch (maxLength)
         {
@@ -485,8 +483,6 @@ public class TownSystemManager : MonoBehaviour {
     public void GoStore(BaseButton button)
     {
         if (!button.Push) return;
-        string url = string.Empty;
-        url = GameSettings.GooglePlayStoreUrl;
-        Application.OpenURL(url);
+        Application.OpenURL(GameSettings.GooglePlayStoreUrl);
     }
 }

@@ -52,9 +52,6 @@ public class TownTutorial : MonoBehaviour
         "そうね・・・\nひとまずはわたしが\n知っている草原にでも\n行きましょうか",
         "出発ボタンを\nTAPして\nさっさと出発するわよ"
     };
-    public TownTutorial()
-    {
-    }
     /// <summary>
     /// Progress 4 means every tutorial has been finished, so the town tutorial's parent stays off.
     /// </summary>

@@ -33,9 +33,9 @@ public class Tutorial : Singleton<Tutorial>
     private void Awake()
     {
         //GameObjectにアタッチされているタグの取得
-        GameObject[] obj = GameObject.FindGameObjectsWithTag("Tutorial");
+        GameObject[] objs = GameObject.FindGameObjectsWithTag("Tutorial");
         //データが既に存在すれば削除
-        if (obj.Length > 1)
+        if (objs.Length > 1)
         {
             // A second tagged object means one already survives from an earlier scene, so this
             // copy removes itself.

@@ -10,8 +10,7 @@ public class UIScaler : MonoBehaviour {
         if (SystemInfo.deviceModel.Contains("iPad"))
         {
             // Shrinks height to 90% to suit the wider tablet aspect.
-            Vector3 ss = new Vector3(1.0f, 0.9f, 1.0f);
-            this.transform.localScale = ss;
+            this.transform.localScale = new Vector3(1.0f, 0.9f, 1.0f);
         }
     }
 	
