@@ -40,7 +40,7 @@ public class ShopArmor : MonoBehaviour {
         shopInfo = new ShopInfo();
         select = SELECT.HERO;
         //指定した武器の画像を設定
-        WeponTexSet();
+        ArmorTexSet();
     }
 
     public void ShowCanvas()
@@ -63,7 +63,7 @@ public class ShopArmor : MonoBehaviour {
         }
         BuyImage[0].SetActive(true);
         // The markers are set again from the saved data.
-        WeponTexSet();
+        ArmorTexSet();
     }
     /// <summary>
     /// 指定した武器の情報を指定した数から埋める
@@ -102,8 +102,8 @@ public class ShopArmor : MonoBehaviour {
         }
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.TAB);
         //指定した武器の画像を設定
-        WeponTexSet();
-        WeponInfoSet();
+        ArmorTexSet();
+        ArmorInfoSet();
 	}
 
     //左方向
@@ -119,14 +119,14 @@ public class ShopArmor : MonoBehaviour {
         }
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.TAB);
         //指定した武器の画像を設定
-        WeponTexSet();
-        WeponInfoSet();
+        ArmorTexSet();
+        ArmorInfoSet();
 	}
 
     /// <summary>
     /// 選択中武器の情報を埋める
     /// </summary>
-    public void WeponTexSet()
+    public void ArmorTexSet()
     {
         switch (select)
         {
@@ -170,13 +170,13 @@ public class ShopArmor : MonoBehaviour {
 
         selectInfo.target.transform.localPosition = pos;
         nowTarget = int.Parse(obj.name);
-        WeponInfoSet();
+        ArmorInfoSet();
     }
-    public void WeponInfoSet()
+    public void ArmorInfoSet()
     {
         // Reloads the row for the current character first, so indexNum matches select before the
         // target index is derived.
-        WeponTexSet();
+        ArmorTexSet();
         // Before a slot is tapped (nowTarget 0) no offer is picked, so the panel shows none.
         if (nowTarget == 0)
         {

@@ -198,8 +198,8 @@ public class TownShop : MonoBehaviour {
 		case SELECT.ARMOR:
 			icon.Armor.color = Color.white;
 			shopArmor.ShowCanvas();
-			shopArmor.WeponTexSet();
-			shopArmor.WeponInfoSet();
+			shopArmor.ArmorTexSet();
+			shopArmor.ArmorInfoSet();
 			SelectEquip.SetManeySprite();
 			break;
 		case SELECT.ACCESS:
@@ -266,7 +266,7 @@ public class TownShop : MonoBehaviour {
     private void ShopUpdate()
     {
         shopWepon.WeponTexSet();
-        shopArmor.WeponTexSet();
+        shopArmor.ArmorTexSet();
         shopAccess.AccessTexSet();
     }
 
