@@ -43,30 +43,26 @@ public class ShopItem : MonoBehaviour
         shopWin.CheckTarget = value;
         selectInfo.SetImage(shopInfo[value].tex);
         selectInfo.SetValue1(shopInfo[value].name);
-        string stBuf;
+        string goldText;
         switch (value)
         {
             // Only offers 7, 8 and 9 get a gold amount prefixed to their sale text; every other
             // index shows the sale text alone.
             case 7:
-                stBuf = GetManey(Singleton<DataManager>.Instance.masterData.initRubyShopData.GoldA);
+                goldText = GetManey(Singleton<DataManager>.Instance.masterData.initRubyShopData.GoldA);
                 break;
             case 8:
-                stBuf = GetManey(Singleton<DataManager>.Instance.masterData.initRubyShopData.GoldB);
+                goldText = GetManey(Singleton<DataManager>.Instance.masterData.initRubyShopData.GoldB);
                 break;
             case 9:
-                stBuf = GetManey(Singleton<DataManager>.Instance.masterData.initRubyShopData.GoldC);
+                goldText = GetManey(Singleton<DataManager>.Instance.masterData.initRubyShopData.GoldC);
                 break;
             default:
-                stBuf = string.Empty;
+                goldText = string.Empty;
                 break;
         }
 
-        string ysltStringBuf;
-
-        ysltStringBuf = stBuf + shopInfo[value].SaleText;
-
-        selectInfo.SetValue2(ysltStringBuf);
+        selectInfo.SetValue2(goldText + shopInfo[value].SaleText);
         // Price must parse as a double or Double.Parse throws; the raw string is kept for display.
         selectInfo.SetValue3(System.Double.Parse(shopInfo[value].Price), shopInfo[value].Price);
     }
@@ -82,9 +78,7 @@ public class ShopItem : MonoBehaviour
         // AdjustGold 1.1, MaxStage 2 gives ceil(121.0000…) = 122 if floating error pushes it over
         // 121.
         value = System.Math.Ceiling(value * System.Math.Pow(Singleton<DataManager>.Instance.masterData.initRubyShopData.AdjustGold, reachingStageMax));
-        string ysltStringBuf;
-        ysltStringBuf = "お金を" + Singleton<DataManager>.Instance.clientData.doubleToDungeonString(value);
-        return ysltStringBuf;
+        return "お金を" + Singleton<DataManager>.Instance.clientData.doubleToDungeonString(value);
     }
 
     public void TargeSet(GameObject obj)

@@ -96,7 +96,7 @@ public class ShopWepon : MonoBehaviour
     }
     public void ChangeLeft()
     {
-        if ((int)select == 0)
+        if (select == SELECT.HERO)
         {
             select = SELECT.WITCH;
         }

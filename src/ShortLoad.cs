@@ -6,11 +6,11 @@ using UnityEngine;
 public class ShortLoad : MonoBehaviour
 {
 
-    CanvasGroup obj;
+    CanvasGroup canvas;
     // Use this for initialization
     private void Awake()
     {
-        obj = GetComponent<CanvasGroup>();
+        canvas = GetComponent<CanvasGroup>();
         // Starts hidden and inactive.
         Hide();
     }
@@ -18,14 +18,14 @@ public class ShortLoad : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
-        obj.alpha = 1;
-        obj.blocksRaycasts = true;
+        canvas.alpha = 1;
+        canvas.blocksRaycasts = true;
     }
 
     public void Hide()
     {
-        obj.alpha = 0;
-        obj.blocksRaycasts = false;
+        canvas.alpha = 0;
+        canvas.blocksRaycasts = false;
         gameObject.SetActive(false);
     }
 }

@@ -126,31 +126,31 @@ public class ShowMyData : MonoBehaviour
         hero.name = nowStatus.CharName;
         hero.level = nowStatus.leval;
         // Stored equip numbers are offsets per character; the bases match the weapon shop pages
-        // (61, 71, 81, 91). Armor bases step by ten from 21, and accessories share base 1 for all
+        // (61, 71, 81, 91). Armor bases are the EqIndex armour rows, and accessories share base 1 for all
         // four.
         hero.wepon = nowStatus.equip.wepon + 61;
-        hero.armor = nowStatus.equip.armor + 21;
+        hero.armor = nowStatus.equip.armor + (int)EqIndex.HERO_ARMOR;
         hero.access = nowStatus.equip.access + 1;
 
         nowStatus = Singleton<DataManager>.Instance.clientData.statuses.getSwordStatus();
         sword.name = nowStatus.CharName;
         sword.level = nowStatus.leval;
         sword.wepon = nowStatus.equip.wepon + 71;
-        sword.armor = nowStatus.equip.armor + 31;
+        sword.armor = nowStatus.equip.armor + (int)EqIndex.SWORD_ARMOR;
         sword.access = nowStatus.equip.access + 1;
 
         nowStatus = Singleton<DataManager>.Instance.clientData.statuses.getSpearStatus();
         spear.name = nowStatus.CharName;
         spear.level = nowStatus.leval;
         spear.wepon = nowStatus.equip.wepon + 81;
-        spear.armor = nowStatus.equip.armor + 41;
+        spear.armor = nowStatus.equip.armor + (int)EqIndex.SPEAR_ARMOR;
         spear.access = nowStatus.equip.access + 1;
 
         nowStatus = Singleton<DataManager>.Instance.clientData.statuses.getWitchStatus();
         witch.name = nowStatus.CharName;
         witch.level = nowStatus.leval;
         witch.wepon = nowStatus.equip.wepon + 91;
-        witch.armor = nowStatus.equip.armor + 51;
+        witch.armor = nowStatus.equip.armor + (int)EqIndex.WITCH_ARMOR;
         witch.access = nowStatus.equip.access + 1;
     }
 

@@ -23,7 +23,7 @@ public class SuportMail : MonoBehaviour {
             // デバイス情報の取得
             var deviceModel = SystemInfo.deviceModel;
             //アプリケーションバージョンの取得
-            var ApplicationVersion = PluginManager.GetBundleVersion();
+            var applicationVersion = PluginManager.GetBundleVersion();
             // プレイヤーIDの取得
             var playerID = PlayerPrefs.GetString("TMemberId", "未登録");
             // デバイスログの追加
@@ -32,7 +32,7 @@ public class SuportMail : MonoBehaviour {
             // device details.
             body += "Device    : " + deviceModel + NEW_LINE_STRING;
             body += "OS        : " + SystemInfo.operatingSystem + NEW_LINE_STRING;
-            body += "Ver       : " + ApplicationVersion + NEW_LINE_STRING;
+            body += "Ver       : " + applicationVersion + NEW_LINE_STRING;
             body += "Language  : " + Application.systemLanguage.ToString() + NEW_LINE_STRING;
             body += "ID        : " + playerID + NEW_LINE_STRING;
             // エスケープ

@@ -118,8 +118,8 @@ public class TalkWindow : MonoBehaviour
             Collider2D collider2D = Physics2D.OverlapPoint(point);
             if (collider2D)
             {
-                GameObject gameObject = collider2D.transform.gameObject;
-                if (gameObject.name != "DungeonIcon")
+                GameObject hitObject = collider2D.transform.gameObject;
+                if (hitObject.name != "DungeonIcon")
                 {
                     return;
                 }

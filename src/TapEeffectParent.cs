@@ -29,13 +29,12 @@ public class TapEeffectParent : Singleton<TapEeffectParent> {
         //タッチ判定処理
         if( Input.GetMouseButtonDown ( 0 ) )
         {
-            Vector3 tap = Camera.main.ScreenToWorldPoint( Input.mousePosition );
-            Vector3 pos = tap;
+            Vector3 pos = Camera.main.ScreenToWorldPoint( Input.mousePosition );
             // The mouse position has zero depth, so the converted point lies on the camera plane;
             // z is set to 1 to place the effect.
             pos.z = 1;
             Quaternion rot = transform.rotation;//回転移動の値
-            TapEffect _effect = Instantiate( effect ,pos, rot ) as TapEffect;//生成
+            TapEffect _effect = Instantiate( effect ,pos, rot );//生成
             // Parenting each effect here lets ChildDelete remove every live effect.
             _effect.transform.parent = transform;//元親を着ける
         }
