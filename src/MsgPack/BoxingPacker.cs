@@ -22,13 +22,11 @@ namespace MsgPack
 
 		public byte[] Pack(object o)
 		{
-			byte[] result;
 			using (MemoryStream stream = new MemoryStream())
 			{
 				this.Pack(stream, o);
-				result = stream.ToArray();
+				return stream.ToArray();
 			}
-			return result;
 		}
 
 		private void Pack(MsgPackWriter writer, object o)
@@ -104,9 +102,8 @@ namespace MsgPack
 				if (dictionary != null)
 				{
 					writer.WriteMapHeader(dictionary.Count);
-					foreach (object obj in dictionary)
+					foreach (DictionaryEntry dictionaryEntry in dictionary)
 					{
-						DictionaryEntry dictionaryEntry = (DictionaryEntry)obj;
 						this.Pack(writer, dictionaryEntry.Key);
 						this.Pack(writer, dictionaryEntry.Value);
 					}
@@ -120,14 +117,14 @@ namespace MsgPack
 				Type elementType = type.GetElementType();
 				if (elementType.IsGenericType && elementType.GetGenericTypeDefinition().Equals(BoxingPacker.KeyValuePairDefinitionType))
 				{
-					PropertyInfo property = elementType.GetProperty("Key");
-					PropertyInfo property2 = elementType.GetProperty("Value");
+					PropertyInfo keyProperty = elementType.GetProperty("Key");
+					PropertyInfo valueProperty = elementType.GetProperty("Value");
 					writer.WriteMapHeader(array.Length);
 					for (int i = 0; i < array.Length; i++)
 					{
-						object value = array.GetValue(i);
-						this.Pack(writer, property.GetValue(value, null));
-						this.Pack(writer, property2.GetValue(value, null));
+						object pair = array.GetValue(i);
+						this.Pack(writer, keyProperty.GetValue(pair, null));
+						this.Pack(writer, valueProperty.GetValue(pair, null));
 					}
 					return;
 				}
@@ -148,12 +145,10 @@ namespace MsgPack
 
 		public object Unpack(byte[] buf, int offset, int size)
 		{
-			object result;
 			using (MemoryStream memoryStream = new MemoryStream(buf, offset, size))
 			{
-				result = this.Unpack(memoryStream);
+				return this.Unpack(memoryStream);
 			}
-			return result;
 		}
 
 		public object Unpack(byte[] buf)
@@ -197,20 +192,20 @@ namespace MsgPack
 				case TypePrefixes.Raw16:
 				case TypePrefixes.Raw32:
 				{
-					byte[] array = new byte[reader.Length];
-					reader.ReadValueRaw(array, 0, array.Length);
-					return array;
+					byte[] raw = new byte[reader.Length];
+					reader.ReadValueRaw(raw, 0, raw.Length);
+					return raw;
 				}
 				case TypePrefixes.FixArray:
 				case TypePrefixes.Array16:
 				case TypePrefixes.Array32:
 				{
-					object[] array2 = new object[reader.Length];
-					for (int i = 0; i < array2.Length; i++)
+					object[] items = new object[reader.Length];
+					for (int i = 0; i < items.Length; i++)
 					{
-						array2[i] = this.Unpack(reader);
+						items[i] = this.Unpack(reader);
 					}
-					return array2;
+					return items;
 				}
 				case TypePrefixes.FixMap:
 				case TypePrefixes.Map16:
