@@ -67,7 +67,7 @@ namespace MsgPack
 			{
 				return false;
 			}
-			if (b <= 0x7f || b >= 0xe0)
+			if (b <= 0x7f || b >= (int)TypePrefixes.NegativeFixNum)
 			{
 				this.Type = b <= 0x7f ? TypePrefixes.PositiveFixNum : TypePrefixes.NegativeFixNum;
 				this.value = (sbyte)b;
@@ -106,7 +106,7 @@ namespace MsgPack
 				case TypePrefixes.UInt64:
 				case TypePrefixes.Float:
 				case TypePrefixes.Double:
-					this.value = (long)this.Take(this.Type == TypePrefixes.Float ? 4 : this.Type == TypePrefixes.Double ? 8 : 1 << (b - 0xcc));
+					this.value = (long)this.Take(this.Type == TypePrefixes.Float ? 4 : this.Type == TypePrefixes.Double ? 8 : 1 << (b - (int)TypePrefixes.UInt8));
 					break;
 				case TypePrefixes.Int8:
 					this.value = (sbyte)this.Take(1);

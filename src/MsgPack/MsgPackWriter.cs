@@ -32,7 +32,7 @@ namespace MsgPack
 			{
 				this.Put(p16 - 1, (ulong)len, 1);
 			}
-			else if (len <= 0xffff)
+			else if (len <= ushort.MaxValue)
 			{
 				this.Put(p16, (ulong)len, 2);
 			}
@@ -147,7 +147,7 @@ namespace MsgPack
 		public void Write(string v)
 		{
 			byte[] bytes = Encoding.UTF8.GetBytes(v);
-			this.Header(TypePrefixes.FixRaw, 31, 0xff, TypePrefixes.Raw16, bytes.Length);
+			this.Header(TypePrefixes.FixRaw, 31, byte.MaxValue, TypePrefixes.Raw16, bytes.Length);
 			this.strm.Write(bytes, 0, bytes.Length);
 		}
 
