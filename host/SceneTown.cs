@@ -1,4 +1,4 @@
-// The Town scene's table: its scripts and the fewest scene values its jobs need.
+// The Town scene's table: its scripts and the fewest scene values its scripts need.
 // Stage select, shops, store, ads and NoahPass here; the party, profile, settings, help and tutorials in
 // SceneTownParty.cs.
 using System.Linq;

@@ -1,4 +1,4 @@
-// The scene table: the scripts that stand in each scene and the fewest scene values the jobs need.
+// The scene table: the scripts that stand in each scene and the fewest scene values the code needs.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,7 @@ public class HttpManagerTests
     /// <summary>A player past the tutorial with 7 rubies more than the defaults, saved.</summary>
     static void SaveAfterTheTutorial()
     {
-        PlayerPrefs.SetInt("Tutorial", 4);
+        PlayerPrefs.SetInt("Tutorial", (int)Tutorial.Name.DAY_2_END);
         DataManager.Instance.clientData.userInfo.AddRuby(7);
         DataManager.Instance.clientData.AllSave();
     }

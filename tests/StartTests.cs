@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1-J5, J8: boot, log in, scene change, opening, name input, tamper flag (log in to Town: the Town tests; to a
+/// <summary>Boot, log in, scene change, opening, name input, tamper flag (log in to Town: the Town tests; to a
 /// suspended battle: BattleTests; the saves: ClientDataTests and HttpManagerTests).</summary>
 public class StartTests
 {

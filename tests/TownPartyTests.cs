@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Town: party windows, profile, settings, help, mail, share, tutorials and the debug panel (J13-J19, J22, J23).</summary>
+/// <summary>Town: party windows, profile, settings, help, mail, share, tutorials and the debug panel.</summary>
 public class TownPartyTests
 {
     /// <summary>Logs in as a player who finished the tutorials (and bought the hero's first weapon there).</summary>
@@ -15,7 +15,7 @@ public class TownPartyTests
         var data = DataManager.Instance.clientData;
         data.equips.SetIsBuy(61);
         prepare?.Invoke(data);
-        PlayerPrefs.SetInt("Tutorial", 4);
+        PlayerPrefs.SetInt("Tutorial", (int)Tutorial.Name.DAY_2_END);
         data.AllSave();
         game.Do("Title.Login");
         Assert.True(game.RunUntil(() => Engine.ActiveScene == "Town"));
@@ -62,23 +62,23 @@ public class TownPartyTests
     [Fact]
     public void EquipmentRefineSpendsAStoneAndRaisesTheStatus()
     {
-        using var game = Town(data => data.equips.SetIsBuy(31));
+        using var game = Town(data => data.equips.SetIsBuy((int)EqIndex.SWORD_ARMOR));
         var data = DataManager.Instance.clientData;
         Tap(game, "Button", "TownSystemManager.ActivePartyWindow");
         Tap(game, "Button", "PartyWindowManager.ShowEquipLevelUpWindow");
         int stones = data.userInfo.Stone;
-        double rise = data.equips.GetEquipsRise(31);
+        double rise = data.equips.GetEquipsRise((int)EqIndex.SWORD_ARMOR);
 
         game.Do("EquipLevelUp.SelectCharactor Sword");
         game.Do("EquipLevelUp.SelectEquip Armor");
         game.Do("EquipLevelUp.LevelUp");
 
         Assert.Equal(stones - 1, data.userInfo.Stone);
-        Assert.Equal(2, TestGame.Saved<EquipsData>("EquipsData").GetLevel(31));
-        Assert.True(data.equips.GetEquipsRise(31) > rise);
+        Assert.Equal(2, TestGame.Saved<EquipsData>("EquipsData").GetLevel((int)EqIndex.SWORD_ARMOR));
+        Assert.True(data.equips.GetEquipsRise((int)EqIndex.SWORD_ARMOR) > rise);
         Tap(game, "Button", "PartyWindowManager.HideEquipLevelUpWindow");
         var sword = data.statuses.getSwordStatus();
-        Assert.Equal(Math.Floor(sword.originHp * (1 + data.equips.GetEquipsRise(31) / 100)), sword.MaxHp);
+        Assert.Equal(Math.Floor(sword.originHp * (1 + data.equips.GetEquipsRise((int)EqIndex.SWORD_ARMOR) / 100)), sword.MaxHp);
     }
 
     [Fact]
@@ -241,7 +241,7 @@ public class TownPartyTests
             if (step == 'c') game.Do("click"); else Tap(game, "Button", null);
         }
 
-        Assert.Equal(4, PlayerPrefs.GetInt("Tutorial"));
+        Assert.Equal((int)Tutorial.Name.DAY_2_END, PlayerPrefs.GetInt("Tutorial"));
         Assert.True(game.RunUntil(() => File.Exists(uploaded)));
         Assert.False(GameObject.Find("TutorialCanvas"));
     }
@@ -260,7 +260,7 @@ public class TownPartyTests
         PlayerPrefs.SetInt("Tutorial", 0);
         double gold = data.userInfo.Maney - data.statuses.getHeroStatus().LevelUpCost(1);
         game.Do("DungeonDebug.TutorialClear");
-        Assert.Equal(4, PlayerPrefs.GetInt("Tutorial"));
+        Assert.Equal((int)Tutorial.Name.DAY_2_END, PlayerPrefs.GetInt("Tutorial"));
         Assert.Equal((2, gold + 500), (TestGame.Saved<UserInfo>("UserInfo").MaxStage, TestGame.Saved<UserInfo>("UserInfo").Maney));
 
         game.Do("DungeonDebug.DateDelete");

@@ -7,14 +7,14 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>J9-J12, J20, J21 in Town: stage select, equipment and item shops, ruby purchase, ads, NoahPass.</summary>
+/// <summary>Town: stage select, equipment and item shops, ruby purchase, ads, NoahPass.</summary>
 public class TownShopTests
 {
     /// <summary>A player past the tutorial (saved with this MaxStage) logged in to Town, a town button held down.</summary>
     static TestGame Town(int maxStage = 1, Action prepare = null)
     {
         var game = TestGame.Boot();
-        PlayerPrefs.SetInt("Tutorial", 4);
+        PlayerPrefs.SetInt("Tutorial", (int)Tutorial.Name.DAY_2_END);
         prepare?.Invoke();
         DataManager.Instance.clientData.userInfo.MaxStage = maxStage;
         DataManager.Instance.clientData.AllSave();
@@ -82,12 +82,12 @@ public class TownShopTests
         Assert.Contains("value1: 商品が / 選択されていません", game.Do("show"));
         Assert.Contains("cannot be tapped now", game.Do("TownShop.ItemsBuy Button"));
         game.Do("shopArmor.TargeSet 1");
-        Assert.Equal(31, Object.FindObjectOfType<TownShop>().CheckTarget);
+        Assert.Equal((int)EqIndex.SWORD_ARMOR, Object.FindObjectOfType<TownShop>().CheckTarget);
         game.Do("TownShop.ItemsBuy Button");
 
         Assert.Equal(900, User.Maney);
         Assert.Equal(900, TestGame.Saved<UserInfo>("UserInfo").Maney);
-        Assert.True(TestGame.Saved<EquipsData>("EquipsData").GetIsBuy(31));
+        Assert.True(TestGame.Saved<EquipsData>("EquipsData").GetIsBuy((int)EqIndex.SWORD_ARMOR));
         Assert.True(GameObject.Find("shopArmor").transform.Find("1").Find("Sold").gameObject.activeSelf);
         game.Do("TownShop.CheckReturn Button");
         game.Do("wait 0.5");
@@ -244,7 +244,7 @@ public class TownShopTests
             game.Do("wait 0.5");
         }));
 
-        PlayerPrefs.SetInt("Tutorial", 4);
+        PlayerPrefs.SetInt("Tutorial", (int)Tutorial.Name.DAY_2_END);
         DataManager.Instance.AdstirCount = DataManager.Instance.masterData.initAdvData.InterstitialCount;
         SceneLoader.Instance.isResultToTown = true;
         Assert.Contains("[Adstir] interstitial shown", TestGame.Printed(() =>
