@@ -546,7 +546,7 @@ public class BattleManager : MonoBehaviour
                     NoExit.gameObject.SetActive(true);
 
                     AudioManager.Instance.StopBGM();
-                    AudioManager.Instance.PlaySE(27);
+                    AudioManager.Instance.PlaySE(SEIndex.STAGECLEAR);
 
                     clear.SetActive(true);
                     clear.GetComponent<Animator>().SetTrigger("clear");

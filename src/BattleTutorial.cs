@@ -349,7 +349,7 @@ public class BattleTutorial : MonoBehaviour
     {
 
         if (!setText) return false;
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         animator.Play("Speak", 0, 0);
         setText = false;
         WordCounter++;

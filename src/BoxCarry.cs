@@ -39,7 +39,7 @@ public class BoxCarry : MonoBehaviour
                 {
                     if (isCarry == true)
                     {
-                        Singleton<AudioManager>.Instance.PlaySE(0);
+                        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
                         manager.TreasureAdd();
                         isCarry = false;
                         // A tiny nonzero velocity is set before physics takes over, so the box

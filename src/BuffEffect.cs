@@ -16,22 +16,22 @@ public class BuffEffect : MonoBehaviour
 	
     private void SoundHeroSkill1Set()
     {
-        Singleton<AudioManager>.Instance.PlaySE(4);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ATTACKUP);
     }
 
     private void SoundHeroSkill2Set()
     {
-        Singleton<AudioManager>.Instance.PlaySE(6);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.GUARDUP);
     }
 
     private void SoundHeroSkill3Set()
     {
-        Singleton<AudioManager>.Instance.PlaySE(6);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.GUARDUP);
     }
 
     private void SoundSpearSet()
     {
-        Singleton<AudioManager>.Instance.PlaySE(15);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.SPEARSKILL3);
     }
 
     /// <summary>

@@ -59,7 +59,7 @@ public class Continue : MonoBehaviour
                 p.Resurrection();
             }
             JudgeWindow.GetComponent<TownWindow>().HideWindow();
-            Singleton<AudioManager>.Instance.PlaySE(21);
+            Singleton<AudioManager>.Instance.PlaySE(SEIndex.RECOVERY);
 
         }
         else
@@ -102,7 +102,7 @@ public class Continue : MonoBehaviour
     {
         btManager.mode = BattleManager.BattleMode.FAILED;
         Singleton<SpeedUp>.Instance.SetRaycast(false);
-        Singleton<AudioManager>.Instance.PlaySE(28);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.STAGEFAILURE);
         Singleton<DataManager>.Instance.clientData.battleInfo.AllDead = true;
 
 

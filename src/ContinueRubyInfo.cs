@@ -29,7 +29,7 @@ public class ContinueRubyInfo : MonoBehaviour
 
     public void SelectSoundSet()
     {
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
     }
     public void SetRubyInfo(int value)
     {

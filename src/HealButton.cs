@@ -43,7 +43,7 @@ public class HealButton : MonoBehaviour
         }
         // SendMessage looks up UseHealPotion by name on the player object at runtime.
         player.SendMessage("UseHealPotion");
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         animator.SetTrigger("release");
     }
 

@@ -83,7 +83,7 @@ public class MagicSkill : MonoBehaviour
         // One hit only: an overlap after the first waits on the deferred destroy and is ignored.
         if (other.tag == "enemy" && !isDestroy)
         {
-            AudioManager.Instance.PlaySE(17);
+            AudioManager.Instance.PlaySE(SEIndex.WITCHSKILL1HIT);
             isDestroy = true;
 
             animator.SetTrigger("destroy");

@@ -123,7 +123,7 @@ public class ResultManager : MonoBehaviour
         // Reset because AddPossessionUpdate sets timeScale to 0 for the tap prompt.
         Time.timeScale = 1f;
 
-        AudioManager.Instance.PlayBGM((int)BGMIndex.RESULT);
+        AudioManager.Instance.PlayBGM(BGMIndex.RESULT);
 
         foreach (GameObject G in RenderListCandidate)
         {
@@ -363,7 +363,7 @@ public class ResultManager : MonoBehaviour
         //早送りボタンみたいなもの
         if (Input.GetMouseButtonDown(0))
         {
-            AudioManager.Instance.PlaySE((int)SEIndex.ENTER);
+            AudioManager.Instance.PlaySE(SEIndex.ENTER);
 
             PossessionManeyValue += GetManeyValue;
             GetManeyValue = 0;
@@ -575,7 +575,7 @@ public class ResultManager : MonoBehaviour
 
             if (isEnd)
             {
-                AudioManager.Instance.PlaySE((int)SEIndex.ENTER);
+                AudioManager.Instance.PlaySE(SEIndex.ENTER);
 
                 SceneChange();
                 return;

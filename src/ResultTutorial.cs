@@ -57,7 +57,7 @@ public class ResultTutorial : MonoBehaviour
         {
             this.MaxWord++;
         }
-        this.Navi.text = this.NaviWord[(int)this.WordCounter];
+        this.Navi.text = this.NaviWord[this.WordCounter];
         this.r_animator = this.TalkWin.GetComponent<Animator>();
         this.TownAlpha = base.GetComponent<CanvasGroup>();
         // Any other progress marks the tutorial finished, so Update turns it off on the first
@@ -154,13 +154,13 @@ public class ResultTutorial : MonoBehaviour
         {
             return false;
         }
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         this.r_animator.Play("Speak", 0, 0f);
         this.setText = false;
         this.WordCounter += 1;
-        this.step = (int)this.WordCounter;
+        this.step = this.WordCounter;
         this.time = 0f;
-        this.Navi.text = this.NaviWord[(int)this.WordCounter];
+        this.Navi.text = this.NaviWord[this.WordCounter];
         return true;
     }
     public void SetText()

@@ -18,7 +18,7 @@ public class SkillCutIn : MonoBehaviour
         gameObject.transform.parent.gameObject.transform.parent.gameObject.SetActive(true);
         gameObject.SetActive(true);
         panel.SetActive(true);
-        Singleton<AudioManager>.Instance.PlaySE(33);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.METAL1);
         Time.timeScale = 0.0f;
         S_CutIn.SetTrigger("Skill"+value);
     }

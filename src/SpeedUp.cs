@@ -57,7 +57,7 @@ public class SpeedUp : Singleton<SpeedUp>
     {
 
         isSpeedUp=!isSpeedUp;
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
         TexSet();
         SpeedSet();
         PlayerPrefs.SetString("BattleSpeed", isSpeedUp.ToString());

@@ -53,7 +53,7 @@ public class SystemManager : MonoBehaviour {
         // The menu's own Image catches taps while the menu is open and lets them through once it
         // is closed.
         gameObject.GetComponent<Image>().raycastTarget = true;
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
     }
     //メニューを閉じる
     public void HideMenu()
@@ -73,7 +73,7 @@ public class SystemManager : MonoBehaviour {
     /// Plays SE 1, the same sound GiveUpNo uses.
     /// </summary>
     public void CancelSESet(){
-       Singleton<AudioManager>.Instance.PlaySE(1);
+       Singleton<AudioManager>.Instance.PlaySE(SEIndex.CANCEL);
     }
     //menuボタンが押された際の処理
     public void PushMenu( BaseButton button )
@@ -107,19 +107,19 @@ public class SystemManager : MonoBehaviour {
     //SEセット
     public void SetTapSound()
     {
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
     }
     //SEセット
     public void SetCancelSound()
     {
-        Singleton<AudioManager>.Instance.PlaySE(0);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.ENTER);
     }
     //GiveUpでNoを押されたときのボタン処理
     public void GiveUpNo(BaseButton button)
     {
         if (button.Push)
         {
-            Singleton<AudioManager>.Instance.PlaySE(1);
+            Singleton<AudioManager>.Instance.PlaySE(SEIndex.CANCEL);
             GiveUpwindow.GetComponent<TownWindow>().HideWindow();
             //　アニメーション終了後にキャンバスグループを表示
             SystemCanvas.alpha = 1.0f;

@@ -137,7 +137,7 @@ public class TempMonster : SpriteAnimationBase
         // "monster/" otherwise.
         if (isSpriteInit==false)
         {
-            SpriteInit("monster/");
+            SpriteInit(MonsterFilePath.Monster);
         }
         bt_manager = FindObjectOfType<BattleManager>();
         //モンスター生成時は歩く状態

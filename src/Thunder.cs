@@ -70,7 +70,7 @@ public class Thunder : MonoBehaviour {
         }
         bt_Manager.SkillPanelOff();
         Time.timeScale = Singleton<SpeedUp>.Instance.GetSpeed();
-        Singleton<AudioManager>.Instance.PlaySE(19);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.WITCHSKILL2HIT);
     }
     public void Timescaler()
     {
@@ -79,7 +79,7 @@ public class Thunder : MonoBehaviour {
     }
     public void SetSound()
     {
-        Singleton<AudioManager>.Instance.PlaySE(18);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.WITCHSKILL2);
     }
     void ThunderDestroy()
     {

@@ -106,7 +106,7 @@ public class WaveManager : MonoBehaviour
                 }
                 // Treasure carriers appear only after tutorial stage 4, with FairyAppear as a
                 // percent chance, capped at 10 carriers.
-                if (PlayerPrefs.GetInt("Tutorial", 0) >= 4)
+                if (PlayerPrefs.GetInt("Tutorial", 0) >= (int)Tutorial.Name.DAY_2_END)
                 {
                     int ran = Random.Range(0, 100);
                     if (ran < Singleton<DataManager>.Instance.masterData.initTresureData.FairyAppear)
@@ -145,7 +145,7 @@ public class WaveManager : MonoBehaviour
             //ボスウェーブ→ボス作成
             if (manager.wavecount == Singleton<DataManager>.Instance.masterData.initStageData.MAXWAVE)
             {
-                Singleton<AudioManager>.Instance.PlaySE(26);
+                Singleton<AudioManager>.Instance.PlaySE(SEIndex.BOSSAPPER);
                 manager.appear.SetActive(true);
                 manager.appear.GetComponent<Animator>().Play("appear", 0, 0);
                 enemyCount++;
@@ -175,7 +175,7 @@ public class WaveManager : MonoBehaviour
         Monster[enemyCount-1].LevelToStatus(manager.stagecount);
         // type was set as a side effect of DecideEnemyStatus just above, so this order must hold.
         Monster[enemyCount - 1].EnemyId = MonsterIdSelect(type);
-        Monster[enemyCount-1].SpriteInit("monster/");
+        Monster[enemyCount-1].SpriteInit(MonsterFilePath.Monster);
 		//つぶしたものから見えていく
         if (enemyCount == 2 || enemyCount == 5)
 		    Monster[enemyCount-1].GetComponent<SpriteRenderer>().sortingOrder = 2;
@@ -250,7 +250,7 @@ public class WaveManager : MonoBehaviour
         Monster[enemyCount - 1].EnemyId = BossIdSelect();
 
 
-        Monster[enemyCount-1].SpriteInit("boss/");
+        Monster[enemyCount-1].SpriteInit(MonsterFilePath.Boss);
         Monster[enemyCount - 1].SetStatus(DecideBossStatus());
         Monster[enemyCount - 1].LevelToStatus(manager.stagecount);
         manager.Enemy[enemyCount - 1] = Monster[enemyCount-1];

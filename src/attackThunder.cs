@@ -25,7 +25,7 @@ public class attackThunder : MonoBehaviour
         Vector2 pos = this.transform.position;
         // Resets to a fixed height of 2 and keeps x.
         pos.Set(pos.x, 2.0f);
-        Singleton<AudioManager>.Instance.PlaySE(19);
+        Singleton<AudioManager>.Instance.PlaySE(SEIndex.WITCHSKILL2HIT);
         this.transform.position = pos;
     }
 

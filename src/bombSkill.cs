@@ -70,7 +70,7 @@ public class bombSkill : MonoBehaviour
             Vector2 pos = new Vector2(valueX[count], valueY[count]);
             skill = (GameObject)Instantiate(bomb, pos, this.transform.rotation);
             skill.transform.parent = this.gameObject.transform;
-            Singleton<AudioManager>.Instance.PlaySE(20);
+            Singleton<AudioManager>.Instance.PlaySE(SEIndex.WITCHSKILL3);
             count++;
             // Nine matches the size of the position tables; a larger count would read past them.
             if (count >= 9)

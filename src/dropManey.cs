@@ -73,7 +73,7 @@ public class dropManey : MonoBehaviour
         // to the pool.
         if (veloc.magnitude < 3.0f)
         {
-            Singleton<AudioManager>.Instance.PlaySE(22);
+            Singleton<AudioManager>.Instance.PlaySE(SEIndex.GETMANEY);
             ShowGetManeyText(maney);
             MTextSet();
             bt_manager.ManeyAdd(maney);
