@@ -163,22 +163,22 @@ public class BackGround : MonoBehaviour
         int tenNum = value;
         int onceNum = tenNum % 10;
         tenNum = tenNum / 10;
-        int hundredNum = tenNum % 10;
-        hundredNum += 1;
+        int areaNum = tenNum % 10;
+        areaNum += 1;
 
         string str = "Battle_Bg/";
 
         if (onceNum == 0)
         {
-            hundredNum -= 1;
+            areaNum -= 1;
         }
 
         if (value % 100 == 0)
         {
-            hundredNum = 10;
+            areaNum = 10;
         }
 
-        str += string.Format("{0:D2}", hundredNum);
+        str += string.Format("{0:D2}", areaNum);
 
         // The ones digit picks the sub-scene: 0 ends a group with _03, 1-5 use _01, 6-9 use _02.
         switch (onceNum)

@@ -223,21 +223,21 @@ public class BaseCharactor : MonoBehaviour {
 
     // テキスト生成
     void TextCreate(string name, double value) {
-        GameObject pool = Singleton<ObjectPoolManager>.Instance.GetPoolObj(name, "_Temporary/Battle", null);
+        GameObject popup = Singleton<ObjectPoolManager>.Instance.GetPoolObj(name, "_Temporary/Battle", null);
         // The popup text is parented two levels up, so it keeps a fixed place when the hero moves
         // or its children are hidden.
-        GameObject obj =  gameObject.transform.parent.gameObject.transform.parent.gameObject;
-        pool.transform.SetParent(obj.transform);
-        pool.transform.localScale = Vector3.one;
+        GameObject textParent =  gameObject.transform.parent.gameObject.transform.parent.gameObject;
+        popup.transform.SetParent(textParent.transform);
+        popup.transform.localScale = Vector3.one;
         Vector3 pos = gameObject.transform.position;
         // This one object's text is shifted left by 2.3 units.
         if(gameObject.name == "Char_witch") {
             Debug.Log(pos);
             pos.x -= 2.3f;
         }
-        pool.transform.position = pos;
-        pool.GetComponent<Text>().text = Singleton<DataManager>.Instance.clientData.doubleToDungeonString(value);
-        pool.GetComponent<Animator>().Play("text", 0, 0);
+        popup.transform.position = pos;
+        popup.GetComponent<Text>().text = Singleton<DataManager>.Instance.clientData.doubleToDungeonString(value);
+        popup.GetComponent<Animator>().Play("text", 0, 0);
     }
 
     // HP Heal
@@ -245,11 +245,11 @@ public class BaseCharactor : MonoBehaviour {
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.RECOVERY);
 
         recover.SetTrigger("heal");
-        double number = status.Heal();
+        double healed = status.Heal();
         // One potion is spent per use, whether or not HP was already near full.
         bt_manager.SubBattlePotion(1);
 
-        TextCreate("CharRecovar1", number);
+        TextCreate("CharRecovar1", healed);
         // ゲージの更新
         HpGaugeUpdate();
     }

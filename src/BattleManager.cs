@@ -625,14 +625,14 @@ public class BattleManager : MonoBehaviour
         buffUI3.SetValue(atkbuffTime2);
         buffUI4.SetValue(DefbuffTime2);
 
-        float a = Time.deltaTime;
+        float delta = Time.deltaTime;
         if (isAtkBuff1)
         {
 
             // A buff ends on the frame where subtracting deltaTime would go below zero. With 0.01
             // left and a frame of 0.016, it ends rather than dropping to -0.006. Its power and
             // time are zeroed so nothing reads a leftover bonus.
-            if (atkbuffTime1 - a < 0)
+            if (atkbuffTime1 - delta < 0)
             {
                 isAtkBuff1 = false;
                 atkBuffPower1 = 0;
@@ -641,15 +641,15 @@ public class BattleManager : MonoBehaviour
             }
             else
             {
-                Debug.Log(a);
-                atkbuffTime1 -= a;
+                Debug.Log(delta);
+                atkbuffTime1 -= delta;
 
             }
         }
 
         if (isAtkBuff2)
         {
-            if (atkbuffTime2 - a < 0)
+            if (atkbuffTime2 - delta < 0)
             {
                 isAtkBuff2 = false;
                 atkBuffPower2 = 0;
@@ -658,14 +658,14 @@ public class BattleManager : MonoBehaviour
             }
             else
             {
-                atkbuffTime2 -= a;
+                atkbuffTime2 -= delta;
 
             }
         }
         if (isDefBuff1)
         {
 
-            if (DefbuffTime1 - a < 0)
+            if (DefbuffTime1 - delta < 0)
             {
                 isDefBuff1 = false;
                 defBuffPower1 = 0;
@@ -674,14 +674,14 @@ public class BattleManager : MonoBehaviour
             }
             else
             {
-                DefbuffTime1 -= a;
+                DefbuffTime1 -= delta;
 
             }
         }
 
         if (isDefBuff2)
         {
-            if (DefbuffTime2 - a < 0)
+            if (DefbuffTime2 - delta < 0)
             {
                 isDefBuff2 = false;
                 defBuffPower2 = 0;
@@ -690,7 +690,7 @@ public class BattleManager : MonoBehaviour
             }
             else
             {
-                DefbuffTime2 -= a;
+                DefbuffTime2 -= delta;
             }
         }
 

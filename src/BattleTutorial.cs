@@ -36,7 +36,7 @@ public class BattleTutorial : MonoBehaviour
     /// <summary>
     /// Makes sure the step-10 tap unpauses and triggers the stage start only once.
     /// </summary>
-    private bool OneCount;
+    private bool startTapped;
     [SerializeField]
     private Image panel;
 
@@ -257,12 +257,12 @@ public class BattleTutorial : MonoBehaviour
     }
     void BattleStart()
     {
-        if(Input.GetMouseButtonUp(0) && !OneCount)
+        if(Input.GetMouseButtonUp(0) && !startTapped)
         {
             Time.timeScale = 1;
             speedUpPanel.raycastTarget = false;
             StageStart.SetTrigger("Start");
-            OneCount = true;
+            startTapped = true;
             Hide();
          }
     }

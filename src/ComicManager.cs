@@ -13,7 +13,7 @@ public class ComicManager : MonoBehaviour
     private BattleTutorial bt;
 
     bool isSkip;
-    int nowAnimator;
+    int comicIndex;
     int nowAnimatinoScene;
     bool isComic = false;
     float WaitTime = 300;
@@ -65,7 +65,7 @@ public class ComicManager : MonoBehaviour
                             createComicObj.GetComponent<CanvasGroup>().alpha = 0;
                             Destroy(createComicObj);
                             nowAnimatinoScene = 0;
-                            nowAnimator++;
+                            comicIndex++;
                             // The game speed is restored, but the tutorial flag keeps it paused.
                             Time.timeScale = Singleton<SpeedUp>.Instance.GetSpeed();
                             isComic = false;
@@ -104,14 +104,14 @@ public class ComicManager : MonoBehaviour
         int num=reachingstage;
         int onceNum = num % 10;
         num = num/ 10;
-        nowAnimator = num % 10;
+        comicIndex = num % 10;
         // Comics play on the first stage of each group of ten; stage 101 maps to comic 11, stage
         // 11 to comic 2.
         if (onceNum == 1)
         {
-            if(nowAnimator == 0 && reachingstage != 1)
+            if(comicIndex == 0 && reachingstage != 1)
             {
-                nowAnimator = 10;
+                comicIndex = 10;
             }
             Set();
         }
@@ -121,8 +121,8 @@ public class ComicManager : MonoBehaviour
     void Set()
     {
         this.gameObject.SetActive(true);
-        GameObject createComic = Resources.Load<GameObject>("Prefabs/_Temporary/Comic/" + (nowAnimator + 1));
-        createComicObj = Instantiate(createComic);
+        GameObject comicPrefab = Resources.Load<GameObject>("Prefabs/_Temporary/Comic/" + (comicIndex + 1));
+        createComicObj = Instantiate(comicPrefab);
         createComicObj.transform.SetParent(comicParent);
         createComicObj.transform.localPosition = Vector2.zero;
         createComicObj.transform.localScale = Vector3.one;

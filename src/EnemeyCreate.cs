@@ -64,23 +64,23 @@ public class EnemeyCreate : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             // For example, id "03" with attack frame 0 loads "monster/03_attack01".
-            string action = "monster/" + id + "_" + ActionName[0] + patern[i];
-            texture = Resources.Load<Texture2D>(action);
+            string path = "monster/" + id + "_" + ActionName[0] + patern[i];
+            texture = Resources.Load<Texture2D>(path);
             // Only the bottom-left 120x120 pixels are used, with a pivot at zero.
             EnemySpritePkg.atk[i] = Sprite.Create(texture, new Rect(0, 0, offSetRectX, offSetRectY), Vector2.zero);
         }
 
         for (int i = 0; i < 2; i++)
         {
-            string action = "monster/" + id + "_" + ActionName[1] + patern[i];
-            texture = Resources.Load<Texture2D>(action);
+            string path = "monster/" + id + "_" + ActionName[1] + patern[i];
+            texture = Resources.Load<Texture2D>(path);
             EnemySpritePkg.wait[i] = Sprite.Create(texture, new Rect(0, 0, offSetRectX, offSetRectY), Vector2.zero);
         }
 
         for (int i = 0; i < 4; i++)
         {
-            string action = "monster/" + id + "_" + ActionName[2] + patern[i];
-            texture = Resources.Load<Texture2D>(action);
+            string path = "monster/" + id + "_" + ActionName[2] + patern[i];
+            texture = Resources.Load<Texture2D>(path);
             EnemySpritePkg.walk[i] = Sprite.Create(texture, new Rect(0, 0, offSetRectX, offSetRectY), Vector2.zero);
         }
         // The sprites keep their textures; only this reference is dropped.

@@ -146,27 +146,27 @@ public class HeroSkill : MonoBehaviour
     {
         Vector2 pos = transform.position;
 
-        Vector2 IsPos = ReceiveSword[0].transform.position;
-        if(IsPos.x + 0.099f > pos.x)
+        Vector2 swordPos = ReceiveSword[0].transform.position;
+        if(swordPos.x + 0.099f > pos.x)
         {
-            IsPos.Set(pos.x, IsPos.y);
+            swordPos.Set(pos.x, swordPos.y);
         }
         else
         {
-            IsPos.Set(IsPos.x+0.099f, IsPos.y);
+            swordPos.Set(swordPos.x+0.099f, swordPos.y);
         }
-        ReceiveSword[0].transform.position = IsPos;
+        ReceiveSword[0].transform.position = swordPos;
 
-        IsPos = ReceiveSword[1].transform.position;
-        if (IsPos.x - 0.099f < pos.x)
+        swordPos = ReceiveSword[1].transform.position;
+        if (swordPos.x - 0.099f < pos.x)
         {
-            IsPos.Set(pos.x, IsPos.y);
+            swordPos.Set(pos.x, swordPos.y);
         }
         else
         {
-            IsPos.Set(IsPos.x - 0.099f, IsPos.y);
+            swordPos.Set(swordPos.x - 0.099f, swordPos.y);
         }
-        ReceiveSword[1].transform.position = IsPos;
+        ReceiveSword[1].transform.position = swordPos;
     }
 
     /// <summary>

@@ -94,13 +94,13 @@ public class ObjectPoolManager : Singleton<ObjectPoolManager>
 
         prefab = path == string.Empty ? GetPrefab(null, keyName) : GetPrefabPass(null, keyName, path);
 
-        GameObject objPre = (GameObject)GameObject.Instantiate(prefab);
+        GameObject instance = (GameObject)GameObject.Instantiate(prefab);
 
         // The instance is reparented whenever path is non-null, even if parent is null, which
         // moves it to the scene root.
-        if (path != null) objPre.transform.SetParent(parent, false);
+        if (path != null) instance.transform.SetParent(parent, false);
 
-        return objPre;
+        return instance;
     }
 
     GameObject GetPrefab(GameObject prefab, string name)

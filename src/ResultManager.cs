@@ -451,16 +451,16 @@ public class ResultManager : MonoBehaviour
             return;
         }
 
-        Color alpha = AddpossessionPanel.color;
+        Color panelColor = AddpossessionPanel.color;
 
 
         float alphaAdd = Time.deltaTime * 1.5f;
 
         if (isAlphaCheck == false)
         {
-            alpha.a += alphaAdd;
+            panelColor.a += alphaAdd;
 
-            if (alpha.a >= 1f)
+            if (panelColor.a >= 1f)
             {
                 isAlphaCheck = true;
                 // Runs once, at peak opacity, so the jump to the final totals is hidden by the
@@ -470,12 +470,12 @@ public class ResultManager : MonoBehaviour
         }
         else
         {
-            alpha.a -= alphaAdd;
+            panelColor.a -= alphaAdd;
         }
-        AddpossessionPanel.color = alpha;
+        AddpossessionPanel.color = panelColor;
 
         if (isAlphaCheck == true)
-            if (alpha.a < 0f)
+            if (panelColor.a < 0f)
             {
                 state = STATE.END;
                 countTime = 0f;

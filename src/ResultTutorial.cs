@@ -23,7 +23,7 @@ public class ResultTutorial : MonoBehaviour
     [SerializeField]
     private GameObject panel;
 
-    private CanvasGroup TownAlpha;
+    private CanvasGroup ResultTutorialCanvas;
 
     private Animator r_animator;
     [SerializeField]
@@ -59,7 +59,7 @@ public class ResultTutorial : MonoBehaviour
         }
         this.Navi.text = this.NaviWord[this.WordCounter];
         this.r_animator = this.TalkWin.GetComponent<Animator>();
-        this.TownAlpha = base.GetComponent<CanvasGroup>();
+        this.ResultTutorialCanvas = base.GetComponent<CanvasGroup>();
         // Any other progress marks the tutorial finished, so Update turns it off on the first
         // frame.
         if (PlayerPrefs.GetInt("Tutorial", 0) != 2)
@@ -122,8 +122,8 @@ public class ResultTutorial : MonoBehaviour
 
     private void End()
     {
-        this.TownAlpha.alpha = 0f;
-        this.TownAlpha.blocksRaycasts = false;
+        this.ResultTutorialCanvas.alpha = 0f;
+        this.ResultTutorialCanvas.blocksRaycasts = false;
         this.step += 1;
         gameObject.SetActive(false);
         this.end = true;

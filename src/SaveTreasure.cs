@@ -27,8 +27,8 @@ public class SaveTreasure : Singleton<SaveTreasure>
 	/// </summary>
 	private void Awake()
 	{
-		GameObject[] obj = GameObject.FindGameObjectsWithTag("SaveTreasure");
-		if (obj.Length > 1)
+		GameObject[] saveTreasures = GameObject.FindGameObjectsWithTag("SaveTreasure");
+		if (saveTreasures.Length > 1)
 		{
 			Destroy(gameObject);
 		}
@@ -77,18 +77,18 @@ public class SaveTreasure : Singleton<SaveTreasure>
 		}
 		// The roll of 0 to 99 is compared with cumulative percentages. With money 40, potion 30
 		// and ruby 20, rolls 0-39 give money, 40-69 potion, 70-89 ruby and 90-99 stone.
-		int temp = Random.Range(0, 100);
-		if (temp < maneyDrop)
+		int rand = Random.Range(0, 100);
+		if (rand < maneyDrop)
 		{
 			Reward(reward.MANEY);
 			DropManeyStage[dropManeyCount] = DataManager.Instance.clientData.battleInfo.NumStage;
 			dropManeyCount++;
 		}
-		else if (temp < maneyDrop + potionDrop)
+		else if (rand < maneyDrop + potionDrop)
 		{
 			Reward(reward.POTION);
 		}
-		else if (temp < maneyDrop + potionDrop + rubyDrop)
+		else if (rand < maneyDrop + potionDrop + rubyDrop)
 		{
 			Reward(reward.RUBY);
 		}

@@ -7,19 +7,19 @@ using System.Collections.Generic;
 
 public static class ScriptCashe
 {
-    static readonly Dictionary<string, Sprite[]> mList = new Dictionary<string, Sprite[]>();
+    static readonly Dictionary<string, Sprite[]> cache = new Dictionary<string, Sprite[]>();
 
     public static Sprite[] LoadSprites(string path)
     {
-        if(!mList.ContainsKey(path))
+        if(!cache.ContainsKey(path))
         {
-            mList[path] = Resources.LoadAll<Sprite>(path);
+            cache[path] = Resources.LoadAll<Sprite>(path);
         }
-        return mList[path];
+        return cache[path];
     }
 
     public static void Clear()
     {
-        mList.Clear();
+        cache.Clear();
     }
 }

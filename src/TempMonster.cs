@@ -178,7 +178,7 @@ public class TempMonster : SpriteAnimationBase
                 break;
             //攻撃状態
             case STATE.Attack:
-                IsAttack();
+                AttackUpdate();
                 break;
 
         }
@@ -256,7 +256,7 @@ public class TempMonster : SpriteAnimationBase
     }
 
     //攻撃状態かどうか
-    private void IsAttack()
+    private void AttackUpdate()
     {
         //攻撃時間計算
         attackTime += Time.deltaTime;
@@ -314,10 +314,10 @@ public class TempMonster : SpriteAnimationBase
 
     void DTextSet()
     {
-        Vector2 cameraPos = this.gameObject.transform.position;
+        Vector2 monsterPos = this.gameObject.transform.position;
         // x is scaled by 100 to move from world units to the text's local units; y is left
         // unscaled.
-        damageText.transform.localPosition = new Vector2(cameraPos.x * 100f, cameraPos.y); // Textの位置を設定
+        damageText.transform.localPosition = new Vector2(monsterPos.x * 100f, monsterPos.y); // Textの位置を設定
         damageText.enabled = true;
     }
 

@@ -31,22 +31,22 @@ public class Treasures : MonoBehaviour
     /// The argument is a reward kind from 0 to 3. A value outside that range leaves the slot null,
     /// and the next line throws.
     /// </summary>
-    public void SetTreasure(int rand)
+    public void SetTreasure(int treasureType)
     {
-        if (rand == 0)
+        if (treasureType == 0)
         {
             //受け入れさせてPrefabを変更する
             receive[ShowCount] = Instantiate(Maney);
         }
-        else if (rand == 1)
+        else if (treasureType == 1)
         {
             receive[ShowCount] = Instantiate(Potion);
         }
-        else if (rand == 2)
+        else if (treasureType == 2)
         {
             receive[ShowCount] = Instantiate(Ruby);
         }
-        else if (rand == 3)
+        else if (treasureType == 3)
         {
             receive[ShowCount] = Instantiate(Stone);
         }
@@ -59,29 +59,29 @@ public class Treasures : MonoBehaviour
 
         receive[ShowCount].transform.position = transform.position;
 
-        var temp = receive[ShowCount].transform.localScale;
-        temp.x = 1;
-        temp.y = 1;
-        temp.z = 1;
-        receive[ShowCount].transform.localScale = temp;
+        var localScale = receive[ShowCount].transform.localScale;
+        localScale.x = 1;
+        localScale.y = 1;
+        localScale.z = 1;
+        receive[ShowCount].transform.localScale = localScale;
 
 
-        Vector3 scale = InitTransform;
+        Vector3 localPos = InitTransform;
 
         // The sixth icon starts a second row at y -100 with the column reset. Only 10 slots exist,
         // so an 11th chest overflows the array.
         if (ShowCount == 5)
         {
-            scale.y = -100.0f;
+            localPos.y = -100.0f;
             InitTransform = new Vector3(-240.0f, -100.0f, 0);
             RenderCount = 0;
         }
 
         // Icons are placed left to right; e.g. with DisplacementValue 80, the third in a row sits
         // at InitTransform.x + 160.
-        scale.x += RenderCount * DisplacementValue;
+        localPos.x += RenderCount * DisplacementValue;
 
-        receive[ShowCount].transform.localPosition = scale;
+        receive[ShowCount].transform.localPosition = localPos;
 
         RenderCount++;
 

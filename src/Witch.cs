@@ -57,7 +57,7 @@ public class Witch : BaseCharactor
     public override void Skill1()
     {
 
-        var str = skillData[0].Power;
+        var skillPower = skillData[0].Power;
         //スキルアニメーションONに
         isSkillActive = true;
 
@@ -70,7 +70,7 @@ public class Witch : BaseCharactor
         animator.SetTrigger("skill1");//スキルアニメーション再生
 
         MagicSkill firebomb = Instantiate(skill1, pos, transform.rotation);
-        firebomb.power = SkillCalcuation(str);
+        firebomb.power = SkillCalcuation(skillPower);
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.WITCHSKILL1);
 
         
@@ -79,7 +79,7 @@ public class Witch : BaseCharactor
     //スキル２落雷
     public override void Skill2()
     {
-        var str = skillData[1].Power;
+        var skillPower = skillData[1].Power;
         bt_manager.SkillPanelOn();//スキルパネルON
         Vector2 pos = transform.position;//生成時の位置
         // The thunder spawns 2.25 left of the witch and 12.1 units above her so it falls into
@@ -99,7 +99,7 @@ public class Witch : BaseCharactor
         // Stops if the clone cannot be found, so no power is set.
         if (skill == null) { return; }
         
-        skill.GetComponent<Thunder>().power = SkillCalcuation( str);
+        skill.GetComponent<Thunder>().power = SkillCalcuation( skillPower);
     }
 
     //スキル３

@@ -11,8 +11,8 @@ public class bombSkill : MonoBehaviour
 
     public float power;
     private float time;
-    private float[] valueX = new float[9];
-    private float[] valueY = new float[9];
+    private float[] bombX = new float[9];
+    private float[] bombY = new float[9];
 
     private int count = 0;
 
@@ -21,23 +21,23 @@ public class bombSkill : MonoBehaviour
     // Use this for initialization
 	void Start () 
     {
-        valueX[0] = 0.00f; valueY[0] = 3.74f;
+        bombX[0] = 0.00f; bombY[0] = 3.74f;
 
-        valueX[1] = -1.74f; valueY[1] = 2.81f;
+        bombX[1] = -1.74f; bombY[1] = 2.81f;
 
-        valueX[2] = 2.05f; valueY[2] = 2.81f;
+        bombX[2] = 2.05f; bombY[2] = 2.81f;
 
-        valueX[3] = 1.13f; valueY[3] = 1.24f;
+        bombX[3] = 1.13f; bombY[3] = 1.24f;
 
-        valueX[4] = -1.08f; valueY[4] = 1.29f;
+        bombX[4] = -1.08f; bombY[4] = 1.29f;
 
-        valueX[5] = -0.14f; valueY[5] = 2.31f;
+        bombX[5] = -0.14f; bombY[5] = 2.31f;
 
-        valueX[6] = 1.67f; valueY[6] = 3.81f;
+        bombX[6] = 1.67f; bombY[6] = 3.81f;
 
-        valueX[7] = 1.62f; valueY[7] = 1.68f;
+        bombX[7] = 1.62f; bombY[7] = 1.68f;
 
-        valueX[8] = -2.16f; valueY[8] = 3.91f;
+        bombX[8] = -2.16f; bombY[8] = 3.91f;
 	}
 	
 	// Update is called once per frame
@@ -67,7 +67,7 @@ public class bombSkill : MonoBehaviour
         {
             time = 0;
             
-            Vector2 pos = new Vector2(valueX[count], valueY[count]);
+            Vector2 pos = new Vector2(bombX[count], bombY[count]);
             skill = (GameObject)Instantiate(bomb, pos, this.transform.rotation);
             skill.transform.parent = this.gameObject.transform;
             Singleton<AudioManager>.Instance.PlaySE(SEIndex.WITCHSKILL3);
