@@ -130,7 +130,7 @@ public class BattleManager : MonoBehaviour
     private SystemManager menuManager;
 
 	[SerializeField]
-	private UnityEngine.UI.Image MenuButton;
+	private Image MenuButton;
 
     [SerializeField]
     private BackGround bgFront;
@@ -245,7 +245,7 @@ public class BattleManager : MonoBehaviour
             DataManager.Instance.clientData.battleInfo.NumStage = stagecount;
             DataManager.Instance.TemporaryInfo.SelectStage = stagecount;
             wavecount = 0;
-            NumPotion = DataManager.Instance.clientData.userInfo.Potion; ;
+            NumPotion = DataManager.Instance.clientData.userInfo.Potion;
         }
     }
 
@@ -433,8 +433,7 @@ public class BattleManager : MonoBehaviour
         failured.SetActive(true);
         failured.GetComponent<Animator>().SetTrigger("failured");
 
-        Color a = new Color(0,0,0,0.5f);
-        Fade.color = a;
+        Fade.color = new Color(0,0,0,0.5f);
 
         if (FaiuledTime > 4.5f)
         {
@@ -774,23 +773,22 @@ public class BattleManager : MonoBehaviour
         // Rounds up so a fractional balance never shows less than is held. For example, 10.2 is
         // shown as 11.
         ManeyText.text = DataManager.Instance.clientData.doubleToDungeonString(Math.Ceiling(maney));
-        string manay = ManeyText.text;
 
         // MaxManeyLength only grows, so the icon never moves back when the text gets shorter. That
         // keeps it from jittering.
-        int a = manay.Length;
-        if(MaxManeyLength < a)
+        int length = ManeyText.text.Length;
+        if(MaxManeyLength < length)
         {
-            MaxManeyLength = a;
+            MaxManeyLength = length;
         }
-        Vector3 p = maneyIcon.transform.localPosition;
+        Vector3 iconPos = maneyIcon.transform.localPosition;
 
         // The icon's x is 250 minus 17.5 per character. For 7 characters, x = 250 - 122.5 = 127.5.
-        p.x = 250f;
+        iconPos.x = 250f;
         for(int i = 0; i < MaxManeyLength; ++i)
         {
-            p.x = p.x-17.5f;
-            maneyIcon.transform.localPosition = p;
+            iconPos.x = iconPos.x-17.5f;
+            maneyIcon.transform.localPosition = iconPos;
 
         }
 

@@ -37,7 +37,7 @@ public class Box : MonoBehaviour {
     /// </summary>
     void dropmove()
     {
-        Vector2 pos = (Vector2)transform.position;
+        Vector2 pos = transform.position;
         Vector3 v = DropPos - pos;
         v.Normalize();
         // Moves the box 0.1 units per call straight toward (-2.5, 4.5). It can overshoot that

@@ -34,8 +34,7 @@ public class BoxCarry : MonoBehaviour
             Collider2D col = Physics2D.OverlapPoint(point);
             if (col)
             {
-                GameObject ta = col.transform.gameObject;
-                if (ta.gameObject.tag == "Fairy")
+                if (col.gameObject.tag == "Fairy")
                 {
                     if (isCarry == true)
                     {

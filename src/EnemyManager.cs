@@ -24,7 +24,7 @@ public class EnemyManager : MonoBehaviour
             yield break;
         while (true)
         {
-            GameObject wave = Instantiate(waves[currentWave], transform.position, Quaternion.identity) as GameObject;
+            GameObject wave = Instantiate(waves[currentWave], transform.position, Quaternion.identity);
             wave.transform.parent = transform;
             while (wave.transform.childCount != 0)
             {

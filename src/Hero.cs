@@ -36,9 +36,7 @@ public class Hero : BaseCharactor {
         bt_manager.atkBuffPower1 = (float)skillData[0].Power;
 
         Vector2 pos = transform.position;
-        float x = pos.x;
-        float y = pos.y;
-        pos.Set(x, y + 1.7f);
+        pos.Set(pos.x, pos.y + 1.7f);
         Instantiate(skill1, pos, transform.rotation);
     }
     public override void Skill2() {
@@ -53,9 +51,7 @@ public class Hero : BaseCharactor {
         bt_manager.defBuffPower1 = (float)skillData[1].Power;
 
         Vector2 pos = transform.position;
-        float x = pos.x;
-        float y = pos.y;
-        pos.Set(x, y + 1.7f);
+        pos.Set(pos.x, pos.y + 1.7f);
         Instantiate(skill2, pos, transform.rotation);
     }
     public override void Skill3() {

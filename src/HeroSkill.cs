@@ -130,7 +130,7 @@ public class HeroSkill : MonoBehaviour
             count++;
             Vector2 pos = transform.position;
             pos.Set(pos.x + 0.1f, 4);
-            ReceiveEnd = Instantiate(EffectEnd, pos, transform.rotation) as GameObject;
+            ReceiveEnd = Instantiate(EffectEnd, pos, transform.rotation);
             // Runs on unscaled time because the game is frozen.
             ReceiveEnd.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
             ReceiveEnd.transform.parent = gameObject.transform;
@@ -185,7 +185,7 @@ public class HeroSkill : MonoBehaviour
             swordTime = 0;
             Vector2 pos = transform.position;
             pos.Set(swordPosX[count] + pos.x, 5);
-            ReceiveSword[count] = Instantiate(EffectSword, pos, transform.rotation) as GameObject;
+            ReceiveSword[count] = Instantiate(EffectSword, pos, transform.rotation);
             ReceiveSword[count].GetComponent<RectTransform>().parent = gameObject.transform;
             count++;
         }
@@ -204,7 +204,6 @@ public class HeroSkill : MonoBehaviour
 
 
             BuffReceive = Instantiate(buffEffect);
-            BuffReceive.transform.parent = parents;
             BuffReceive.transform.parent = parents;
 
             Vector3 effectPos = BuffReceive.transform.position;

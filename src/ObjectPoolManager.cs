@@ -90,11 +90,9 @@ public class ObjectPoolManager : Singleton<ObjectPoolManager>
 
     GameObject NewInstantiate(string keyName, string path, Transform parent = null)
     {
-        GameObject prefab = null;
+        GameObject prefab = path == string.Empty ? GetPrefab(null, keyName) : GetPrefabPass(null, keyName, path);
 
-        prefab = path == string.Empty ? GetPrefab(null, keyName) : GetPrefabPass(null, keyName, path);
-
-        GameObject instance = (GameObject)GameObject.Instantiate(prefab);
+        GameObject instance = GameObject.Instantiate(prefab);
 
         // The instance is reparented whenever path is non-null, even if parent is null, which
         // moves it to the scene root.

@@ -37,9 +37,7 @@ public class Spearman:BaseCharactor{
         AnimationReset();
         animator.SetTrigger("skill3");
         Vector2 pos = transform.position;
-        float x = pos.x;
-        float y = pos.y;
-        pos.Set(x, y + 1.7f);
+        pos.Set(pos.x, pos.y + 1.7f);
         Instantiate(skill3, pos, transform.rotation);
     }
 

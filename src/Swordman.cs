@@ -29,12 +29,10 @@ public class Swordman : BaseCharactor {
     }
 
     private void SkillAttack1() {
-        float range = 5.0f;
         bt_manager.PlayerToEnemyAttack(SkillCalcuation(skillData[0].Power));
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.SWORDSKILL1);
     }
     private void SkillAttack2() {
-        float range = 1.5f;
         bt_manager.PlayerToEnemyAttack(SkillCalcuation(skillData[1].Power));
         Singleton<AudioManager>.Instance.PlaySE(SEIndex.SWORDSKILL2);
     }

@@ -25,7 +25,7 @@ public class Thunder : MonoBehaviour {
 	}
     void ChargePos()
     {
-        Vector2 pos = (Vector2)transform.position;
+        Vector2 pos = transform.position;
         float posY = 2.3f;
         pos.Set(pos.x, posY);
         // Assigning a Vector2 to position keeps x, sets y and sets z to 0.
@@ -40,7 +40,7 @@ public class Thunder : MonoBehaviour {
     }
     void StayPos()
     {
-        Vector2 pos = (Vector2)transform.position;
+        Vector2 pos = transform.position;
         float posY = 2.9f;
         pos.Set(pos.x, posY);
         transform.position = pos;

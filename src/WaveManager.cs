@@ -240,7 +240,7 @@ public class WaveManager : MonoBehaviour
 
         Vector2 pos = new Vector2(offSetX, offSetY);
         // Position given here is world space; it is reset to local after parenting below.
-        Monster[enemyCount-1] = (TempMonster)Instantiate(tempBoss, pos, this.transform.rotation);
+        Monster[enemyCount-1] = Instantiate(tempBoss, pos, this.transform.rotation);
 		Monster[enemyCount-1].transform.parent = transform;
 
         Monster[enemyCount - 1].SendMessage("SetdamageText", "EnemyDamage" + enemyCount.ToString());

@@ -15,8 +15,7 @@ public class attackThunder : MonoBehaviour
     private void Fall()
     {
         Vector2 pos = this.transform.position;
-        Vector2 falute = new Vector2(0, -1.0f);
-        pos = pos + falute;
+        pos = pos + new Vector2(0, -1.0f);
         this.transform.position = pos;
     }
 

@@ -68,7 +68,7 @@ public class bombSkill : MonoBehaviour
             time = 0;
             
             Vector2 pos = new Vector2(bombX[count], bombY[count]);
-            skill = (GameObject)Instantiate(bomb, pos, this.transform.rotation);
+            skill = Instantiate(bomb, pos, this.transform.rotation);
             skill.transform.parent = this.gameObject.transform;
             Singleton<AudioManager>.Instance.PlaySE(SEIndex.WITCHSKILL3);
             count++;

@@ -17,10 +17,10 @@ public class buffIcon : MonoBehaviour {
 	
 	public void Hide(){
 		// Turns off the whole icon object, slider included.
-		gameObject.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 	
 	public void Show(){
-		gameObject.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 }

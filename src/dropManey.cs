@@ -27,8 +27,7 @@ public class dropManey : MonoBehaviour
 
     void OnEnable()
     {
-        Vector2 velo = new Vector2(moveX, moveY);
-        this.rigid.velocity = velo;
+        this.rigid.velocity = new Vector2(moveX, moveY);
     }
 
     void OnDisable()
@@ -66,7 +65,6 @@ public class dropManey : MonoBehaviour
     }
     private void dropmove()
     {
-        Vector2 pos = this.transform.position;
         Vector3 veloc = bt_manager.maneyIcon.transform.position- this.transform.position;
 
         // Within 3 units the coin counts as collected, which adds the money and returns the coin
