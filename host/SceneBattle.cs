@@ -1,4 +1,4 @@
-// The Battle scene's table: its scripts and the fewest scene values its jobs need.
+// The Battle scene's table: its scripts and the fewest scene values its scripts need.
 // Party: Party/Hero/Char_hero ... (hero, sword, spear, witch), buttons HeroHeal, HeroSkill1..3 ...; cut-ins under
 // CutInCanvas/CutIns; monsters are children of WaveManager. Heroes ("player") and monsters ("enemy") meet by triggers.
 using System;
@@ -33,7 +33,7 @@ public partial class GameHost
         }
         // Prefabs are assets, not children: the code counts and toggles these objects' children.
         void Unchild(GameObject g) { g.transform.Find("prefabs")?.SetParent(null, false); }
-        void Box(GameObject g, float w, float h) { var box = g.AddComponent<BoxCollider2D>(); box.size = new Vector2(w, h); box.isTrigger = true; }
+        void Trigger(GameObject g, float w, float h) { var box = g.AddComponent<BoxCollider2D>(); box.size = new Vector2(w, h); box.isTrigger = true; }
 
         var table = new[]
         {
@@ -55,7 +55,7 @@ public partial class GameHost
                 // The treasure fairy enters from the right above the party; a tap on it ("Fairy") drops the chest.
                 m.boxCarry.tag = "Fairy";
                 m.boxCarry.transform.localPosition = new Vector3(3.5f, 4f, 0f);
-                Box(m.boxCarry.gameObject, 1f, 1f);
+                Trigger(m.boxCarry.gameObject, 1f, 1f);
             }, typeof(BattleManager)),
             O("WaveManager", null, g =>
             {
@@ -67,7 +67,7 @@ public partial class GameHost
                     t.tag = "enemy";
                     Set(t, "movespeed", 1f);
                     t.GetComponent<Rigidbody2D>().isKinematic = true; // the code moves monsters itself
-                    if (f == "tempBoss") Box(t.gameObject, 2f, 3f); else Box(t.gameObject, 1f, 1f);
+                    if (f == "tempBoss") Trigger(t.gameObject, 2f, 3f); else Trigger(t.gameObject, 1f, 1f);
                 }
             }, typeof(WaveManager)),
         }.ToList();
@@ -80,7 +80,7 @@ public partial class GameHost
             {
                 Under(g, "Party", C);
                 g.transform.position = new Vector3(x, 2f, 0f);
-                Box(g, 1f, 1f);
+                Trigger(g, 1f, 1f);
                 Unchild(g);
                 var ch = g.GetComponent<BaseCharactor>();
                 ch.movespeed = 1.5f;
@@ -93,13 +93,13 @@ public partial class GameHost
                 if (ch is Witch w)
                 {
                     ((MonoBehaviour)Get(w, "skill1")).name = "firebomb";
-                    Box(((MonoBehaviour)Get(w, "skill1")).gameObject, 1f, 1f);
+                    Trigger(((MonoBehaviour)Get(w, "skill1")).gameObject, 1f, 1f);
                     ((MonoBehaviour)Get(w, "skill2")).name = "Thunder";
                     var bullet = (GameObject)Get(w, "bullet");
                     bullet.name = "magic";
                     bullet.tag = "magic";
                     bullet.transform.localPosition = new Vector3(-2.1f, 2.3f, 0f);
-                    Box(bullet, 0.5f, 0.5f);
+                    Trigger(bullet, 0.5f, 0.5f);
                     var magic = bullet.AddComponent<Magic>();
                     magic.speed = 5f;
                     magic.life = 2f;

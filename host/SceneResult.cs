@@ -1,4 +1,4 @@
-// The Result scene's table: its scripts and the fewest scene values its jobs need.
+// The Result scene's table: its scripts and the fewest scene values its scripts need.
 using UnityEngine;
 using UnityEngine.UI;
 

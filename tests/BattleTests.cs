@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>J24-J32 and J7: the Battle scene as the host builds it, from the state Town hands over (a chosen stage).</summary>
+/// <summary>The Battle scene as the host builds it, from the state Town hands over (a chosen stage).</summary>
 public class BattleTests
 {
     static BattleManager Manager { get { return Object.FindObjectOfType<BattleManager>(); } }
@@ -12,7 +12,7 @@ public class BattleTests
     static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o); }
 
     /// <summary>A player past the tutorial who chose a stage in Town (2x speed saved, as the toggle leaves it).</summary>
-    static TestGame ToBattle(int stage, int tutorial = 4, int ruby = 10, int potions = 3)
+    static TestGame ToBattle(int stage, int tutorial = (int)Tutorial.Name.DAY_2_END, int ruby = 10, int potions = 3)
     {
         var game = TestGame.Boot();
         PlayerPrefs.SetInt("Tutorial", tutorial);

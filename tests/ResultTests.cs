@@ -41,7 +41,7 @@ public class ResultTests
     public void ClearAddsGoldAndRolledChestsSavesTotalsThenTapGoesToTown()
     {
         using var game = TestGame.Boot();
-        var before = HandOver(game, 4, false);
+        var before = HandOver(game, (int)Tutorial.Name.DAY_2_END, false);
         PlayToEnd(game);
 
         Assert.Equal(new[] { true, true, false, true, true }, Enumerable.Range(0, 5).Select(i => GameObject.Find("ResultRow" + i) != null));
@@ -66,7 +66,7 @@ public class ResultTests
     public void WipeForfeitsChestsAndAddsHalfTheGold()
     {
         using var game = TestGame.Boot();
-        var before = HandOver(game, 4, true);
+        var before = HandOver(game, (int)Tutorial.Name.DAY_2_END, true);
         PlayToEnd(game);
 
         Assert.NotNull(GameObject.Find("ResultRow2"));
